@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+
+namespace  FenvaDex.Union.DevKit.Scripts.Dummy.DeviceInfo
+{
+    public class LGEditorDeviceInfo : LGAbsDeviceInfo
+    {
+        public override void QueryDevicePrivacyInfo(Action<Dictionary<string, object>> onSuccess, Action<int, string> onFail)
+        {
+
+        }
+
+        public override void CloseDeviceInfo(Action<string> onSuccess, Action<int, string> onFail)
+        {
+
+        }
+    }
+}

@@ -1,0 +1,117 @@
+using System;
+using UnityEngine;
+
+
+namespace GarvaFen
+{
+	public abstract class _ATALBasicRefSetCore<T> : _TALBasicRefCore<T>, _IALInitRefObj where T : _IALBasicRefObj {
+        private bool    _m_bInit = false;
+        
+        // delegate
+        private Action      _m_dDelegate = null;
+        private Action<System.Type, _IALInitRefObj>     _m_dFailDelegate = null;
+
+        /***abstract func***/
+        abstract protected _AALResourceCore    _resCore        { get; }
+        abstract protected string              _assetPath      { get; }
+        abstract protected string              _objName        { get; }
+
+        protected _ATALBasicRefSetCore() {
+            _m_bInit = false;
+        }
+
+        public bool isInit {
+            get { return _m_bInit; }
+        }
+        public Action finalDelegate {
+            get { return _m_dDelegate; }
+        }
+
+        public void init(Action _doneDelegate, Action<System.Type, _IALInitRefObj> _onFail) {
+            // 重复或过早调用回调接口
+            if( _m_bInit ) {
+                if( null != _doneDelegate ) {
+                    _doneDelegate();
+                }
+                
+                _reset();
+                return;
+            }
+
+            _m_dDelegate = _doneDelegate;
+            _m_dFailDelegate = _onFail;
+            // Set before loading, so a callback that fires during loadAsset already sees the set
+            // as initialised.
+            _m_bInit = true;
+
+            _resCore.loadAsset(_assetPath, _onAssetLoaded, null);
+        }
+
+        public void _onAssetLoaded(bool _isSuc, ALAssetBundleObj _assetObj) {
+            if( !_isSuc ) {
+                _dealFailCallback();
+                return;
+            }
+
+            // A missing object or one of another type under _objName counts as a failure.
+            _TALSOBasicRefSet<T>   tmpOBJ = _assetObj.load(_objName) as _TALSOBasicRefSet<T>;
+            if (null == tmpOBJ)
+            {
+                _dealFailCallback();
+                return;
+            }
+
+            initData(tmpOBJ);
+            _dealSuccessCallback();
+        }
+
+        protected void _dealSuccessCallback() {
+            // The finally clears both delegates even if the callback throws, so neither callback
+            // can fire twice.
+            try {
+                if( null != _m_dDelegate ) {
+                    _m_dDelegate();
+                }
+            }
+            finally {
+                _reset();
+            }
+        }
+
+        protected void _dealFailCallback() {
+            try
+            {
+                if( null != _m_dFailDelegate ) {
+                    _m_dFailDelegate(typeof(T), this);
+                }
+            }
+            finally
+            {
+                _reset();
+            }
+        }
+
+        /// <summary>
+        /// Runs the done callback without waiting for data. Once the delegates are cleared, a later
+        /// load result reaches no callback.
+        /// </summary>
+        public void forceDone() {
+            try
+            {
+                if (null != _m_dDelegate)
+                {
+                    _m_dDelegate();
+                }
+            }
+            finally
+            {
+                _reset();
+            }
+        }
+        
+        protected void _reset() {
+            _m_dDelegate = null;
+            _m_dFailDelegate = null;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using Utility;
+
+/// <summary>
+/// Has no members.
+/// </summary>
+public class SphereMono : MonoBehaviour
+{
+
+}
