@@ -52,7 +52,7 @@ namespace GarvaFen
 
             ALUILayerChildNode childNode = _node as ALUILayerChildNode;
             int addOrder = null == childNode ? 0 : childNode.addOrderInLayer;
-            _AALUILayerBasicNode parent = _findParentNode( _node, false );
+            _AALUILayerBasicNode parent = _findParentNode( _node );
             if( null == parent )
             {
                 ALLog.Error( _node.transF.name + " has no parent layer node!" );
@@ -69,14 +69,21 @@ namespace GarvaFen
                 return;
             }
 
-            _IALUILayerDynamicParentNode parent = _findParentNode( _node, true ) as _IALUILayerDynamicParentNode;
-            if( null == parent )
+            _AALUILayerBasicNode parent = _findParentNode( _node );
+            _IALUILayerDynamicParentNode dynamicParent = parent as _IALUILayerDynamicParentNode;
+            if( null != dynamicParent )
             {
-                ALLog.Error( _node.transF.name + " has no dynamic parent layer node!" );
-                _node.setOrderInLayer( _additionLayer );
-                return;
+                dynamicParent.addDynamicChild( _node, _additionLayer );
             }
-            parent.addDynamicChild( _node, _additionLayer );
+            else if( null != parent )
+            {
+                parent.addChildNode( _node, _additionLayer );
+            }
+            else
+            {
+                ALLog.Error( _node.transF.name + " has no parent layer node!" );
+                _node.setOrderInLayer( _additionLayer );
+            }
         }
 
         public void rmvLayerNode( int _instanceId )
@@ -130,13 +137,12 @@ namespace GarvaFen
         }
 
         // 沿transform向上找最近的已注册节点
-        private _AALUILayerBasicNode _findParentNode( _AALUILayerBasicNode _node, bool _isDynamicParent )
+        private _AALUILayerBasicNode _findParentNode( _AALUILayerBasicNode _node )
         {
             _AALUILayerBasicNode parent;
             for( Transform trans = _node.transF.parent; null != trans; trans = trans.parent )
             {
-                if( _m_dicNode.TryGetValue( trans.GetInstanceID( ), out parent )
-                    && ( !_isDynamicParent || parent is _IALUILayerDynamicParentNode ) )
+                if( _m_dicNode.TryGetValue( trans.GetInstanceID( ), out parent ) )
                 {
                     return parent;
                 }
