@@ -6,6 +6,7 @@ namespace UnityEngine
         Material m_Material;
         bool m_Instanced;
         public bool enabled = true;
+        public int sortingOrder;
         public Material sharedMaterial { get => m_Material; set { m_Material = value; m_Instanced = false; } }
         // The first read makes this renderer's own copy, as in Unity.
         public Material material
