@@ -1,0 +1,93 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+// Does the Unity player's part: builds the scene's root objects, then runs frames on stdin commands.
+public static class GameStart
+{
+    static bool s_Initialized;
+
+    public static int Main()
+    {
+        BuildScene();
+        string line;
+        while ((line = Console.ReadLine()) != null)
+            if (!Run(line)) return 0;
+        Run("quit");
+        return 0;
+    }
+
+    // The scene roots that the scripts find or are handed; a fresh scene each call.
+    public static void BuildScene()
+    {
+        EngineLoop.DestroyScene();
+        if (!s_Initialized)
+        {
+            s_Initialized = true;
+            foreach (MethodInfo m in typeof(TaskController).Assembly.GetTypes()
+                .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                .Where(m => m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute))))
+                m.Invoke(null, null);
+        }
+        var pos1 = new GameObject("pos1");
+        pos1.transform.SetParent(new GameObject("MainCameraParent").transform);
+        pos1.transform.localPosition = new Vector3(0f, 12f, -10f);
+        pos1.transform.localRotation = Quaternion.Euler(50f, 0f, 0f);
+        new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+        new GameObject("Canvas_Top", typeof(RectTransform));
+        new GameObject("Canvas_Normal", typeof(RectTransform));
+        new GameObject("MessageMono").AddComponent<MessageMono>();
+        new GameObject("TaskController").AddComponent<TaskController>();
+    }
+
+    // One stdin command (DESIGN.md "The start"); false after quit.
+    public static bool Run(string command)
+    {
+        string[] a = command.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (a.Length == 0) return true;
+        switch (a[0])
+        {
+            case "wait":
+                EngineLoop.RunSeconds(double.Parse(a[1], CultureInfo.InvariantCulture));
+                break;
+            case "click":
+                Input.s_MousePosition = new Vector3(float.Parse(a[1], CultureInfo.InvariantCulture), float.Parse(a[2], CultureInfo.InvariantCulture), 0f);
+                Press(KeyCode.Mouse0);
+                break;
+            case "key":
+                Press(Enum.Parse<KeyCode>(a[1], true));
+                break;
+            case "pause":
+            case "resume":
+                EngineLoop.SendToAll("OnApplicationPause", a[0] == "pause");
+                break;
+            case "screen":
+                foreach (Component c in UnityEngine.Object.AllLive<Component>())
+                    if (c is IScreenText s && c.gameObject.activeInHierarchy)
+                        Console.WriteLine($"{PathOf(c.transform)}: {s.ScreenText?.Replace("\n", "\\n")}");
+                break;
+            case "quit":
+                EngineLoop.SendToAll("OnApplicationQuit", null);
+                EngineLoop.DestroyScene();
+                return false;
+            // The UI part adds tap, drag and type here.
+            default:
+                Debug.LogError("Unknown command: " + command);
+                break;
+        }
+        return true;
+    }
+
+    // Down for one frame, up the next.
+    static void Press(KeyCode key)
+    {
+        Input.s_Down.Add(key);
+        EngineLoop.RunSeconds(0);
+        Input.s_Up.Add(key);
+        EngineLoop.RunSeconds(0);
+    }
+
+    public static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+}
