@@ -22,19 +22,11 @@ namespace UnityEngine.EventSystems
 
     public class EventSystem : UIBehaviour
     {
-        // The active object at a hierarchy path "Root/Child/...", or null (logged).
-        internal static GameObject FindActive(string path)
+        static GameObject FindActive(string path)
         {
-            int cut = path.IndexOf('/');
-            string root = cut < 0 ? path : path.Substring(0, cut);
-            foreach (var go in Object.AllLive<GameObject>())
-            {
-                if (go.transform.parent != null || go.name != root || !go.activeInHierarchy) continue;
-                var t = cut < 0 ? go.transform : go.transform.Find(path.Substring(cut + 1));
-                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-            }
-            Debug.Log("no active object at " + path);
-            return null;
+            var go = GameObject.Find(path);
+            if (go == null) Debug.Log("no active object at " + path);
+            return go;
         }
 
         static T Usable<T>(string path) where T : Selectable
@@ -60,23 +52,10 @@ namespace UnityEngine.EventSystems
             if (go == null) return null;
             var start = new Vector2(Screen.width / 2f, Screen.height / 2f);
             var data = new PointerEventData(null) { pointerId = 0, position = start };
-            foreach (var c in go.GetComponents<Component>())
-            {
-                if (c is IBeginDragHandler b) b.OnBeginDrag(data);
-            }
+            go.GetComponent<IBeginDragHandler>()?.OnBeginDrag(data);
             data.position = new Vector2(start.x + dx, start.y + dy);
-            foreach (var c in go.GetComponents<Component>())
-            {
-                if (c is IDragHandler d) d.OnDrag(data);
-            }
-            return () =>
-            {
-                if (go == null) return;
-                foreach (var c in go.GetComponents<Component>())
-                {
-                    if (c is IEndDragHandler e) e.OnEndDrag(data);
-                }
-            };
+            go.GetComponent<IDragHandler>()?.OnDrag(data);
+            return () => { if (go != null) go.GetComponent<IEndDragHandler>()?.OnEndDrag(data); };
         }
     }
 }
