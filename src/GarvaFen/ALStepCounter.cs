@@ -1,0 +1,7 @@
+namespace GarvaFen
+{
+    // 框架中的步骤计数器即游戏的StepCounter
+    public class ALStepCounter : StepCounter
+    {
+    }
+}
