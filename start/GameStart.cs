@@ -23,6 +23,7 @@ public static class GameStart
     public static void BuildScene()
     {
         EngineLoop.DestroyScene();
+        MainThreadContext.Install();
         if (!s_Initialized)
         {
             s_Initialized = true;
@@ -64,9 +65,7 @@ public static class GameStart
                 EngineLoop.SendToAll("OnApplicationPause", a[0] == "pause");
                 break;
             case "screen":
-                foreach (Component c in UnityEngine.Object.AllLive<Component>())
-                    if (c is IScreenText s && c.gameObject.activeInHierarchy)
-                        Console.WriteLine($"{PathOf(c.transform)}: {s.ScreenText?.Replace("\n", "\\n")}");
+                foreach (Transform root in EngineLoop.s_Roots.ToArray()) PrintScreen(root);
                 break;
             case "quit":
                 EngineLoop.SendToAll("OnApplicationQuit", null);
@@ -87,6 +86,15 @@ public static class GameStart
         EngineLoop.RunSeconds(0);
         Input.s_Up.Add(key);
         EngineLoop.RunSeconds(0);
+    }
+
+    // Each active text in hierarchy order: PATH: TEXT.
+    static void PrintScreen(Transform t)
+    {
+        if (!t.gameObject.activeInHierarchy) return;
+        foreach (Component c in t.gameObject.m_Components.ToArray())
+            if (c is IScreenText s && c.Internal_IsEnabled) Console.WriteLine($"{PathOf(t)}: {s.ScreenText?.Replace("\n", "\\n")}");
+        foreach (Transform c in t) PrintScreen(c);
     }
 
     public static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;

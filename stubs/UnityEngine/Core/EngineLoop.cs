@@ -23,6 +23,9 @@ namespace UnityEngine
         internal static void RunSeconds(double seconds)
         {
             double end = s_Clock.Elapsed.TotalSeconds + seconds;
+            // Time between commands does not count as frame time.
+            if (s_LastFrame >= 0 && end - seconds - s_LastFrame > FrameSeconds) s_LastFrame = end - seconds - FrameSeconds;
+            s_NextFrame = Math.Max(s_NextFrame, end - seconds);
             do
             {
                 double wait = s_NextFrame - s_Clock.Elapsed.TotalSeconds;
