@@ -1,6 +1,5 @@
 // Stands in for UnityEngine.Animator, AnimatorClipInfo and Animation: states of the .controller JSON, timed, with events.
 using System.Collections.Generic;
-using System.Reflection;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -38,15 +37,11 @@ namespace UnityEngine
 
         internal RuntimeAnimatorController runtimeAnimatorController;
 
-        Layer[] m_Layers;
-        State[] m_Current;
-        float[] m_Time;
-        float[] m_Weights;
-        Dictionary<string, bool> m_Bools;
-
-        internal bool GetBool(string name) { return m_Bools != null && m_Bools.TryGetValue(name, out var v) && v; }
-
-        internal float GetLayerWeight(int layer) { return m_Weights != null && layer < m_Weights.Length ? m_Weights[layer] : 0f; }
+        [System.NonSerialized] Layer[] m_Layers;
+        [System.NonSerialized] State[] m_Current;
+        [System.NonSerialized] float[] m_Time;
+        [System.NonSerialized] float[] m_Weights;
+        [System.NonSerialized] Dictionary<string, bool> m_Bools;
 
         internal string CurrentState(int layer) { Bind(); return m_Current != null && layer < m_Current.Length ? m_Current[layer]?.name : null; }
 
@@ -169,16 +164,11 @@ namespace UnityEngine
         void Send(string function)
         {
             bool found = false;
-            foreach (var c in gameObject.GetComponents<MonoBehaviour>())
+            foreach (Component c in m_GameObject.m_Components.ToArray())
             {
-                for (var t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-                {
-                    var m = t.GetMethod(function, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
-                    if (m == null) continue;
-                    m.Invoke(c, null);
-                    found = true;
-                    break;
-                }
+                if (!(c is MonoBehaviour b) || c.m_Destroyed || Lifecycle.Find(b.GetType(), function) == null) continue;
+                Lifecycle.Message(b, function);
+                found = true;
             }
             if (!found) Debug.LogError("AnimationEvent '" + function + "' on '" + name + "' has no receiver!");
         }
@@ -207,7 +197,7 @@ namespace UnityEngine
                 if (s.TryGetProperty("loop", out var loop)) st.loop = loop.GetBoolean();
                 if (s.TryGetProperty("events", out var evs))
                     foreach (var e in evs.EnumerateArray()) st.events.Add(new KeyValuePair<float, string>(e.GetProperty("time").GetSingle(), e.GetProperty("function").GetString()));
-                st.clip = AnimationClip.Internal_Create(st.name, st.length);
+                st.clip = new AnimationClip { m_Name = st.name, m_Length = st.length };
                 layer.states[st.name] = st;
             }
             return layer;

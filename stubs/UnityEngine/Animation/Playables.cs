@@ -28,7 +28,7 @@ namespace UnityEngine.Playables
 
     internal sealed class GraphData
     {
-        static readonly List<GraphData> s_Playing = new List<GraphData>();
+        internal static readonly List<GraphData> s_Playing = new List<GraphData>();
 
         static GraphData() { EngineLoop.AfterUpdate += Tick; }
 

@@ -11,9 +11,9 @@ namespace UnityEngine
 
         static AudioSource() { EngineLoop.AfterUpdate += Tick; }
 
-        bool m_Playing;
-        bool m_Paused;
-        float m_Time;
+        [System.NonSerialized] bool m_Playing;
+        [System.NonSerialized] bool m_Paused;
+        [System.NonSerialized] float m_Time;
 
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
