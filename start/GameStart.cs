@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 // Does the Unity player's part: builds the scene's root objects, then runs frames on stdin commands.
 public static class GameStart
@@ -40,6 +41,8 @@ public static class GameStart
         new GameObject("Canvas_Normal", typeof(RectTransform));
         new GameObject("MessageMono").AddComponent<MessageMono>();
         new GameObject("TaskController").AddComponent<TaskController>();
+        new GameObject("EventSystem").AddComponent<EventSystem>();
+        new GameObject("Joystick", typeof(RectTransform)).AddComponent<Joystick>().transform.SetParent(GameObject.Find("Canvas_Normal").transform);
     }
 
     // One stdin command (DESIGN.md "The start"); false after quit.
@@ -72,13 +75,31 @@ public static class GameStart
                 EngineLoop.SendToAll("OnApplicationQuit", null);
                 EngineLoop.DestroyScene();
                 return false;
-            // The UI part adds tap, drag and type here.
+            case "tap":
+                EventSystem.Tap(Rest(command, 1));
+                EngineLoop.RunSeconds(0);
+                break;
+            case "drag":
+                Action release = EventSystem.BeginDrag(string.Join(" ", a[1..^3]), F(a[^3]), F(a[^2]));
+                EngineLoop.RunSeconds(F(a[^1]));
+                release?.Invoke();
+                EngineLoop.RunSeconds(0);
+                break;
+            case "type":
+                EventSystem.Type(a[1], Rest(command, 2));
+                EngineLoop.RunSeconds(0);
+                break;
             default:
                 Debug.LogError("Unknown command: " + command);
                 break;
         }
         return true;
     }
+
+    static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+    // The command line after its first n words (a path or text may hold spaces).
+    static string Rest(string command, int n) => string.Join(" ", command.Trim().Split(' ', n + 1, StringSplitOptions.RemoveEmptyEntries).Skip(n));
 
     // Down for one frame, up the next.
     static void Press(KeyCode key)

@@ -31,7 +31,7 @@ namespace UnityEngine.EventSystems
 
         static T Usable<T>(string path) where T : Selectable
         {
-            var c = FindActive(path)?.GetComponent<T>();
+            var c = GameObject.Find(path)?.GetComponent<T>();
             if (c != null && c.Usable) return c;
             Debug.Log($"no active, interactable {typeof(T).Name} at {path}");
             return null;
