@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Linq;
 using System.Reflection;
+using RefData;
 using UnityEngine;
 using UnityEngine.Playables;
 using Xunit;
@@ -9,6 +10,9 @@ using Xunit;
 [Collection("Game")]
 public class SoundTests
 {
+    // Ticks the effects as GameEntry.Update does.
+    class SfxTicker : MonoBehaviour { void Update() { SfxMgr.instance.Update(); } }
+
     static object Field(object o, string name) =>
         o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
 
@@ -27,7 +31,8 @@ public class SoundTests
         GameStart.BuildScene();
         AnimationPlayableManager manager = AnimationPlayableManager.instance;
         manager.Initialize();
-        string path = "Build_Res/Buildings/CoinExchange";
+        CLRefDataModule.Init();
+        string path = BuildingTable.BuildingsByKey(40001).Path;
         var building = new GameObject("CoinExchange");
         manager.PlayCurAndNext(building, path + "/Start", path + "/Idle", true);
         var items = (IDictionary)Field(manager, "m_AnimationItems");
@@ -39,12 +44,36 @@ public class SoundTests
         Assert.Equal("Start", DrivingClip(animator));
         Assert.Equal(1, start.UseCount);
 
-        GameStart.Run("wait 0.5");
+        GameStart.Run("wait 0.7");
         Assert.Equal("Idle", DrivingClip(animator));
         Assert.Equal(0, start.UseCount);
 
-        GameStart.Run("wait 1.2");
+        GameStart.Run("wait 1.0");
         Assert.Equal("Idle", DrivingClip(animator));
         Assert.Equal(1, idle.UseCount);
+    }
+
+    [Fact]
+    public void SfxMgrCreatesTheEffectOfAnSfxRowAndRecyclesItAfterItsLifetime()
+    {
+        GameStart.BuildScene();
+        CLRefDataModule.Init();
+        new GameObject("GameEntry").AddComponent<SfxTicker>();
+        SfxMono made = null;
+        SfxMgr.instance.CreateSfx(1, new Vector3(1f, 2f, 3f), Quaternion.identity, s => made = s);
+        Assert.Equal("Hit(Clone)", made.name);
+        Assert.Equal(new Vector3(1f, 2f, 3f), made.transform.position);
+
+        GameStart.Run("wait 0.5");
+        Assert.True(made.gameObject.activeSelf);
+        GameStart.Run("wait 1.0");
+        Assert.False(made.gameObject.activeSelf);
+
+        SfxMono again = null;
+        SfxMgr.instance.CreateSfx(1, Vector3.zero, Quaternion.identity, s => again = s);
+        Assert.Same(made, again);
+        Assert.True(again.gameObject.activeSelf);
+        SfxMgr.instance.CreateSfx(7, Vector3.zero, Quaternion.identity, s => again = null);
+        Assert.NotNull(again);
     }
 }
