@@ -11,7 +11,7 @@ public class SceneController : Singleton<SceneController>
         Singleton<ResEffectMonoMgr>.instance.RecycleAll();
         Singleton<WGUIResCostInfoMgr>.instance.RecycleAll();
 
-        UIManager.Instance.ShowLoadingUI(true);
+        UIManager.Instance.ShowLoadingUI(true, 1, true, true, null);
             
         Singleton<PlanetMgr>.instance.LoadPlanet(planetId, (sphere, playerBornPos, camPos, camRot) =>
         {
