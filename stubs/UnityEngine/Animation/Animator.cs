@@ -91,7 +91,6 @@ namespace UnityEngine
         internal override void Internal_OnEnable()
         {
             base.Internal_OnEnable();
-            m_Layers = null;
             Bind();
             s_Active.Add(this);
         }
@@ -100,6 +99,8 @@ namespace UnityEngine
         {
             base.Internal_OnDisable();
             s_Active.Remove(this);
+            // Re-enabled, it starts again from the default states, as Unity rebinds.
+            m_Layers = null;
         }
 
         void Bind()
