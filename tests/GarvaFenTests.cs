@@ -4,8 +4,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using ALBasicProtocolPack;
+using DG.Tweening;
 using GarvaFen;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // The framework's abstract parts, handed in as a caller would.
@@ -171,6 +173,39 @@ public class GarvaFenTests
         Assert.Equal(new[] { "done", "fail2", "done2" }, log);
     }
 
+    static T Node<T>(string name, Transform parent) where T : Component
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent);
+        go.AddComponent<Canvas>();
+        return go.AddComponent<T>();
+    }
+
+    // Job 24
+    [Fact]
+    public void UILayerNodesTakeSortingOrdersFromTheMgrAndGiveThemBack()
+    {
+        var wnd = Node<ALUILayerCanvasNodeMono>("Wnd", null);
+        wnd.addOrderInLayer = 5;
+        var child = Node<ALUILayerCanvasChildNodeMono>("Child", wnd.transform);
+        child.addOrderInLayer = 3;
+        var wnd2 = Node<ALUILayerCanvasNodeMono>("Wnd2", null);
+        var dyn = Node<ALUILayerCanvasDynamicParentNodeMono>("Dyn", wnd2.transform);
+        var item = Node<ALUILayerCanvasDynamicStaticNodeMono>("Item", dyn.transform);
+        item.additionLayer = 2;
+        Frames(2);
+        Assert.Equal(105, wnd.GetComponent<Canvas>().sortingOrder);
+        Assert.Equal(108, child.GetComponent<Canvas>().sortingOrder);
+        Assert.Equal(200, wnd2.GetComponent<Canvas>().sortingOrder);
+        Assert.Equal(212, item.GetComponent<Canvas>().sortingOrder);
+
+        UnityEngine.Object.Destroy(wnd.gameObject);
+        Frames(1);
+        var wnd3 = Node<ALUILayerCanvasNodeMono>("Wnd3", null);
+        Frames(2);
+        Assert.Equal(100, wnd3.GetComponent<Canvas>().sortingOrder);
+    }
+
     // Job 25
     [Fact]
     public void SceneContainerSwitchesSubScenesAndTheirWindows()
@@ -219,6 +254,45 @@ public class GarvaFenTests
         Assert.True(done);
     }
 
+    // Job 27
+    [Fact]
+    public void GridWindowVersionJudgeAndExchangeWindowWork()
+    {
+        var gridGo = new GameObject("Grid", typeof(RectTransform));
+        var layout = gridGo.AddComponent<GridLayoutGroup>();
+        layout.constraintCount = 2;
+        var template = new GameObject("Item", typeof(RectTransform)).AddComponent<ALTestItemMono>();
+        template.gameObject.SetActive(false);
+        var grid = gridGo.AddComponent<ALTestGridMono>();
+        grid.grid = layout;
+        grid.itemTemplate = template;
+        var items = new List<ALTestItem>();
+        for (int i = 0; i < 3; i++) items.Add(new ALTestItem(grid.addItem()));
+        Frames(2);
+        Assert.Equal(200f, gridGo.GetComponent<RectTransform>().sizeDelta.y);
+        items[0].hideWnd();
+        Assert.False(items[0].getGameObj().activeSelf);
+        items[1].discard();
+        Frames(1);
+        Assert.Equal(2, gridGo.transform.childCount);
+
+        var newer = new GameObject("Newer").AddComponent<ALUGUIVersionJudgeDisableMono>();
+        newer.needMinVersionNum = 6;
+        var older = new GameObject("Older").AddComponent<ALUGUIVersionJudgeDisableMono>();
+        older.needMinServerVersionNum = 3;
+        Frames(1);
+        Assert.False(newer.gameObject.activeSelf);
+        Assert.True(older.gameObject.activeSelf);
+
+        var exchange = new GameObject(GUIMonoExchange.objName);
+        exchange.AddComponent<GUIMonoExchange>();
+        var res = new TestResCore();
+        res.bundles[GUIMonoExchange.assetPath] = new UnityEngine.Object[] { exchange };
+        GameObject wndGo = null;
+        res.loadAsset(GUIMonoExchange.assetPath, (suc, bundle) => wndGo = UnityEngine.Object.Instantiate((GameObject)bundle.load(GUIMonoExchange.objName)), null);
+        Assert.NotNull(wndGo.GetComponent<GUIMonoExchange>());
+    }
+
     // Job 28
     [Fact]
     public void CameraTransMoveArrivesThenHandsOverToStaticPos()
@@ -254,6 +328,18 @@ public class GarvaFenTests
         Assert.False(dealer.dispathProtocol(null, new ALProtocolBuf(new byte[] { 200 })));
     }
 
+    IEnumerator WaitTween(Tween tween, List<string> log)
+    {
+        yield return new DOTweenCYInstruction.WaitForStart(tween);
+        log.Add("started");
+        yield return new DOTweenCYInstruction.WaitForElapsedLoops(tween, 1);
+        log.Add("looped " + tween.CompletedLoops());
+        yield return new DOTweenCYInstruction.WaitForCompletion(tween);
+        log.Add("complete");
+        yield return new DOTweenCYInstruction.WaitForKill(tween);
+        log.Add("killed");
+    }
+
     // Job 30
     [Fact]
     public void SmallPartsAndTweenWaitInstructions()
@@ -266,5 +352,11 @@ public class GarvaFenTests
         ALGlobalControl.instance.mapItemLayerMask = 1 << 9;
         Assert.Equal(1 << 9, ALGlobalControl.instance.mapItemLayerMask);
 
+        var mono = new GameObject("Tweener").AddComponent<TestCoroutineMono>();
+        var log = new List<string>();
+        Tween tween = mono.transform.DOMove(new Vector3(1, 0, 0), 0.1f).SetLoops(2);
+        mono.StartCoroutine(WaitTween(tween, log));
+        EngineLoop.RunSeconds(0.5);
+        Assert.Equal(new[] { "started", "looped 1", "complete", "killed" }, log);
     }
 }

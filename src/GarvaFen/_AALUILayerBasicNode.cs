@@ -7,6 +7,7 @@ namespace GarvaFen
     public abstract class _AALUILayerBasicNode
     {
         private _IALUILayerBasicNodeObj _m_oNodeObj;
+        private int _m_iInstanceId;
         private int _m_iOrderInLayer;
         private int _m_iAdditionLayer;
         private _AALUILayerBasicNode _m_nParentNode;
@@ -15,6 +16,8 @@ namespace GarvaFen
         protected _AALUILayerBasicNode( _IALUILayerBasicNodeObj _nodeObj )
         {
             _m_oNodeObj = _nodeObj;
+            // 记录下来：节点对象的组件可能先于节点被销毁
+            _m_iInstanceId = null == transF ? 0 : transF.GetInstanceID( );
         }
 
         public _IALUILayerBasicNodeObj nodeObj
@@ -32,7 +35,7 @@ namespace GarvaFen
         // 与Mono的goInstanceId一致：节点对象transform的id
         public int instanceId
         {
-            get { return null == transF ? 0 : transF.GetInstanceID( ); }
+            get { return _m_iInstanceId; }
         }
 
         public void setOrderInLayer( int _order )
