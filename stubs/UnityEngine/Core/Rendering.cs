@@ -42,15 +42,12 @@ namespace UnityEngine
         public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
 
+        static readonly System.Collections.Generic.List<Camera> s_Enabled = new System.Collections.Generic.List<Camera>();
+        internal override void Internal_OnEnable() => s_Enabled.Add(this);
+        internal override void Internal_OnDisable() => s_Enabled.Remove(this);
+
         // The enabled camera tagged MainCamera.
-        public static Camera main
-        {
-            get
-            {
-                foreach (Camera c in AllLive<Camera>()) if (c.m_EnabledState && c.CompareTag("MainCamera")) return c;
-                return null;
-            }
-        }
+        public static Camera main => s_Enabled.Find(c => c.CompareTag("MainCamera"));
 
         float TanHalf => (float)System.Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f);
         static float Aspect => (float)Screen.width / Screen.height;
