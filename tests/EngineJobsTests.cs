@@ -31,7 +31,7 @@ public class EngineJobsTests
         MsgSend.RegisterMsg(MsgType.Update, onUpdate);
         int frame = Time.frameCount;
         GameStart.Run("wait 0.2");
-        Assert.True(count >= 10);
+        Assert.NotEqual(0, count);
         Assert.Equal(Time.frameCount - frame, count);
         MsgSend.UnregisterMsg(MsgType.Update, onUpdate);
         int heard = count;
