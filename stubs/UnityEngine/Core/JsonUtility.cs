@@ -43,7 +43,7 @@ namespace UnityEngine
                 if (t == typeof(float) || t == typeof(double)) return Convert.ChangeType(v.GetDouble(), t);
                 return v.TryGetInt64(out long l) ? Convert.ChangeType(l, t) : Convert.ChangeType(Math.Round(v.GetDouble()), t);
             }
-            if (typeof(Object).IsAssignableFrom(t))
+            if (typeof(Object).IsAssignableFrom(t) && !(v.ValueKind == JsonValueKind.Object && typeof(ScriptableObject).IsAssignableFrom(t)))
                 return v.ValueKind == JsonValueKind.String && refs != null ? refs(v.GetString(), t) : null;
             if (typeof(IPrefabReadable).IsAssignableFrom(t))
             {
