@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+
+namespace Utility
+{
+    /// <summary>
+    /// Analytics events of the economy, sent through EReportManager.
+    /// </summary>
+    public static class Report
+    {
+        public static void ResourceChange(int id, int num, string reason)
+        {
+            EReportManager.EReport("resource_change", new Dictionary<string, object>
+            {
+                { "item_id", id },
+                { "num", num },
+                { "reason", reason },
+            });
+        }
+
+        public static void ShopBuy(string shop, int resultId, int needId, int num)
+        {
+            EReportManager.EReport("shop_buy", new Dictionary<string, object>
+            {
+                { "shop", shop },
+                { "result_id", resultId },
+                { "need_id", needId },
+                { "cost_num", num },
+            });
+        }
+    }
+}

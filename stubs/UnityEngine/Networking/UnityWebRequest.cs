@@ -1,0 +1,66 @@
+// Stands in for UnityEngine.Networking (UnityWebRequest, DownloadHandler): real requests through HttpClient.
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine.Networking
+{
+    public class DownloadHandler
+    {
+        public string text { get; internal set; }
+    }
+
+    public class UnityWebRequestAsyncOperation : AsyncOperation { }
+
+    public class UnityWebRequest : IDisposable
+    {
+        private static readonly HttpClient client = new HttpClient();
+
+        private string url, method;
+        private HttpContent content;
+
+        public DownloadHandler downloadHandler { get; set; } = new DownloadHandler();
+        public string error { get; private set; }
+        public bool isNetworkError { get; private set; }
+        public bool isHttpError { get; private set; }
+
+        /// <summary>Sends the fields url-encoded, as Unity does for a string dictionary.</summary>
+        public static UnityWebRequest Post(string uri, Dictionary<string, string> formFields)
+        {
+            return new UnityWebRequest { url = uri, method = "POST", content = new FormUrlEncodedContent(formFields) };
+        }
+
+        /// <summary>The request runs off the main thread; the operation is done once the answer or the error is in.</summary>
+        public UnityWebRequestAsyncOperation SendWebRequest()
+        {
+            UnityWebRequestAsyncOperation operation = new UnityWebRequestAsyncOperation();
+            Task.Run(async () =>
+            {
+                try
+                {
+                    using HttpRequestMessage message = new HttpRequestMessage(new HttpMethod(method), url) { Content = content };
+                    using HttpResponseMessage response = await client.SendAsync(message);
+                    if (downloadHandler != null) downloadHandler.text = await response.Content.ReadAsStringAsync();
+                    if (!response.IsSuccessStatusCode)
+                    {
+                        isHttpError = true;
+                        error = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
+                    }
+                }
+                catch (Exception e)
+                {
+                    isNetworkError = true;
+                    error = e.Message;
+                }
+                operation.isDone = true;
+            });
+            return operation;
+        }
+
+        public void Dispose()
+        {
+            content?.Dispose();
+        }
+    }
+}
