@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
-using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
@@ -31,31 +30,33 @@ namespace UnityEngine.Networking
             return new UnityWebRequest { url = uri, method = "POST", content = new FormUrlEncodedContent(formFields) };
         }
 
-        /// <summary>The request runs off the main thread; the operation is done once the answer or the error is in.</summary>
+        /// <summary>The operation is done once the answer or the error is in; awaits resume on the main thread's context.</summary>
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
             UnityWebRequestAsyncOperation operation = new UnityWebRequestAsyncOperation();
-            Task.Run(async () =>
-            {
-                try
-                {
-                    using HttpRequestMessage message = new HttpRequestMessage(new HttpMethod(method), url) { Content = content };
-                    using HttpResponseMessage response = await client.SendAsync(message);
-                    if (downloadHandler != null) downloadHandler.text = await response.Content.ReadAsStringAsync();
-                    if (!response.IsSuccessStatusCode)
-                    {
-                        isHttpError = true;
-                        error = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
-                    }
-                }
-                catch (Exception e)
-                {
-                    isNetworkError = true;
-                    error = e.Message;
-                }
-                operation.isDone = true;
-            });
+            Send(operation);
             return operation;
+        }
+
+        private async void Send(UnityWebRequestAsyncOperation operation)
+        {
+            try
+            {
+                using HttpRequestMessage message = new HttpRequestMessage(new HttpMethod(method), url) { Content = content };
+                using HttpResponseMessage response = await client.SendAsync(message);
+                if (downloadHandler != null) downloadHandler.text = await response.Content.ReadAsStringAsync();
+                if (!response.IsSuccessStatusCode)
+                {
+                    isHttpError = true;
+                    error = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
+                }
+            }
+            catch (Exception e)
+            {
+                isNetworkError = true;
+                error = e.Message;
+            }
+            operation.Complete();
         }
 
         public void Dispose()

@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Jobs 19 and 20: the anti-addiction panel, the SDK stand-in behind ads, reporting and init.
+[Collection("Game")]
+public class SdkTests
+{
+    // Runs the action with stdout captured (Debug.Log writes there) and a fresh PlayerPrefs folder.
+    static StringWriter s_Log;
+
+    static string Logged(Action action)
+    {
+        TextWriter stdout = Console.Out;
+        s_Log = new StringWriter();
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
+        Console.SetOut(s_Log);
+        try { action(); }
+        finally { Console.SetOut(stdout); Environment.SetEnvironmentVariable("GAME_DATA_PATH", null); }
+        return s_Log.ToString();
+    }
+
+    static GameObject Panel(string path) => GameObject.Find("Canvas_Top").transform.Find("antiaddiction/" + path).gameObject;
+
+    static bool Active(string path) => Panel(path).activeInHierarchy;
+
+    static void Tap(string path) => Panel(path).GetComponent<Button>().onClick.Invoke();
+
+    [Fact]
+    public void ConsentTickIsRequiredBeforeLoginOpensTheRealNameForm()
+    {
+        Logged(() =>
+        {
+            GameStart.BuildScene();
+            _ = antiaddiction.instance.ShowPanel();
+            GameStart.Run("wait 1.5");
+            Assert.True(Active("Down"));
+            Tap("Down/queding");
+            Assert.Equal("请同意勾选协议", Panel("backCode").GetComponent<Text>().text);
+            Assert.True(Active("Down"));
+            Assert.False(PlayerPrefs.HasKey("SMRZ"));
+            Tap("Down/tongyi");
+            Assert.True(Active("Down/Gou"));
+            Tap("Down/queding");
+            Assert.False(Active("Down"));
+            Assert.True(Active("Top"));
+            Assert.Equal(9, PlayerPrefs.GetInt("SMRZ", 0));
+        });
+    }
+
+    [Fact]
+    public void RealNameFormWithAnEmptyFieldEndsInTheRequestErrorOfTheUnreachableServer()
+    {
+        string log = Logged(() =>
+        {
+            PlayerPrefs.SetInt("SMRZ", 9);
+            GameStart.BuildScene();
+            _ = antiaddiction.instance.ShowPanel();
+            GameStart.Run("wait 1.5");
+            Assert.True(Active("Top"));
+            Panel("Top/txtInputCode").GetComponent<InputField>().text = "123456789012345678";
+            Tap("Top/queding");
+            for (int i = 0; i < 50 && !s_Log.ToString().Contains("ERROR Error: "); i++) GameStart.Run("wait 0.1");
+            Assert.True(Active("Top"));
+            Assert.False(Active("backCode"));
+        });
+        Assert.Contains("ERROR Error: ", log);
+    }
+}
