@@ -26,7 +26,7 @@ public class SdkTests
 
     static bool Active(string path) => Panel(path).activeInHierarchy;
 
-    static void Tap(string path) => Panel(path).GetComponent<Button>().onClick.Invoke();
+    static void Tap(string path) => GameStart.Run("tap Canvas_Top/antiaddiction/" + path);
 
     [Fact]
     public void ConsentTickIsRequiredBeforeLoginOpensTheRealNameForm()
@@ -60,7 +60,7 @@ public class SdkTests
             _ = antiaddiction.instance.ShowPanel();
             GameStart.Run("wait 1.5");
             Assert.True(Active("Top"));
-            Panel("Top/txtInputCode").GetComponent<InputField>().text = "123456789012345678";
+            GameStart.Run("type Canvas_Top/antiaddiction/Top/txtInputCode 123456789012345678");
             Tap("Top/queding");
             for (int i = 0; i < 50 && !s_Log.ToString().Contains("ERROR Error: "); i++) GameStart.Run("wait 0.1");
             Assert.True(Active("Top"));
