@@ -43,7 +43,11 @@ public static class GameStart
         new GameObject("MessageMono").AddComponent<MessageMono>();
         new GameObject("TaskController").AddComponent<TaskController>();
         new GameObject("EventSystem").AddComponent<EventSystem>();
-        new GameObject("Joystick", typeof(RectTransform)).AddComponent<Joystick>().transform.SetParent(GameObject.Find("Canvas_Normal").transform);
+        var joystick = new GameObject("Joystick", typeof(RectTransform)).AddComponent<Joystick>();
+        joystick.transform.SetParent(GameObject.Find("Canvas_Normal").transform);
+        new GameObject("UIManager").AddComponent<UIManager>();
+        new GameObject("GameInit").AddComponent<FenvaDex.Union.GameInit>();
+        new GameObject("GameEntry").AddComponent<GameEntry>().joystick = joystick;
         UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Build_Res/UI/2DUI/antiaddiction"), GameObject.Find("Canvas_Top").transform).name = "antiaddiction";
     }
 

@@ -29,9 +29,8 @@ public class SoundTests
     public void BuildingPlaysStartThenLoopsIdleAndStartCompletesAfterItsLength()
     {
         GameStart.BuildScene();
+        GameStart.Run("wait 0");
         AnimationPlayableManager manager = AnimationPlayableManager.instance;
-        manager.Initialize();
-        CLRefDataModule.Init();
         string path = BuildingTable.BuildingsByKey(40001).Path;
         var building = new GameObject("CoinExchange");
         manager.PlayCurAndNext(building, path + "/Start", path + "/Idle", true);
