@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -67,5 +68,23 @@ public class SdkTests
             Assert.False(Active("backCode"));
         });
         Assert.Contains("ERROR Error: ", log);
+    }
+
+    [Fact]
+    public void GameReportsAreWrittenByTheAppLogWithTheirJson()
+    {
+        string log = Logged(() =>
+        {
+            PlayerDataManager.instance.Initialize();
+            PlayerDataManager.instance.PlayerData.resData.AddResCount(1001, 7);
+            EReportManager.EReport("level_land", new Dictionary<string, object> { { "level_id", 101 }, { "rounds", 3 } });
+            Utility.Report.ShopBuy("金币兑换建筑", 1, 2, 30);
+            Utility.Report.ReportMedicaments();
+        });
+        Assert.Contains("AppLog event level_land {\"level_id\":101,\"rounds\":3}", log);
+        Assert.Contains("AppLog event shop_buy {\"shop\":", log);
+        Assert.Contains("\"result_id\":1,\"need_id\":2,\"cost_num\":30}", log);
+        Assert.Contains("AppLog event medicaments {\"gold\":", log);
+        Assert.Contains("\"1001\":7}", log);
     }
 }

@@ -27,5 +27,19 @@ namespace Utility
                 { "cost_num", num },
             });
         }
+
+        /// <summary>
+        /// The player's gold and every resource count, keyed by item id.
+        /// </summary>
+        public static void ReportMedicaments()
+        {
+            PlayerData data = PlayerDataManager.instance.PlayerData;
+            Dictionary<string, object> property = new Dictionary<string, object> { { "gold", data.Base.gold } };
+            foreach (int id in data.resData.GetMedicamentIds())
+            {
+                property.Add(id.ToString(), data.resData.GetResCount(id));
+            }
+            EReportManager.EReport("medicaments", property);
+        }
     }
 }
