@@ -38,6 +38,18 @@ public class TestSubScene : _AALBasicSubContainerScene
     protected override void _doQuitScene() => log.Add("quit " + m_Name);
 }
 
+public class TestDiscardScene : TestSubScene
+{
+    public TestDiscardScene(int _id, List<string> _log) : base(_id, "D", _log) { }
+    public override bool needDiscardOnSwitch => true;
+}
+
+public class CountTask : _IALBaseMonoTask
+{
+    public int count;
+    public void deal() => Interlocked.Increment(ref count);
+}
+
 public class TestAddScene : _AALBasicAddContainerScene
 {
     public List<string> log;
@@ -231,6 +243,45 @@ public class GarvaFenTests
             "switch 3", "hide A", "hide W", "enter add", "show add", "load I", "switched 3", "show I", "I done",
             "switch 2", "hide I", "hide add", "show A", "A again", "switched 2",
             "quit A", "discard I", "quit add", "discard W", "quit container" }, log);
+    }
+
+    [Fact]
+    public void DiscardOnSwitchSceneIsQuitAtTheNextSwitchAndEnteredAfresh()
+    {
+        var log = new List<string>();
+        var container = new TestContainer(log);
+        var a = new TestSubScene(2, "A", log);
+        var d = new TestDiscardScene(4, log);
+        container.showMainScene(d, null);
+        Frames(1);
+        container.showMainScene(a, null);
+        Frames(1);
+        container.showMainScene(d, () => log.Add("D again"));
+        Frames(1);
+        Assert.Equal(new[] {
+            "switch 4", "enter D", "show D", "switched 4",
+            "switch 2", "hide D", "quit D", "enter A", "show A", "switched 2",
+            "switch 4", "hide A", "enter D", "show D", "D again", "switched 4" }, log);
+    }
+
+    [Fact]
+    public void TasksQueuedFromManyThreadsAllRunAndAFailingTaskStopsNoOther()
+    {
+        var task = new CountTask();
+        var threads = new List<Thread>();
+        for (int i = 0; i < 4; i++)
+        {
+            var th = new Thread(() => { for (int j = 0; j < 250; j++) ALMonoTaskMgr.instance.addMonoTask(task); });
+            threads.Add(th);
+            th.Start();
+        }
+        threads.ForEach(th => th.Join());
+        var log = new List<string>();
+        ALCommonStepActionMonoTask.addMonoTask(() => throw new Exception("bad"), () => log.Add("done"), () => log.Add("fail"), true);
+        ALCommonStepActionMonoTask.addMonoTask(() => log.Add("next"), null, null, false);
+        EngineLoop.Frame();
+        Assert.Equal(1000, task.count);
+        Assert.Equal(new[] { "fail", "done", "next" }, log);
     }
 
     // Job 26
