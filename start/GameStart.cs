@@ -44,6 +44,7 @@ public static class GameStart
         new GameObject("TaskController").AddComponent<TaskController>();
         new GameObject("EventSystem").AddComponent<EventSystem>();
         new GameObject("Joystick", typeof(RectTransform)).AddComponent<Joystick>().transform.SetParent(GameObject.Find("Canvas_Normal").transform);
+        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Build_Res/UI/2DUI/antiaddiction"), GameObject.Find("Canvas_Top").transform).name = "antiaddiction";
     }
 
     // One stdin command (DESIGN.md "The start"); false after quit.
