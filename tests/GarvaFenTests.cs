@@ -96,7 +96,7 @@ public class TestResCore : _AALResourceCore
 {
     public Dictionary<string, UnityEngine.Object[]> bundles = new Dictionary<string, UnityEngine.Object[]>();
     protected override ALAssetBundleObj _loadAssetBundle(string _assetPath) =>
-        bundles.TryGetValue(_assetPath, out var assets) ? new ALAssetBundleObj(_assetPath, assets) : null;
+        bundles.TryGetValue(_assetPath, out var assets) ? new ALAssetBundleObj(assets) : null;
 }
 
 public class TestRefCore : _ATALBasicRefSetCore<TestRef>

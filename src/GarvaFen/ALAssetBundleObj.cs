@@ -5,18 +5,11 @@ namespace GarvaFen
     // 加载完成的资源包，按名字取出其中的对象
     public class ALAssetBundleObj
     {
-        private string _m_sAssetPath;
         private Object[] _m_arrAssets;
 
-        public ALAssetBundleObj( string _assetPath, Object[] _assets )
+        public ALAssetBundleObj( Object[] _assets )
         {
-            _m_sAssetPath = _assetPath;
             _m_arrAssets = _assets;
-        }
-
-        public string assetPath
-        {
-            get { return _m_sAssetPath; }
         }
 
         public Object load( string _objName )

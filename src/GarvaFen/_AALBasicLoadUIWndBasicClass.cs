@@ -11,15 +11,6 @@ namespace GarvaFen
         private bool _m_bIsShow;
         private List<Action> _m_lLoadDoneDelegateList = new List<Action>( );
 
-        public bool isLoaded
-        {
-            get { return _m_bIsLoaded; }
-        }
-        public bool isShow
-        {
-            get { return _m_bIsShow; }
-        }
-
         // 加载窗口，重复调用无效
         public void load( )
         {

@@ -17,11 +17,6 @@ namespace GarvaFen
             get { return false; }
         }
 
-        public bool isShow
-        {
-            get { return _m_bIsShow; }
-        }
-
         // 显示场景，已显示时也会调用回调
         public void showScene( Action _delegate )
         {

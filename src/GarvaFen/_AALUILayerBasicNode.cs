@@ -20,14 +20,6 @@ namespace GarvaFen
             _m_iInstanceId = null == transF ? 0 : transF.GetInstanceID( );
         }
 
-        public _IALUILayerBasicNodeObj nodeObj
-        {
-            get { return _m_oNodeObj; }
-        }
-        public int orderInLayer
-        {
-            get { return _m_iOrderInLayer; }
-        }
         public Transform transF
         {
             get { return null == _m_oNodeObj ? null : _m_oNodeObj.transF; }

@@ -13,11 +13,6 @@ namespace GarvaFen
             _m_wWnd = _wnd;
         }
 
-        public T wnd
-        {
-            get { return _m_wWnd; }
-        }
-
         public GameObject getGameObj( )
         {
             return null == _m_wWnd ? null : _m_wWnd.gameObject;
