@@ -10,9 +10,6 @@ using Xunit;
 [Collection("Game")]
 public class SoundTests
 {
-    // Ticks the effects as GameEntry.Update does.
-    class SfxTicker : MonoBehaviour { void Update() { SfxMgr.instance.Update(); } }
-
     static object Field(object o, string name) =>
         o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
 
@@ -56,8 +53,7 @@ public class SoundTests
     public void SfxMgrCreatesTheEffectOfAnSfxRowAndRecyclesItAfterItsLifetime()
     {
         GameStart.BuildScene();
-        CLRefDataModule.Init();
-        new GameObject("GameEntry").AddComponent<SfxTicker>();
+        GameStart.Run("wait 0");
         SfxMono made = null;
         SfxMgr.instance.CreateSfx(1, new Vector3(1f, 2f, 3f), Quaternion.identity, s => made = s);
         Assert.Equal("Hit(Clone)", made.name);

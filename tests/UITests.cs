@@ -8,7 +8,7 @@ public class UITests
     static T Label<T>(string name) where T : Component
     {
         GameStart.BuildScene();
-        WorldUIManager.instance.Initialize();
+        GameStart.Run("wait 0");
         return Object.Instantiate(Resources.Load<GameObject>("Build_Res/UI/3DUI/Building/" + name)).GetComponent<T>();
     }
 
