@@ -337,11 +337,13 @@ public class GarvaFenTests
 
         var exchange = new GameObject(GUIMonoExchange.objName);
         exchange.AddComponent<GUIMonoExchange>();
+        exchange.AddComponent<ALBasicSubPrefabMono>().showAniTime = 0.5f;
         var res = new TestResCore();
         res.bundles[GUIMonoExchange.assetPath] = new UnityEngine.Object[] { exchange };
         GameObject wndGo = null;
         res.loadAsset(GUIMonoExchange.assetPath, (suc, bundle) => wndGo = UnityEngine.Object.Instantiate((GameObject)bundle.load(GUIMonoExchange.objName)), null);
         Assert.NotNull(wndGo.GetComponent<GUIMonoExchange>());
+        Assert.Equal(0.5f, wndGo.GetComponent<ALBasicSubPrefabMono>().showAniTime);
     }
 
     // Job 28
