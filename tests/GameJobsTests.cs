@@ -1,0 +1,90 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Jobs 3-21 of JOBS.md, each run from the start's scene with its stdin commands.
+[Collection("Game")]
+public class GameJobsTests : IDisposable
+{
+    readonly string m_Dir = Path.Combine(Path.GetTempPath(), "jobs-" + Guid.NewGuid().ToString("N"));
+    readonly string m_OldDir = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
+
+    public GameJobsTests()
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", m_Dir);
+        GameStart.BuildScene();
+        GameStart.Run("wait 2");
+        GameStart.Run("tap Canvas_Normal/StartTap(Clone)/Tap");
+    }
+
+    public void Dispose()
+    {
+        GameStart.Run("quit");
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", m_OldDir);
+        Directory.Delete(m_Dir, true);
+    }
+
+    static Transform Player => Global.gameManager.MainPLayer.OwnerModel.transform;
+    static PlayerResData Res => PlayerDataManager.instance.PlayerData.resData;
+
+    [Fact]
+    public void Job3DragWalksOverTheTilesThenSwimsOnTheSeaWithTheCameraFollowing()
+    {
+        Transform cam = GameObject.Find("MainCameraParent").transform;
+        Vector3 camStart = cam.position;
+        GameStart.Run("drag Canvas_Normal/Joystick 0 -100 0.3");
+        Assert.True(Player.position.z < -0.8f);
+        Assert.InRange(Player.position.magnitude, 10f, 10.2f);
+        Assert.Equal(0f, Global.gameManager.MainPLayer.SwimmingTime);
+        Assert.True(cam.position.z < camStart.z - 0.8f);
+
+        GameStart.Run("drag Canvas_Normal/Joystick 0 -100 0.5");
+        Assert.True(Global.gameManager.MainPLayer.SwimmingTime > 0f);
+        Assert.InRange(Player.position.magnitude, 9.85f, 9.95f);
+    }
+
+    [Fact]
+    public void Job4TheAxeHarvestsTheTreeIntoTheHudUntilItIsDepletedAndItRegrowsAfterItsCd()
+    {
+        Collider tree = PlanetMgr.instance.GetTile(2).transform.GetChild(0).GetChild(0).GetComponent<Collider>();
+        GameStart.Run("drag Canvas_Normal/Joystick 0 100 2");
+        GameStart.Run("wait 4");
+        Assert.Equal(30, Res.GetResCount(101));
+        Assert.Equal("30", GameObject.Find("Canvas_Normal/UIMain(Clone)/TopLeft/PackageList/Item(Clone)/Parent/Num").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.False(tree.enabled);
+        GameStart.Run("wait 4");
+        Assert.True(tree.enabled);
+    }
+
+    [Fact]
+    public void Job5TheMonsterChasesThePlayerWhoKillsItForItsDropsAndItRespawns()
+    {
+        GameObject monster = PlanetMgr.instance.GetTile(4).transform.GetChild(0).gameObject;
+        Vector3 spawn = monster.transform.position;
+        GameStart.Run("drag Canvas_Normal/Joystick -100 0 0.55");
+        GameStart.Run("wait 1.5");
+        Assert.True(Vector3.Distance(spawn, monster.transform.position) > 0.3f);
+        Assert.False(monster.activeSelf);
+        Assert.Equal(3, Res.GetResCount(105));
+        GameStart.Run("wait 3");
+        Assert.True(monster.activeSelf);
+    }
+
+    [Fact]
+    public void Job6StandingInTheUnlockBoxPaysItsCostStepByStepThenUnlocksTheTile()
+    {
+        Res.AddResCount(101, 25);
+        GameStart.Run("drag Canvas_Normal/Joystick 0 -100 0.35");
+        GameStart.Run("wait 1");
+        int paid = PlanetDataMgr.instance.GetCostNum(501, 101);
+        Assert.InRange(paid, 5, 20);
+        Assert.Equal(25 - paid, Res.GetResCount(101));
+        Assert.False(PlanetMgr.instance.GetTile(5).gameObject.activeSelf);
+        GameStart.Run("wait 2");
+        Assert.Equal(25, PlanetDataMgr.instance.GetCostNum(501, 101));
+        Assert.True(PlanetMgr.instance.GetTile(5).gameObject.activeSelf);
+        Assert.Contains(5, PlayerDataManager.instance.PlayerData.planetMap.planetMap[101].unlockTiles);
+        Assert.Null(PlanetMgr.instance.GetTile(1).GetComponentInChildren<UnlockBoxMono>());
+    }
+}
