@@ -45,7 +45,8 @@ public static class GameStart
         new GameObject("EventSystem").AddComponent<EventSystem>();
         var joystick = new GameObject("Joystick", typeof(RectTransform)).AddComponent<Joystick>();
         joystick.transform.SetParent(GameObject.Find("Canvas_Normal").transform);
-        new GameObject("UIManager").AddComponent<UIManager>();
+        var ui = new GameObject("UIManager").AddComponent<UIManager>();
+        (ui.UICamera = new GameObject("UICamera").AddComponent<Camera>()).transform.SetParent(ui.transform);
         new GameObject("GameInit").AddComponent<FenvaDex.Union.GameInit>();
         new GameObject("GameEntry").AddComponent<GameEntry>().joystick = joystick;
         UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Build_Res/UI/2DUI/antiaddiction"), GameObject.Find("Canvas_Top").transform).name = "antiaddiction";
