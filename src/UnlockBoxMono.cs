@@ -76,8 +76,8 @@ public class UnlockBoxMono : MonoBehaviour
                 var correctNum = costInfo.resNum / 25;
                 correctNum = Mathf.Max(correctNum, 1);
                 var curNum     = Singleton<PlanetDataMgr>.instance.GetCostNum(gameInstanceId, costInfo.resId);
-                // Paid counts as exactly equal, so a last chunk that goes past resNum never counts
-                // as paid.
+                // The last chunk is cut to what is still owed, so the paid sum reaches resNum.
+                correctNum = Mathf.Min(correctNum, costInfo.resNum - curNum);
                 var sfu        = curNum == costInfo.resNum;
                 if (!sfu)
                 {
