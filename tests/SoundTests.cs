@@ -1,4 +1,6 @@
+using System;
 using System.Collections;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using RefData;
@@ -8,8 +10,20 @@ using Xunit;
 
 // Job 17: sound and music, effects, building animations through Playables.
 [Collection("Game")]
-public class SoundTests
+public class SoundTests : IDisposable
 {
+    readonly string m_Dir = Path.Combine(Path.GetTempPath(), "sound-" + Guid.NewGuid().ToString("N"));
+    readonly string m_OldDir = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
+
+    public SoundTests() { Environment.SetEnvironmentVariable("GAME_DATA_PATH", m_Dir); }
+
+    public void Dispose()
+    {
+        GameStart.Run("quit");
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", m_OldDir);
+        if (Directory.Exists(m_Dir)) Directory.Delete(m_Dir, true);
+    }
+
     static object Field(object o, string name) =>
         o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
 
@@ -52,6 +66,8 @@ public class SoundTests
     [Fact]
     public void SfxMgrCreatesTheEffectOfAnSfxRowAndRecyclesItAfterItsLifetime()
     {
+        // A fresh SfxMgr, as at a program start: pools from an earlier scene hold destroyed effects.
+        typeof(Singleton<SfxMgr>).GetField("_g_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         GameStart.BuildScene();
         GameStart.Run("wait 0");
         SfxMono made = null;
@@ -70,5 +86,61 @@ public class SoundTests
         Assert.True(again.gameObject.activeSelf);
         SfxMgr.instance.CreateSfx(7, Vector3.zero, Quaternion.identity, s => again = null);
         Assert.NotNull(again);
+    }
+
+    // A booted scene on a fresh save; GameEntry has started the loop sound 61.
+    static Transform Boot()
+    {
+        GameStart.BuildScene();
+        GameStart.Run("wait 0.5");
+        return GameObject.Find("Audio Root").transform;
+    }
+
+    static AudioSource Source(Transform root, int id) => root.GetChild(id).GetComponent<AudioSource>();
+
+    [Fact]
+    public void PlaySoundOfAMusicIdPlaysItsRouteOnAPooledSourceFreedAfterTheClipsLengthWhileTheLoopPlaysOn()
+    {
+        Transform root = Boot();
+        AudioSource loop = root.GetComponentsInChildren<AudioSource>().Single(s => s.isPlaying);
+        Assert.Equal(("Sound_61", true), (loop.clip.name, loop.loop));
+        int id = SoundManager.instance.PlaySound(97);
+        int sources = root.childCount;
+        AudioSource src = Source(root, id);
+        Assert.Equal(("Sound_97", true), (src.clip.name, src.isPlaying));
+        GameStart.Run("wait 0.3");
+        Assert.True(src.isPlaying);
+        GameStart.Run("wait 0.6");
+        Assert.False(src.isPlaying);
+        Assert.Null(src.clip);
+        Assert.True(loop.isPlaying);
+
+        Assert.Equal(id, SoundManager.instance.PlaySound(97));
+        Assert.Equal(0, SoundManager.instance.PlaySound(9999));
+        Assert.Equal(sources, root.childCount);
+        Assert.Equal(("Sound_97", "Sound_61"), (src.clip.name, loop.clip.name));
+    }
+
+    [Fact]
+    public void MuteMusicMutesLoopingSourcesAndMuteSoundTheOthersNowAndLater()
+    {
+        Transform root = Boot();
+        AudioSource loop = root.GetComponentsInChildren<AudioSource>().Single(s => s.isPlaying);
+        AudioSource first = Source(root, SoundManager.instance.PlaySound(97));
+
+        SoundManager.instance.MuteMusic(true);
+        Assert.Equal((true, false), (loop.mute, first.mute));
+        SoundManager.instance.MuteSound(true);
+        AudioSource second = Source(root, SoundManager.instance.PlaySound(97));
+        Assert.NotSame(first, second);
+        Assert.Equal((true, true), (first.mute, second.mute));
+
+        SoundManager.instance.MuteMusic(false);
+        PlaySoundParams music = SoundManager.instance.AllocateParams();
+        music.Loop = true;
+        AudioSource again = Source(root, SoundManager.instance.PlaySound(61, music));
+        Assert.Equal((false, false, true), (loop.mute, again.mute, second.mute));
+        SoundManager.instance.MuteSound(false);
+        Assert.False(second.mute);
     }
 }
