@@ -19,7 +19,7 @@ namespace UnityEngine.UI
         public TextGenerationSettings GetGenerationSettings(Vector2 extents) =>
             new TextGenerationSettings { generationExtents = extents, fontSize = fontSize, font = font };
 
-        string IScreenText.ScreenText => color.a <= 0 ? m_Text + " (faded out)" : m_Text;
+        string IScreenText.ScreenText => color.a <= 0 && m_Text != "" ? m_Text + " (faded out)" : m_Text;
     }
 
     public class Image : Graphic
