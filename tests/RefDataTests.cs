@@ -26,7 +26,7 @@ public class RefDataTests
         Assert.Equal("Build_Res/Planets/Planet_101", MapTable.MapsByKey(101).Asset);
         SceneItem ore = SceneItemTable.SceneItemsByKey(20001);
         Assert.Equal((EnumplantType.ore, 103, 3001, 7, 13), (ore.PlantType, ore.ItemID, ore.ToolLevel, ore.HittedAudiosLength, ore.HittedAudios(6)));
-        Assert.Equal(1.5f, MonsterTable.MonstersByKey(1).AtkRange);
+        Assert.Equal(3f, MonsterTable.MonstersByKey(1).AtkRange);
         Assert.Equal(2, EquipmentTable.EquipmentsByKey(3002).ToolLevel);
     }
 
