@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using FenvaDex.Union;
+using LGSDKAd;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -23,6 +25,14 @@ public class SdkTests
         return s_Log.ToString();
     }
 
+    // Runs frames until the condition holds, for at most 5 s.
+    static void WaitFor(Func<bool> done)
+    {
+        for (int i = 0; i < 50 && !done(); i++) GameStart.Run("wait 0.1");
+    }
+
+    static bool Logs(string text) => s_Log.ToString().Contains(text);
+
     static GameObject Panel(string path) => GameObject.Find("Canvas_Top").transform.Find("antiaddiction/" + path).gameObject;
 
     static bool Active(string path) => Panel(path).activeInHierarchy;
@@ -35,8 +45,7 @@ public class SdkTests
         Logged(() =>
         {
             GameStart.BuildScene();
-            _ = antiaddiction.instance.ShowPanel();
-            GameStart.Run("wait 1.5");
+            WaitFor(() => Active("Down"));
             Assert.True(Active("Down"));
             Tap("Down/queding");
             Assert.Equal("请同意勾选协议", Panel("backCode").GetComponent<Text>().text);
@@ -58,12 +67,11 @@ public class SdkTests
         {
             PlayerPrefs.SetInt("SMRZ", 9);
             GameStart.BuildScene();
-            _ = antiaddiction.instance.ShowPanel();
-            GameStart.Run("wait 1.5");
+            WaitFor(() => Active("Top"));
             Assert.True(Active("Top"));
             GameStart.Run("type Canvas_Top/antiaddiction/Top/txtInputCode 123456789012345678");
             Tap("Top/queding");
-            for (int i = 0; i < 50 && !s_Log.ToString().Contains("ERROR Error: "); i++) GameStart.Run("wait 0.1");
+            WaitFor(() => Logs("ERROR Error: "));
             Assert.True(Active("Top"));
             Assert.False(Active("backCode"));
         });
@@ -86,5 +94,73 @@ public class SdkTests
         Assert.Contains("\"result_id\":1,\"need_id\":2,\"cost_num\":30}", log);
         Assert.Contains("AppLog event medicaments {\"gold\":", log);
         Assert.Contains("\"1001\":7}", log);
+    }
+
+    [Fact]
+    public void StartInitsTheSdkWhoseFirstRewardLoadHasNoFillSoTheAdButtonGivesNothingButCanBeTriedAgain()
+    {
+        int rewards = 0, skips = 0;
+        string log = Logged(() =>
+        {
+            GameStart.BuildScene();
+            WaitFor(() => Logs("no fill"));
+            Global.adManager.ShowRewardVideo(() => rewards++, () => skips++);
+            GameStart.Run("wait 0.2");
+            Global.adManager.ShowRewardVideo(() => rewards++, () => skips++);
+            GameStart.Run("quit");
+        });
+        Assert.Contains("CurrentSdkVersion : 0.0.0-standin", log);
+        Assert.Contains("InitSuccess", log);
+        Assert.Contains("OnRewardVideoAdError-- code : -1--message : no fill", log);
+        Assert.Equal(0, rewards + skips);
+        Assert.Equal(3, log.Split("ERROR 请先加载广告").Length);
+        Assert.DoesNotContain("广告正在加载中", log);
+    }
+
+    [Fact]
+    public void WithAFillSetByTheTestTheRewardReachesTheCallerOnceAndTheShownAdIsSpent()
+    {
+        int rewards = 0, skips = 0;
+        MediationAdService.Fill = true;
+        try
+        {
+            Logged(() =>
+            {
+                GameStart.BuildScene();
+                WaitFor(() => Logs("OnRewardVideoAdLoad"));
+                Global.adManager.ShowRewardVideo(() => rewards++, () => skips++);
+                GameStart.Run("wait 0.2");
+                Assert.Equal(1, rewards);
+                Global.adManager.ShowRewardVideo(() => rewards++, () => skips++);
+                GameStart.Run("wait 0.2");
+                GameStart.Run("quit");
+            });
+        }
+        finally { MediationAdService.Fill = false; }
+        Assert.Equal(1, rewards);
+        Assert.Equal(0, skips);
+    }
+
+    [Fact]
+    public void DispatchedAdsAnswerNoFillAndTheRealNameCheckFails()
+    {
+        string log = Logged(() =>
+        {
+            GameStart.BuildScene();
+            WaitFor(() => Logs("InitSuccess"));
+            foreach (string id in new[] { "load_banner_ad", "load_splash_ad", "load_full_screen_ad_v" })
+                Singeton<AdFunctionScript>.Instance.FunctionDispatch(id);
+            Singeton<RealNameSystemFunctionScript>.Instance.FunctionDispatch("real_name_authentication");
+            Singeton<RealNameSystemFunctionScript>.Instance.FunctionDispatch("check_if_the_real_name_authentication");
+            WaitFor(() => Logs("get device Verified info OnFail"));
+            Singeton<AdFunctionScript>.Instance.FunctionDispatch("show_banner_ad");
+            GameStart.Run("quit");
+        });
+        Assert.Contains("OnBannerError-- code : -1--message : no fill", log);
+        Assert.Contains("OnSplashError-- code : -1--message : no fill", log);
+        Assert.Contains("OnLoadError-- code : -1--message : no fill", log);
+        Assert.Contains("RealNameVerified OnFail:-1", log);
+        Assert.Contains("get device Verified info OnFail:-1", log);
+        Assert.Contains("请先加载广告", log);
     }
 }
