@@ -143,4 +143,15 @@ public class SoundTests : IDisposable
         SoundManager.instance.MuteSound(false);
         Assert.False(second.mute);
     }
+
+    [Fact]
+    public void FlyingBlocksPlayTheThrowSoundsOfTheirList()
+    {
+        Transform root = Boot();
+        Transform player = BuildingManager.instance.player;
+        BlockManager.instance.ShowObjectToTarget(10, 101, 1, player.position, player.position + Vector3.up, Vector3.up, player, Vector3.zero, 0.05f, (id, n) => { });
+        GameStart.Run("wait 0.5");
+        Assert.Equal(new[] { "Sound_131", "Sound_132" }, root.GetComponentsInChildren<AudioSource>()
+            .Where(s => s.clip != null && !s.loop).Select(s => s.clip.name).OrderBy(n => n));
+    }
 }
