@@ -664,7 +664,7 @@ class BlockObjectItem
         {
             var index = this.audioIndex % Constant.Text.Audio_ThrowGibsArray.Length;
 
-            Singleton<SoundManager>.instance.PlaySound(index, Singleton<BuildingManager>.instance.player.position);
+            Singleton<SoundManager>.instance.PlaySound(Constant.Text.Audio_ThrowGibsArray[index], Singleton<BuildingManager>.instance.player.position);
 
             this.audioIndex += 1;
         }
