@@ -13,7 +13,7 @@ namespace UnityEngine
         {
             get
             {
-                if (!m_Instanced) { m_Material = m_Material != null ? Instantiate(m_Material) : new Material((Shader)null); m_Instanced = true; }
+                if (!m_Instanced) { m_Material = m_Material != null ? Instantiate(m_Material) : new Material(Shader.Find("Sprites/Default")); m_Instanced = true; }
                 return m_Material;
             }
             set { m_Material = value; m_Instanced = true; }
