@@ -153,7 +153,7 @@ public class UITests
     }
 
     [Fact]
-    public void ProcessLabelShowsItsBarOnceTheBackgroundHasOpenedAndHidesItAtTheEnd()
+    public void ProcessLabelShowsItsBarOnceTheBackgroundHasOpenedHidesItAtTheEndAndProgressReopensIt()
     {
         var label = Label<ResourceProcessWorldUI>("ResourceProcess");
         label.SetState(1);
@@ -172,5 +172,9 @@ public class UITests
         Assert.False(count.activeSelf);
         GameStart.Run("wait 0.3");
         Assert.Equal(1.5f, bg.localScale.x, 3);
+        label.SetProgressInfo(0.5f, 3);
+        GameStart.Run("wait 0.3");
+        Assert.True(count.activeSelf);
+        Assert.Equal("3", count.GetComponent<TMPro.TextMeshPro>().text);
     }
 }
