@@ -43,7 +43,11 @@ namespace DG.Tweening
         static void TickAll()
         {
             foreach (var t in s_All.ToArray())
-                if (t.active) t.Tick(Time.deltaTime);
+            {
+                // A tween whose target was destroyed is killed, paused or not.
+                if (t.target is UnityEngine.Object o && o == null) t.Kill();
+                else if (t.active) t.Tick(Time.deltaTime);
+            }
         }
 
         internal static int KillTarget(object target, bool complete)
@@ -113,7 +117,6 @@ namespace DG.Tweening
         void Tick(float dt)
         {
             if (!isPlaying) return;
-            if (target is UnityEngine.Object o && o == null) { Kill(); return; }
             if (isBackwards)
             {
                 elapsed -= dt;
