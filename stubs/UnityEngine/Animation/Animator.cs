@@ -155,6 +155,7 @@ namespace UnityEngine
 
         void Fire(int layer, State st, float from, float to)
         {
+            // As in Unity, a layer of weight 0 fires no events.
             if (m_Weights[layer] <= 0f && layer > 0) return;
             foreach (var e in st.events)
             {
