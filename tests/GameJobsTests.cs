@@ -87,4 +87,22 @@ public class GameJobsTests : IDisposable
         Assert.Contains(5, PlayerDataManager.instance.PlayerData.planetMap.planetMap[101].unlockTiles);
         Assert.Null(PlanetMgr.instance.GetTile(1).GetComponentInChildren<UnlockBoxMono>());
     }
+
+    [Fact]
+    public void Job7TheCoinExchangeTradesTheFixedOfferThenEverythingLeftAndSaysWhenMaterialIsShort()
+    {
+        Res.AddResCount(101, 25);
+        GameStart.Run("drag Canvas_Normal/Joystick 100 100 0.9");
+        GameStart.Run("wait 0.5");
+        Assert.Equal("10", GameObject.Find("Canvas_Normal/Exchange(Clone)/Left/Need").GetComponent<UnityEngine.UI.Text>().text);
+        GameStart.Run("tap Canvas_Normal/Exchange(Clone)/Left");
+        GameStart.Run("wait 2");
+        Assert.Equal((5, 15), (PlayerDataManager.instance.GetCondition(1), Res.GetResCount(101)));
+        GameStart.Run("tap Canvas_Normal/Exchange(Clone)/Right");
+        GameStart.Run("wait 2");
+        Assert.Equal((12, 1), (PlayerDataManager.instance.GetCondition(1), Res.GetResCount(101)));
+        GameStart.Run("tap Canvas_Normal/Exchange(Clone)/Left");
+        Assert.Equal("材料不足", GameObject.Find("Canvas_Top/UITextTip(Clone)/Text").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal(12, PlayerDataManager.instance.GetCondition(1));
+    }
 }
