@@ -18,10 +18,16 @@ public class SdkTests
     {
         TextWriter stdout = Console.Out;
         s_Log = new StringWriter();
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
+        string dir = Directory.CreateTempSubdirectory().FullName;
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
         Console.SetOut(s_Log);
         try { action(); }
-        finally { Console.SetOut(stdout); Environment.SetEnvironmentVariable("GAME_DATA_PATH", null); }
+        finally
+        {
+            Console.SetOut(stdout);
+            Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
+            Directory.Delete(dir, true);
+        }
         return s_Log.ToString();
     }
 
@@ -57,6 +63,7 @@ public class SdkTests
             Assert.False(Active("Down"));
             Assert.True(Active("Top"));
             Assert.Equal(9, PlayerPrefs.GetInt("SMRZ", 0));
+            GameStart.Run("quit");
         });
     }
 
@@ -74,6 +81,7 @@ public class SdkTests
             WaitFor(() => Logs("ERROR Error: "));
             Assert.True(Active("Top"));
             Assert.False(Active("backCode"));
+            GameStart.Run("quit");
         });
         Assert.Contains("ERROR Error: ", log);
     }
@@ -113,6 +121,7 @@ public class SdkTests
         Assert.Contains("InitSuccess", log);
         Assert.Contains("OnRewardVideoAdError-- code : -1--message : no fill", log);
         Assert.Equal(0, rewards + skips);
+        // Each press found no ad and asked for one again; none was stuck loading.
         Assert.Equal(3, log.Split("ERROR 请先加载广告").Length);
         Assert.DoesNotContain("广告正在加载中", log);
     }

@@ -11,10 +11,9 @@ namespace UnityEngine
         public void Call(string methodName, params object[] args) { }
     }
 
+    /// <summary>A C# implementation of a Java interface; no Java side ever calls it here.</summary>
     public class AndroidJavaProxy
     {
-        public readonly string javaInterfaceName;
-
-        public AndroidJavaProxy(string javaInterface) { javaInterfaceName = javaInterface; }
+        public AndroidJavaProxy(string javaInterface) { }
     }
 }
