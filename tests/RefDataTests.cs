@@ -55,6 +55,11 @@ public class RefDataTests
         {
             Assert.True(SceneItemTable.ContainsKey(item.itemId), "scene item " + item.itemId);
             SceneItem row = SceneItemTable.SceneItemsByKey(item.itemId);
+            if (row.PlantType == EnumplantType.building || row.PlantType == EnumplantType.rocket)
+            {
+                Assert.True(BuildingTable.ContainsKey(item.itemId), "building " + item.itemId);
+                continue;
+            }
             Assert.True(ItemTable.ContainsKey(row.ItemID), "item " + row.ItemID);
             Assert.True(SFXTable.ContainsKey(row.Sfxid), "sfx " + row.Sfxid);
             for (int j = 0; j < row.HittedAudiosLength; j++)

@@ -44,8 +44,10 @@ public class SoundTests : IDisposable
         AnimationPlayableManager manager = AnimationPlayableManager.instance;
         string path = BuildingTable.BuildingsByKey(40001).Path;
         var building = new GameObject("CoinExchange");
-        manager.PlayCurAndNext(building, path + "/Start", path + "/Idle", true);
         var items = (IDictionary)Field(manager, "m_AnimationItems");
+        // Planet 101's own coin exchange already loops Idle.
+        int idleUses = ((AnimationClipItem)items[path + "/Idle"]).UseCount;
+        manager.PlayCurAndNext(building, path + "/Start", path + "/Idle", true);
         var start = (AnimationClipItem)items[path + "/Start"];
         var idle = (AnimationClipItem)items[path + "/Idle"];
         Animator animator = building.GetComponent<Animator>();
@@ -60,7 +62,7 @@ public class SoundTests : IDisposable
 
         GameStart.Run("wait 1.0");
         Assert.Equal("Idle", DrivingClip(animator));
-        Assert.Equal(1, idle.UseCount);
+        Assert.Equal(idleUses + 1, idle.UseCount);
     }
 
     [Fact]
