@@ -134,6 +134,22 @@ public class UITests
     }
 
     [Fact]
+    public void DragOnTheJoystickWalksThePlayerAndTheReleaseStopsIt()
+    {
+        using var save = new TempSaveFolder();
+        Boot();
+        GameStart.Run("tap Canvas_Normal/StartTap(Clone)/Tap");
+        GameStart.Run("wait 0.5");
+        Transform player = Global.gameManager.MainPLayer.OwnerModel.transform;
+        Vector3 start = player.position;
+        GameStart.Run("drag Canvas_Normal/Joystick 0 200 1");
+        Vector3 end = player.position;
+        Assert.True(Vector3.Distance(start, end) > 1);
+        GameStart.Run("wait 0.3");
+        Assert.Equal(end, player.position);
+    }
+
+    [Fact]
     public void BuildingLabelHideCallsBackOnceItHasShrunkAndShowGrowsItBack()
     {
         var label = Label<WeaponUpgradeWorldUI>("WeaponUpgrade");
