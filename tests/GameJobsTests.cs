@@ -105,4 +105,19 @@ public class GameJobsTests : IDisposable
         Assert.Equal("材料不足", GameObject.Find("Canvas_Top/UITextTip(Clone)/Text").GetComponent<UnityEngine.UI.Text>().text);
         Assert.Equal(12, PlayerDataManager.instance.GetCondition(1));
     }
+
+    [Fact]
+    public void Job8TheMaterialExchangeTakesItsNeedsThenItsPickupGivesTheReward()
+    {
+        Res.AddResCount(101, 7);
+        Res.AddResCount(103, 5);
+        GameStart.Run("drag Canvas_Normal/Joystick -100 100 0.9");
+        BuildingItem building = PlayerDataManager.instance.PlayerData.Building.GetBuildingItem(8);
+        GameStart.Run("wait 1");
+        Assert.Equal(new[] { 5, 5 }, building.param);
+        Assert.Equal((2, 0), (Res.GetResCount(101), Res.GetResCount(103)));
+        GameStart.Run("wait 3");
+        Assert.Equal(3, building.state);
+        Assert.Equal(10, Res.GetResCount(104));
+    }
 }
