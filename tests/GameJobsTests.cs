@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -119,5 +120,23 @@ public class GameJobsTests : IDisposable
         GameStart.Run("wait 3");
         Assert.Equal(3, building.state);
         Assert.Equal(10, Res.GetResCount(104));
+    }
+
+    [Fact]
+    public void Job9TheWeaponExchangeTakesItsNeedsThenItsPickupRaisesTheWeaponLevel()
+    {
+        Res.AddResCount(101, 10);
+        GameStart.Run("drag Canvas_Normal/Joystick 100 -100 0.9");
+        BuildingItem building = PlayerDataManager.instance.PlayerData.Building.GetBuildingItem(9);
+        GameStart.Run("wait 4");
+        Assert.Equal(5, building.param[0]);
+        Assert.Equal(2, building.state);
+        GameStart.Run("drag Canvas_Normal/Joystick -100 100 0.6");
+        GameStart.Run("drag Canvas_Normal/Joystick 100 -100 0.6");
+        GameStart.Run("wait 2");
+        Assert.Equal(3, building.state);
+        Assert.Equal(1, PlayerDataManager.instance.PlayerData.Weapon.GetWeaponLevel(2001));
+        GameStart.Run("tap Canvas_Normal/UIMain(Clone)/BottomLeft/Expand");
+        Assert.Contains("Lv.2", GameObject.Find("Canvas_Normal/UIMain(Clone)/BottomLeft").GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text));
     }
 }
