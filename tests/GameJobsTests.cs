@@ -176,4 +176,20 @@ public class GameJobsTests : IDisposable
         Assert.Equal(101, PlayerDataManager.instance.PlayerData.planetMap.curPlanet);
         Assert.Equal(1, PlayerDataManager.instance.PlayerData.Building.GetBuildingItem(7).state);
     }
+
+    [Fact]
+    public void Job14SharksHuntAPlayerWhoSwimsTooLongAndOneKillsHim()
+    {
+        GameStart.Run("drag Canvas_Normal/Joystick 0 -100 1");
+        GameStart.Run("wait 1");
+        Assert.True(Global.gameManager.MainPLayer.SwimmingTime > 0f);
+        Assert.False(Global.gameManager.SharkIsTrace);
+        GameStart.Run("wait 1.5");
+        Assert.True(Global.gameManager.SharkIsTrace);
+        Assert.Contains(UnityEngine.Object.AllLive<GameObject>(), g => g.name == "Shark(Clone)" && g.activeSelf);
+        GameStart.Run("wait 6");
+        Assert.True(Vector3.Distance(Player.position, new Vector3(0, 10, 0)) < 0.1f);
+        Assert.True(Player.gameObject.activeSelf && Global.gameManager.MainPLayer.MoveEnable);
+        Assert.False(Global.gameManager.SharkIsTrace);
+    }
 }
