@@ -74,7 +74,7 @@ public class UITests
     }
 
     [Fact]
-    public void SettingsMusicToggleFlipsTheSavedSettingAndItsCheckAndContinueResumes()
+    public void SettingsMusicToggleFlipsTheSavedSettingAndItsCheckThePrivacyPanelClosesByItsPrefabCallAndContinueResumes()
     {
         using var save = new TempSaveFolder();
         UIManager ui = Boot();
@@ -88,6 +88,10 @@ public class UITests
         Assert.Equal((0, false), (setting.IsMusicOn, panel.yinyueGou.enabled));
         GameStart.Run("tap Canvas_Top/SetPanel(Clone)/yinyue");
         Assert.Equal((1, true), (setting.IsMusicOn, panel.yinyueGou.enabled));
+        GameStart.Run("tap Canvas_Top/SetPanel(Clone)/yinsiBtn");
+        Assert.NotNull(GameObject.Find("Canvas_Top/SetPanel(Clone)/yinsiPanel"));
+        GameStart.Run("tap Canvas_Top/SetPanel(Clone)/yinsiPanel/close");
+        Assert.Null(GameObject.Find("Canvas_Top/SetPanel(Clone)/yinsiPanel"));
         GameStart.Run("tap Canvas_Top/SetPanel(Clone)/jixu");
         Assert.False(panel.gameObject.activeSelf);
         Assert.Equal(1f, Time.timeScale);
