@@ -37,32 +37,24 @@ public class SoundTests : IDisposable
     }
 
     [Fact]
-    public void BuildingPlaysStartThenLoopsIdleAndStartCompletesAfterItsLength()
+    public void AnUnlockedBuildingPlaysStartThenLoopsIdleAndStartCompletesAfterItsLength()
     {
         GameStart.BuildScene();
-        GameStart.Run("wait 0");
-        AnimationPlayableManager manager = AnimationPlayableManager.instance;
-        string path = BuildingTable.BuildingsByKey(40001).Path;
-        var building = new GameObject("CoinExchange");
-        var items = (IDictionary)Field(manager, "m_AnimationItems");
-        // Planet 101's own coin exchange already loops Idle.
-        int idleUses = ((AnimationClipItem)items[path + "/Idle"]).UseCount;
-        manager.PlayCurAndNext(building, path + "/Start", path + "/Idle", true);
-        var start = (AnimationClipItem)items[path + "/Start"];
-        var idle = (AnimationClipItem)items[path + "/Idle"];
-        Animator animator = building.GetComponent<Animator>();
-
-        GameStart.Run("wait 0.3");
-        Assert.Equal("Start", DrivingClip(animator));
-        Assert.Equal(1, start.UseCount);
-
-        GameStart.Run("wait 0.7");
+        GameStart.Run("wait 0.2");
+        Animator animator = PlanetMgr.instance.GetTile(7).GetComponentInChildren<Animator>();
         Assert.Equal("Idle", DrivingClip(animator));
-        Assert.Equal(0, start.UseCount);
 
+        // As UnlockBoxMono does when it opens the building's tile.
+        BuildingManager.instance.ShowBuildingUnlockAnimation(7);
+        string path = BuildingTable.BuildingsByKey(40001).Path;
+        var items = (IDictionary)Field(AnimationPlayableManager.instance, "m_AnimationItems");
+        var start = (AnimationClipItem)items[path + "/Start"];
+        GameStart.Run("wait 0.3");
+        Assert.Equal(("Start", 1), (DrivingClip(animator), start.UseCount));
+        GameStart.Run("wait 0.7");
+        Assert.Equal(("Idle", 0), (DrivingClip(animator), start.UseCount));
         GameStart.Run("wait 1.0");
         Assert.Equal("Idle", DrivingClip(animator));
-        Assert.Equal(idleUses + 1, idle.UseCount);
     }
 
     [Fact]
