@@ -5,6 +5,14 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
+// Every test scene that boots GameEntry saves; keep those saves out of the user's game folder.
+static class TestSaveFolder
+{
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void Init() =>
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId));
+}
+
 // Jobs 1 and 2: the start boots GameEntry on planet 101; the tap on the start screen gives the HUD.
 [Collection("Game")]
 public class BootTests

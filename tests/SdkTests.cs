@@ -18,14 +18,14 @@ public class SdkTests
     {
         TextWriter stdout = Console.Out;
         s_Log = new StringWriter();
-        string dir = Directory.CreateTempSubdirectory().FullName;
+        string dir = Directory.CreateTempSubdirectory().FullName, old = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
         Console.SetOut(s_Log);
         try { action(); }
         finally
         {
             Console.SetOut(stdout);
-            Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
+            Environment.SetEnvironmentVariable("GAME_DATA_PATH", old);
             Directory.Delete(dir, true);
         }
         return s_Log.ToString();
