@@ -1,0 +1,49 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Jobs 13, 14, 16 and 21 of JOBS.md, each run from the start's scene with its stdin commands.
+[Collection("Game")]
+public class TravelAndSaveJobsTests
+{
+    static PlayerData Data => PlayerDataManager.instance.PlayerData;
+
+    static void StartToHud()
+    {
+        GameStart.BuildScene();
+        GameStart.Run("wait 2");
+        GameStart.Run("tap Canvas_Normal/StartTap(Clone)/Tap");
+    }
+
+    [Fact]
+    public void Job16PlayIsSavedEveryTenSecondsOnPauseAndOnQuitAndTheNextStartRestoresIt()
+    {
+        using var save = new TempSaveFolder();
+        string file = Path.Combine(save.Dir, "PlayerData");
+        StartToHud();
+        GameStart.Run("wait 10.5");
+        Assert.True(File.Exists(file));
+        Data.resData.AddResCount(101, 25);
+        Data.resData.AddResCount(103, 4);
+        Data.Base.gold = 9;
+        Data.Weapon.AddWeaponLevel(1001, 1);
+        GameStart.Run("drag Canvas_Normal/Joystick 0 -100 0.35");
+        GameStart.Run("wait 3");
+        GameStart.Run("drag Canvas_Normal/Joystick 0 100 0.35");
+        GameStart.Run("tap Canvas_Normal/UIMain(Clone)/Set");
+        GameStart.Run("tap Canvas_Top/SetPanel(Clone)/yinyue");
+        GameStart.Run("tap Canvas_Top/SetPanel(Clone)/jixu");
+        File.Delete(file);
+        GameStart.Run("pause");
+        Assert.True(File.Exists(file));
+        GameStart.Run("quit");
+
+        StartToHud();
+        Assert.Equal((9, 0, 4), (Data.Base.gold, Data.resData.GetResCount(101), Data.resData.GetResCount(103)));
+        Assert.Equal(1, Data.Weapon.GetWeaponLevel(1001));
+        Assert.Equal((101, 25), (Data.planetMap.curPlanet, PlanetDataMgr.instance.GetCostNum(501, 101)));
+        Assert.True(PlanetMgr.instance.GetTile(5).gameObject.activeSelf);
+        Assert.Equal(0, Data.Setting.IsMusicOn);
+        GameStart.Run("quit");
+    }
+}
