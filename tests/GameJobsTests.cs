@@ -192,4 +192,25 @@ public class GameJobsTests : IDisposable
         Assert.True(Player.gameObject.activeSelf && Global.gameManager.MainPLayer.MoveEnable);
         Assert.False(Global.gameManager.SharkIsTrace);
     }
+
+    [Fact]
+    public void Job10TheWeaponUpgradeUnlocksByDepositThenAClickOnItsLabelPaysAndMakesTheNextLevel()
+    {
+        Res.AddResCount(103, 10);
+        GameStart.Run("drag Canvas_Normal/Joystick -100 -100 0.9");
+        BuildingItem building = PlayerDataManager.instance.PlayerData.Building.GetBuildingItem(10);
+        GameStart.Run("wait 3");
+        Assert.Equal((1, 5), (building.state, Res.GetResCount(103)));
+        GameStart.Run("drag Canvas_Normal/Joystick 100 100 0.6");
+        GameStart.Run("drag Canvas_Normal/Joystick -100 -100 0.6");
+        GameStart.Run("wait 1");
+        Transform bg = UnityEngine.Object.AllLive<Transform>().First(t => t.name == "Bg" && t.gameObject.activeInHierarchy && t.parent.name == "State_2");
+        Vector3 point = Camera.main.WorldToScreenPoint(bg.position);
+        GameStart.Run(FormattableString.Invariant($"click {point.x} {point.y}"));
+        GameStart.Run("wait 2");
+        Assert.Equal((2, 0), (building.state, Res.GetResCount(103)));
+        GameStart.Run("wait 5");
+        Assert.Equal(1, building.state);
+        Assert.Equal(1, PlayerDataManager.instance.PlayerData.Weapon.GetWeaponLevel(2001));
+    }
 }
