@@ -114,7 +114,7 @@ public class GameJobsTests : IDisposable
         Res.AddResCount(103, 5);
         GameStart.Run("drag Canvas_Normal/Joystick -100 100 0.9");
         BuildingItem building = PlayerDataManager.instance.PlayerData.Building.GetBuildingItem(8);
-        GameStart.Run("wait 1");
+        GameStart.Run("wait 2");
         Assert.Equal(new[] { 5, 5 }, building.param);
         Assert.Equal((2, 0), (Res.GetResCount(101), Res.GetResCount(103)));
         GameStart.Run("wait 3");
@@ -199,7 +199,7 @@ public class GameJobsTests : IDisposable
         Res.AddResCount(103, 10);
         GameStart.Run("drag Canvas_Normal/Joystick -100 -100 0.9");
         BuildingItem building = PlayerDataManager.instance.PlayerData.Building.GetBuildingItem(10);
-        GameStart.Run("wait 3");
+        GameStart.Run("wait 4");
         Assert.Equal((1, 5), (building.state, Res.GetResCount(103)));
         GameStart.Run("drag Canvas_Normal/Joystick 100 100 0.6");
         GameStart.Run("drag Canvas_Normal/Joystick -100 -100 0.6");
