@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,6 +15,8 @@ public class GameJobsTests : IDisposable
     public GameJobsTests()
     {
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", m_Dir);
+        // Each test is a program start: no listener of an earlier test's buildings stays registered.
+        ((System.Collections.IDictionary)typeof(MsgSend).GetField("m_EventTable", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
         GameStart.BuildScene();
         GameStart.Run("wait 2");
         GameStart.Run("tap Canvas_Normal/StartTap(Clone)/Tap");
