@@ -46,4 +46,30 @@ public class TravelAndSaveJobsTests
         Assert.Equal(0, Data.Setting.IsMusicOn);
         GameStart.Run("quit");
     }
+
+    [Fact]
+    public void Job13TheRocketTakesItsStagesThenFliesThePlayerToTheNextPlanet()
+    {
+        using var save = new TempSaveFolder();
+        StartToHud();
+        Data.resData.AddResCount(101, 30);
+        Data.resData.AddResCount(103, 5);
+        GameStart.Run("drag Canvas_Normal/Joystick 0 -100 0.35");
+        GameStart.Run("wait 3");
+        GameObject rocket = PlanetMgr.instance.GetTile(5).transform.GetChild(0).gameObject;
+        Assert.False(rocket.transform.Find("Rocket_02").gameObject.activeSelf);
+        GameStart.Run("drag Canvas_Normal/Joystick 0 -100 0.5");
+        GameStart.Run("wait 4");
+        BuildingItem building = Data.Building.GetBuildingItem(5);
+        Assert.Equal((2, 2), (building.state, building.param[3]));
+        Assert.True(rocket.transform.Find("Rocket_02").gameObject.activeSelf);
+        Assert.False(Global.gameManager.MainPLayer.MoveEnable);
+        GameStart.Run("wait 3");
+        Assert.Equal(102, Data.planetMap.curPlanet);
+        Assert.True(rocket == null);
+        Assert.NotNull(PlanetMgr.instance.GetTile(1));
+        Assert.Equal(new Vector3(0, 10, 0), Global.gameManager.MainPLayer.OwnerModel.transform.position);
+        Assert.True(Global.gameManager.MainPLayer.MoveEnable);
+        GameStart.Run("quit");
+    }
 }
