@@ -15,12 +15,15 @@ public class GameJobsTests : IDisposable
     public GameJobsTests()
     {
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", m_Dir);
-        // Each test is a program start: no listener of an earlier test's buildings stays registered.
-        ((System.Collections.IDictionary)typeof(MsgSend).GetField("m_EventTable", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+        ClearMessages();
         GameStart.BuildScene();
         GameStart.Run("wait 2");
         GameStart.Run("tap Canvas_Normal/StartTap(Clone)/Tap");
     }
+
+    // Each test is a program start: no listener of an earlier test's buildings stays registered.
+    internal static void ClearMessages() =>
+        ((System.Collections.IDictionary)typeof(MsgSend).GetField("m_EventTable", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
 
     public void Dispose()
     {

@@ -10,6 +10,7 @@ public class TravelAndSaveJobsTests
 
     static void StartToHud()
     {
+        GameJobsTests.ClearMessages();
         GameStart.BuildScene();
         GameStart.Run("wait 2");
         GameStart.Run("tap Canvas_Normal/StartTap(Clone)/Tap");
