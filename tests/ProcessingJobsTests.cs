@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Jobs 11 and 21 of JOBS.md: the resource processing building on tile 11, from the start's commands.
+[Collection("Game")]
+public class ProcessingJobsTests : IDisposable
+{
+    readonly string m_Dir = Path.Combine(Path.GetTempPath(), "proc-" + Guid.NewGuid().ToString("N"));
+    readonly string m_OldDir = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
+
+    public ProcessingJobsTests()
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", m_Dir);
+        GameJobsTests.ClearMessages();
+        GameStart.BuildScene();
+        GameStart.Run("wait 2");
+        GameStart.Run("tap Canvas_Normal/StartTap(Clone)/Tap");
+    }
+
+    public void Dispose()
+    {
+        GameStart.Run("quit");
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", m_OldDir);
+        Directory.Delete(m_Dir, true);
+    }
+
+    static PlayerResData Res => PlayerDataManager.instance.PlayerData.resData;
+
+    [Fact]
+    public void Job11TheProcessingUnlocksByDepositThenThePanelPaysAndGrantsOneResultPerSecond()
+    {
+        Res.AddResCount(103, 5);
+        Res.AddResCount(101, 5);
+        GameStart.Run("drag Canvas_Normal/Joystick 92 38 1.5");
+        BuildingItem building = PlayerDataManager.instance.PlayerData.Building.GetBuildingItem(11);
+        GameStart.Run("wait 4");
+        Assert.Equal((1, 0), (building.state, Res.GetResCount(103)));
+        GameStart.Run("tap Canvas_Normal/Exchange(Clone)/Right");
+        GameStart.Run("wait 1");
+        Assert.Equal((1, 0), (Res.GetResCount(101), Res.GetResCount(102)));
+        GameStart.Run("wait 3");
+        Assert.Equal(2, Res.GetResCount(102));
+    }
+}
