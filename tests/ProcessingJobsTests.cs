@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using UnityEngine.Playables;
 using UnityEngine;
 using Xunit;
 
@@ -42,5 +44,15 @@ public class ProcessingJobsTests : IDisposable
         Assert.Equal((1, 0), (Res.GetResCount(101), Res.GetResCount(102)));
         GameStart.Run("wait 3");
         Assert.Equal(2, Res.GetResCount(102));
+    }
+
+    [Fact]
+    public void Job21KeyPPlaysStartOnTheResourceBuilding()
+    {
+        Animator animator = PlanetMgr.instance.GetTile(11).GetComponentInChildren<Animator>();
+        GameStart.Run("key P");
+        GameStart.Run("wait 0.2");
+        PlayableNode mixer = GraphData.s_Playing.SelectMany(g => g.outputs).Single(o => o.target == animator).source.inputs[0];
+        Assert.Equal("Start", mixer.inputs[mixer.weights.IndexOf(1f)].clip.name);
     }
 }
