@@ -162,28 +162,6 @@ public class GameJobsTests : IDisposable
     }
 
     [Fact]
-    public void Job16ThePlayedProgressIsSavedAndRestoredByTheNextStart()
-    {
-        Res.AddResCount(101, 30);
-        GameStart.Run("drag Canvas_Normal/Joystick 0 -100 0.35");
-        GameStart.Run("wait 3.5");
-        GameStart.Run("tap Canvas_Normal/UIMain(Clone)/Set");
-        GameStart.Run("tap Canvas_Top/SetPanel(Clone)/yinxiao");
-        GameStart.Run("tap Canvas_Top/SetPanel(Clone)/jixu");
-        Assert.True(PlanetDataMgr.instance.IsUnlock(5));
-        GameStart.Run("pause");
-
-        GameStart.BuildScene();
-        GameStart.Run("wait 2");
-        Assert.Equal(5, Res.GetResCount(101));
-        Assert.Equal(25, PlanetDataMgr.instance.GetCostNum(501, 101));
-        Assert.True(PlanetMgr.instance.GetTile(5).gameObject.activeSelf);
-        Assert.Equal(0, PlayerDataManager.instance.PlayerData.Setting.IsSoundOn);
-        Assert.Equal(101, PlayerDataManager.instance.PlayerData.planetMap.curPlanet);
-        Assert.Equal(1, PlayerDataManager.instance.PlayerData.Building.GetBuildingItem(7).state);
-    }
-
-    [Fact]
     public void Job14SharksHuntAPlayerWhoSwimsTooLongAndOneKillsHim()
     {
         GameStart.Run("drag Canvas_Normal/Joystick 0 -100 1");

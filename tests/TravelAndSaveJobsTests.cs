@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 13, 14, 16 and 21 of JOBS.md, each run from the start's scene with its stdin commands.
+// Jobs 13 and 16 of JOBS.md, each run from the start's scene with its stdin commands.
 [Collection("Game")]
 public class TravelAndSaveJobsTests
 {
