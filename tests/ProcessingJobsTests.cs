@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine.Playables;
 using UnityEngine;
@@ -9,24 +8,9 @@ using Xunit;
 [Collection("Game")]
 public class ProcessingJobsTests : IDisposable
 {
-    readonly string m_Dir = Path.Combine(Path.GetTempPath(), "proc-" + Guid.NewGuid().ToString("N"));
-    readonly string m_OldDir = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
+    readonly GameJobsTests m_Game = new GameJobsTests();
 
-    public ProcessingJobsTests()
-    {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", m_Dir);
-        GameJobsTests.ClearMessages();
-        GameStart.BuildScene();
-        GameStart.Run("wait 2");
-        GameStart.Run("tap Canvas_Normal/StartTap(Clone)/Tap");
-    }
-
-    public void Dispose()
-    {
-        GameStart.Run("quit");
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", m_OldDir);
-        Directory.Delete(m_Dir, true);
-    }
+    public void Dispose() => m_Game.Dispose();
 
     static PlayerResData Res => PlayerDataManager.instance.PlayerData.resData;
 
