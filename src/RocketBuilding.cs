@@ -149,6 +149,7 @@ public class NormalRocketBuilding : RocketBuilding
 
     private void ShowObjectToBuilding()
     {
+        Singleton<BlockManager>.instance.StopObjectToTarget();
         for (int i = 0; i < m_NeedIds.Length; ++i)
         {
             if (Data.param[i] < m_NeedNums[i])

@@ -54,7 +54,7 @@ public class TravelAndSaveJobsTests
         using var save = new TempSaveFolder();
         StartToHud();
         Data.resData.AddResCount(101, 30);
-        Data.resData.AddResCount(103, 5);
+        Data.resData.AddResCount(103, 12);
         GameStart.Run("drag Canvas_Normal/Joystick 0 -100 0.35");
         GameStart.Run("wait 3");
         GameObject rocket = PlanetMgr.instance.GetTile(5).transform.GetChild(0).gameObject;
@@ -62,7 +62,7 @@ public class TravelAndSaveJobsTests
         GameStart.Run("drag Canvas_Normal/Joystick 0 -100 0.5");
         GameStart.Run("wait 4");
         BuildingItem building = Data.Building.GetBuildingItem(5);
-        Assert.Equal((2, 2), (building.state, building.param[3]));
+        Assert.Equal((2, 2, 7), (building.state, building.param[3], Data.resData.GetResCount(103)));
         Assert.True(rocket.transform.Find("Rocket_02").gameObject.activeSelf);
         Assert.False(Global.gameManager.MainPLayer.MoveEnable);
         GameStart.Run("wait 3");
