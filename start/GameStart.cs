@@ -115,10 +115,10 @@ public static class GameStart
         EngineLoop.RunSeconds(0);
     }
 
-    // Each active text in hierarchy order: PATH: TEXT.
+    // Each active text in hierarchy order: PATH: TEXT; what sits under a zero scale is not seen.
     static void PrintScreen(Transform t)
     {
-        if (!t.gameObject.activeInHierarchy) return;
+        if (!t.gameObject.activeInHierarchy || t.localScale.x == 0 || t.localScale.y == 0) return;
         foreach (Component c in t.gameObject.m_Components.ToArray())
             if (c is IScreenText s && c.Internal_IsEnabled) Console.WriteLine($"{PathOf(t)}: {s.ScreenText?.Replace("\n", "\\n")}");
         foreach (Transform c in t) PrintScreen(c);

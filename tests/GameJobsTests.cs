@@ -98,19 +98,29 @@ public class GameJobsTests : IDisposable
     [Fact]
     public void Job7TheCoinExchangeTradesTheFixedOfferThenEverythingLeftAndSaysWhenMaterialIsShort()
     {
-        Res.AddResCount(101, 25);
+        Res.AddResCount(101, 30);
         GameStart.Run("drag Canvas_Normal/Joystick 100 100 0.9");
         GameStart.Run("wait 0.5");
         Assert.Equal("10", GameObject.Find("Canvas_Normal/Exchange(Clone)/Left/Need").GetComponent<UnityEngine.UI.Text>().text);
         GameStart.Run("tap Canvas_Normal/Exchange(Clone)/Left");
         GameStart.Run("wait 2");
-        Assert.Equal((5, 15), (PlayerDataManager.instance.GetCondition(1), Res.GetResCount(101)));
+        Assert.Equal((5, 20), (PlayerDataManager.instance.GetCondition(1), Res.GetResCount(101)));
+        // A trade hides the panel until the player walks in again.
+        StepOutAndBackIn();
         GameStart.Run("tap Canvas_Normal/Exchange(Clone)/Right");
         GameStart.Run("wait 2");
-        Assert.Equal((12, 1), (PlayerDataManager.instance.GetCondition(1), Res.GetResCount(101)));
+        Assert.Equal((15, 0), (PlayerDataManager.instance.GetCondition(1), Res.GetResCount(101)));
+        StepOutAndBackIn();
         GameStart.Run("tap Canvas_Normal/Exchange(Clone)/Left");
         Assert.Equal("材料不足", GameObject.Find("Canvas_Top/UITextTip(Clone)/Text").GetComponent<UnityEngine.UI.Text>().text);
-        Assert.Equal(12, PlayerDataManager.instance.GetCondition(1));
+        Assert.Equal(15, PlayerDataManager.instance.GetCondition(1));
+    }
+
+    static void StepOutAndBackIn()
+    {
+        GameStart.Run("drag Canvas_Normal/Joystick -100 -100 0.6");
+        GameStart.Run("drag Canvas_Normal/Joystick 100 100 0.6");
+        GameStart.Run("wait 0.5");
     }
 
     [Fact]
