@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using FenvaDex.Union;
 using LGSDKAd;
 using UnityEngine;
@@ -68,22 +70,37 @@ public class SdkTests
     }
 
     [Fact]
-    public void RealNameFormWithAnEmptyFieldEndsInTheRequestErrorOfTheUnreachableServer()
+    public void Job19TheRealNameFormIsRefusedByTheCertificationServerAndStaysOpen()
     {
-        string log = Logged(() =>
+        int port = FreePort();
+        using HttpListener server = CertificationServer.Start($"http://localhost:{port}/");
+        Environment.SetEnvironmentVariable("WEB_HOSTS", $"certification.example=http://localhost:{port}");
+        try
         {
-            PlayerPrefs.SetInt("SMRZ", 9);
-            GameStart.BuildScene();
-            WaitFor(() => Active("Top"));
-            Assert.True(Active("Top"));
-            GameStart.Run("type Canvas_Top/antiaddiction/Top/txtInputCode 123456789012345678");
-            Tap("Top/queding");
-            WaitFor(() => Logs("ERROR Error: "));
-            Assert.True(Active("Top"));
-            Assert.False(Active("backCode"));
-            GameStart.Run("quit");
-        });
-        Assert.Contains("ERROR Error: ", log);
+            Logged(() =>
+            {
+                PlayerPrefs.SetInt("SMRZ", 9);
+                GameStart.BuildScene();
+                WaitFor(() => Active("Top"));
+                GameStart.Run("type Canvas_Top/antiaddiction/Top/txtInputName 张三");
+                GameStart.Run("type Canvas_Top/antiaddiction/Top/txtInputCode 110101199003070000");
+                Tap("Top/queding");
+                WaitFor(() => Active("backCode"));
+                Assert.Equal("身份验证失败", Panel("backCode").GetComponent<Text>().text);
+                Assert.True(Active("Top"));
+                GameStart.Run("quit");
+            });
+        }
+        finally { Environment.SetEnvironmentVariable("WEB_HOSTS", null); }
+    }
+
+    static int FreePort()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return port;
     }
 
     [Fact]

@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Networking (UnityWebRequest, DownloadHandler): real requests through HttpClient.
+// Stands in for UnityEngine.Networking (UnityWebRequest, DownloadHandler): real requests through HttpClient, a host named in WEB_HOSTS sent to the address given there.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -42,7 +42,7 @@ namespace UnityEngine.Networking
         {
             try
             {
-                using HttpRequestMessage message = new HttpRequestMessage(new HttpMethod(method), url) { Content = content };
+                using HttpRequestMessage message = new HttpRequestMessage(new HttpMethod(method), Routed(url)) { Content = content };
                 using HttpResponseMessage response = await client.SendAsync(message);
                 if (downloadHandler != null) downloadHandler.text = await response.Content.ReadAsStringAsync();
                 if (!response.IsSuccessStatusCode)
@@ -57,6 +57,18 @@ namespace UnityEngine.Networking
                 error = e.Message;
             }
             operation.Complete();
+        }
+
+        // WEB_HOSTS=host=http://address[,host=http://address]: a request for such a host goes to that address instead (a stand-in server on this machine).
+        private static string Routed(string url)
+        {
+            Uri uri = new Uri(url);
+            foreach (string pair in (Environment.GetEnvironmentVariable("WEB_HOSTS") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] hostAndAddress = pair.Split('=', 2);
+                if (hostAndAddress[0] == uri.Host) return hostAndAddress[1].TrimEnd('/') + uri.PathAndQuery;
+            }
+            return url;
         }
 
         public void Dispose()
