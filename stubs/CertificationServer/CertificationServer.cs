@@ -1,5 +1,4 @@
-// Stands in for the real-name certification server: listens on this machine and answers every POST to
-// /api/id_card/index with a refusal in the server's JSON shape {code, msg, time, data}; it never passes anyone.
+// Stands in for the real-name certification server: on this machine, every POST to /api/id_card/index gets a refusal {code, msg, time, data}.
 using System;
 using System.Net;
 using System.Text;
