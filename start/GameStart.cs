@@ -118,7 +118,7 @@ public static class GameStart
     // Each active text in hierarchy order: PATH: TEXT; what sits under a zero scale is not seen.
     static void PrintScreen(Transform t)
     {
-        if (!t.gameObject.activeInHierarchy || t.localScale.x == 0 || t.localScale.y == 0) return;
+        if (!t.gameObject.activeInHierarchy || t.Shrunk) return;
         foreach (Component c in t.gameObject.m_Components.ToArray())
             if (c is IScreenText s && c.Internal_IsEnabled) Console.WriteLine($"{PathOf(t)}: {s.ScreenText?.Replace("\n", "\\n")}");
         foreach (Transform c in t) PrintScreen(c);

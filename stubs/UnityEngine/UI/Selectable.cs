@@ -7,8 +7,7 @@ namespace UnityEngine.UI
     {
         [SerializeField] bool m_Interactable = true;
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
-        // A zero scale on it or a parent leaves no area to touch, as on a device.
-        internal bool Usable => enabled && interactable && gameObject.activeInHierarchy && transform.lossyScale.x != 0 && transform.lossyScale.y != 0;
+        internal bool Usable => enabled && interactable && gameObject.activeInHierarchy && !transform.Shrunk;
     }
 
     public class Button : Selectable, IScreenText
