@@ -24,11 +24,14 @@ public static class CertificationServer
         listener.Start();
         new Thread(() =>
         {
-            try
+            while (true)
             {
-                while (listener.IsListening) Answer(listener.GetContext());
+                HttpListenerContext context;
+                // GetContext throws once the listener is closed, at times before IsListening says so; that ends the thread.
+                try { context = listener.GetContext(); }
+                catch (Exception) { return; }
+                Answer(context);
             }
-            catch (Exception) when (!listener.IsListening) { }
         }) { IsBackground = true }.Start();
         return listener;
     }
