@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using FenvaDex.Union;
 using LGSDKAd;
 using UnityEngine;
@@ -144,7 +145,7 @@ public class SdkTests
     }
 
     [Fact]
-    public void WithAFillSetByTheTestTheRewardReachesTheCallerOnceAndTheShownAdIsSpent()
+    public void WithAFillSetByTheTestOnlyTheVerifiedRewardReachesTheCallerOnceAndTheShownAdIsSpent()
     {
         int rewards = 0, skips = 0;
         MediationAdService.Fill = true;
@@ -155,6 +156,10 @@ public class SdkTests
                 GameStart.BuildScene();
                 WaitFor(() => Logs("OnRewardVideoAdLoad"));
                 Global.adManager.ShowRewardVideo(() => rewards++, () => skips++);
+                // The SDK's answer that the view was not verified gives nothing.
+                var ad = (LGAbsRewardVideoAd)typeof(RewardVideoAd).GetField("_lgAbsRewardVideoAd", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Singeton<RewardVideoAd>.Instance);
+                ad.OnRewardAdVerify_Interaction(false, 0, "金币");
+                Assert.Equal(0, rewards);
                 GameStart.Run("wait 0.2");
                 Assert.Equal(1, rewards);
                 Global.adManager.ShowRewardVideo(() => rewards++, () => skips++);
@@ -165,6 +170,16 @@ public class SdkTests
         finally { MediationAdService.Fill = false; }
         Assert.Equal(1, rewards);
         Assert.Equal(0, skips);
+    }
+
+    [Fact]
+    public void ALabelTooNarrowForThreeCharactersStillTakesTheEllipsis()
+    {
+        var label = new GameObject("Label", typeof(RectTransform)).AddComponent<Text>();
+        label.fontSize = 20;
+        label.GetComponent<RectTransform>().sizeDelta = new Vector2(40, 20);
+        label.SetTextWithEllipsis("金币不足");
+        Assert.Equal("…", label.text);
     }
 
     [Fact]

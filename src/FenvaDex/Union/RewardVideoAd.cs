@@ -150,9 +150,10 @@ namespace FenvaDex.Union {
         }
 
         private void OnRewardVerify(bool rewardVerify, float rewardAmount, string rewardName) {
-            // The reward fires whenever the SDK verifies, without checking the rewardVerify flag
-            // or the amount.
-            _onReward?.Invoke();
+            // The reward fires only for a view the SDK verified; the amount is not checked.
+            if (rewardVerify) {
+                _onReward?.Invoke();
+            }
         }
 
         private void Android_OnVideoComplete() {

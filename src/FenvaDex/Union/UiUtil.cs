@@ -56,9 +56,9 @@ namespace FenvaDex.Union {
             string updatedText = value;
             if (value.Length > characterCountVisible)
             {
-                // Three characters are cut, but only the single "…" character is appended. This
-                // throws if fewer than 3 characters fit.
-                updatedText = value.Substring(0, characterCountVisible - 3);
+                // Three characters are cut, but only the single "…" character is appended. When
+                // fewer than 3 characters fit, only the "…" is left.
+                updatedText = value.Substring(0, Mathf.Max(0, characterCountVisible - 3));
                 updatedText += "…";
             }
 
