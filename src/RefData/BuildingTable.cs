@@ -66,12 +66,12 @@ namespace RefData
         }
 
         /// <summary>
-        /// Falls back to the first record and caches it; needs loaded data with at least one
-        /// record.
+        /// Falls back to the first record and caches it; with no record loaded it gives the unset
+        /// record, as for a table not loaded.
         /// </summary>
         static Building FakeData()
         {
-            if (_m_FakeData.ByteBuffer != null)
+            if (_m_FakeData.ByteBuffer != null || Count == 0)
                 return _m_FakeData;
             _m_FakeData = _m_RefData.Buildings(0).Value;
             return _m_RefData.Buildings(0).Value;

@@ -98,7 +98,7 @@ namespace RefData
 
         static Equipment FakeData()
         {
-            if (_m_FakeData.ByteBuffer != null)
+            if (_m_FakeData.ByteBuffer != null || Count == 0)
                 return _m_FakeData;
             _m_FakeData = _m_RefData.Equipments(0).Value;
             return _m_FakeData;

@@ -120,13 +120,13 @@ public class ItemTable : IRefData
     }
 
     /// <summary>
-    /// Fallback for failed lookups: the first row of the table, cached after first use. Requires a
-    /// loaded table with at least one row; with no buffer or an empty vector, Value throws.
+    /// Fallback for failed lookups: the first row of the table, cached after first use. With no
+    /// buffer or an empty vector it is the unset row, as for a table not loaded.
     /// </summary>
     private static Item FakeData()
     {
         // A default Item has a null buffer, so this is how an unfilled cache is detected.
-        if (_m_FakeData.ByteBuffer != null)
+        if (_m_FakeData.ByteBuffer != null || Count == 0)
         {
             return _m_FakeData;
         }

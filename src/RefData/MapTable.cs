@@ -104,7 +104,7 @@ namespace RefData
 
         static Map FakeData()
         {
-            if (_m_FakeData.ByteBuffer != null)
+            if (_m_FakeData.ByteBuffer != null || Count == 0)
                 return _m_FakeData;
             _m_FakeData = _m_RefData.Maps(0).Value;
             return _m_FakeData;

@@ -102,7 +102,7 @@ namespace RefData
 
         static Monster FakeData()
         {
-            if (_m_FakeData.ByteBuffer != null)
+            if (_m_FakeData.ByteBuffer != null || Count == 0)
                 return _m_FakeData;
             _m_FakeData = _m_RefData.Monsters(0).Value;
             return _m_FakeData;

@@ -122,12 +122,12 @@ namespace RefData
         }
 
         /// <summary>
-        /// The fallback is the first entry, cached once. It needs a loaded, non-empty table: with
-        /// no buffer or zero entries, Value on the null result throws.
+        /// The fallback is the first entry, cached once. With no buffer or zero entries it is the
+        /// unset entry, as for a table not loaded.
         /// </summary>
         private static Music FakeData()
         {
-            if (_m_FakeData.ByteBuffer != null)
+            if (_m_FakeData.ByteBuffer != null || Count == 0)
             {
                 return _m_FakeData;
             }

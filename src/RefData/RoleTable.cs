@@ -245,12 +245,12 @@ namespace RefData
         }
 
         /// <summary>
-        /// Caches the first role as the fallback. It throws if the table was never loaded or is
-        /// empty, since Roles(0) is then null.
+        /// Caches the first role as the fallback. If the table was never loaded or is empty it
+        /// gives the unset role, as for a table not loaded.
         /// </summary>
         private static Role FakeData()
         {
-            if (_m_FakeData.ByteBuffer != null)
+            if (_m_FakeData.ByteBuffer != null || Count == 0)
             {
                 return _m_FakeData;
             }

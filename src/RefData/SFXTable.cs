@@ -184,12 +184,12 @@ namespace RefData
         }
 
         /// <summary>
-        /// Throws if called before a successful load or on an empty table, because the first
-        /// element is then missing.
+        /// Before a successful load or on an empty table it gives the unset entry, as for a table
+        /// not loaded, because the first element is then missing.
         /// </summary>
         private static SFX FakeData()
         {
-            if (_m_FakeData.ByteBuffer != null)
+            if (_m_FakeData.ByteBuffer != null || Count == 0)
             {
                 return _m_FakeData;
             }

@@ -115,7 +115,7 @@ namespace RefData
 
         static SceneItem FakeData()
         {
-            if (_m_FakeData.ByteBuffer != null)
+            if (_m_FakeData.ByteBuffer != null || Count == 0)
                 return _m_FakeData;
             _m_FakeData = _m_RefData.SceneItems(0).Value;
             return _m_FakeData;
