@@ -158,7 +158,10 @@ namespace GarvaFen
 				}
 				if (null != _m_dDoneAction)
 				{
-					_m_dDoneAction();
+					// Cleared before it runs, so a done callback that throws is not run again below.
+					System.Action doneAction = _m_dDoneAction;
+					_m_dDoneAction = null;
+					doneAction();
 				}
 			}
 			catch (System.Exception e)
@@ -168,8 +171,8 @@ namespace GarvaFen
 				{
 					_m_dFailAction();
 				}
-				// With _m_bIsFailDoDone set, done still runs after a failure. If the done callback
-				// was what threw, it is called a second time here.
+				// With _m_bIsFailDoDone set, done still runs after a failure of the action. If the
+				// done callback was what threw, it is not called again.
 				if (_m_bIsFailDoDone)
 				{
 					if (null != _m_dDoneAction)
