@@ -267,6 +267,19 @@ namespace GarvaFenTesting
         }
 
         [Fact]
+        public void AddContainerShowsItsMainSceneAgainAfterItWasHidden()
+        {
+            var log = new List<string>();
+            var add = new TestAddScene(3, log);
+            var a = new TestSubScene(2, "A", log);
+            add.showMainScene(a, null);
+            Frames(1);
+            add.hideScene(null);
+            add.showMainScene(a, () => log.Add("A again"));
+            Assert.Equal(new[] { "enter A", "show A", "hide A", "show A", "A again" }, log);
+        }
+
+        [Fact]
         public void TasksQueuedFromManyThreadsAllRunAndAFailingTaskStopsNoOther()
         {
             var task = new CountTask();
@@ -305,6 +318,13 @@ namespace GarvaFenTesting
             missing.init(() => done = false, (t, o) => failed = t);
             Assert.Equal(typeof(TestRef), failed);
             Assert.True(done);
+
+            // A bundle missing at the first init is loaded by a later one.
+            var late = new TestRefCore();
+            late.init(null, (t, o) => { });
+            late.res.bundles["ref/test.unity3d"] = new UnityEngine.Object[] { set };
+            late.init(null, null);
+            Assert.Equal("nine", late.getRef(9)?.name);
         }
 
         // Job 27
@@ -395,6 +415,12 @@ namespace GarvaFenTesting
             log.Add("killed");
         }
 
+        IEnumerator WaitPosition(Tween tween, List<string> log)
+        {
+            yield return new DOTweenCYInstruction.WaitForPosition(tween, 0.33f);
+            log.Add("at loop " + tween.CompletedLoops() + " early " + (tween.position < 0.15f));
+        }
+
         // Job 30
         [Fact]
         public void SmallPartsAndTweenWaitInstructions()
@@ -411,8 +437,10 @@ namespace GarvaFenTesting
             var log = new List<string>();
             Tween tween = mono.transform.DOMove(new Vector3(1, 0, 0), 0.1f).SetLoops(2);
             mono.StartCoroutine(WaitTween(tween, log));
+            // 0.33 s into a tween of two 0.3 s loops is 0.03 s into the second loop.
+            mono.StartCoroutine(WaitPosition(new GameObject("Looping").transform.DOMove(Vector3.one, 0.3f).SetLoops(2), log));
             EngineLoop.RunSeconds(0.5);
-            Assert.Equal(new[] { "started", "looped 1", "complete", "killed" }, log);
+            Assert.Equal(new[] { "started", "looped 1", "complete", "killed", "at loop 1 early True" }, log);
         }
     }
 }

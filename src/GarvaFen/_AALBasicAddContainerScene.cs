@@ -89,7 +89,7 @@ namespace GarvaFen
                 _loadAndShowScene( _scene, ( ) =>
                 {
                     // The current scene is recorded only after the target's init is done. Until
-                    // then the same-scene check above still compares against the old scene.
+                    // then no scene counts as shown, so the same-scene check above matches none.
                     _m_usCurShowScene = _scene;
                     _scene.showScene( ( ) =>
                     {
@@ -236,10 +236,11 @@ namespace GarvaFen
             if( null != _m_usCurShowScene )
             {
                 // The shown main scene is hidden without waiting, so its completion is not part of
-                // the count.
+                // the count. Once hidden it no longer counts as shown.
                 _m_usCurShowScene.hideScene( );
 
                 _m_usCurShowScene.onSwitchHideScene( );
+                _m_usCurShowScene = null;
             }
 
             if( null != _m_usDiscardOnSwitchScene )

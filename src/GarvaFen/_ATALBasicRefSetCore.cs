@@ -6,6 +6,7 @@ namespace GarvaFen
 {
 	public abstract class _ATALBasicRefSetCore<T> : _TALBasicRefCore<T>, _IALInitRefObj where T : _IALBasicRefObj {
         private bool    _m_bInit = false;
+        private bool    _m_bLoading = false;
         
         // delegate
         private Action      _m_dDelegate = null;
@@ -28,7 +29,14 @@ namespace GarvaFen
         }
 
         public void init(Action _doneDelegate, Action<System.Type, _IALInitRefObj> _onFail) {
-            // 重复或过早调用回调接口
+            // A call while the load is pending is answered with the first one, when that load ends.
+            if( _m_bLoading ) {
+                _m_dDelegate += _doneDelegate;
+                _m_dFailDelegate += _onFail;
+                return;
+            }
+
+            // 重复调用回调接口
             if( _m_bInit ) {
                 if( null != _doneDelegate ) {
                     _doneDelegate();
@@ -43,11 +51,13 @@ namespace GarvaFen
             // Set before loading, so a callback that fires during loadAsset already sees the set
             // as initialised.
             _m_bInit = true;
+            _m_bLoading = true;
 
             _resCore.loadAsset(_assetPath, _onAssetLoaded, null);
         }
 
         public void _onAssetLoaded(bool _isSuc, ALAssetBundleObj _assetObj) {
+            _m_bLoading = false;
             if( !_isSuc ) {
                 _dealFailCallback();
                 return;
@@ -79,6 +89,8 @@ namespace GarvaFen
         }
 
         protected void _dealFailCallback() {
+            // A failed load leaves the set uninitialised, so a later init loads again.
+            _m_bInit = false;
             try
             {
                 if( null != _m_dFailDelegate ) {

@@ -17,6 +17,7 @@ namespace DG.Tweening
         public static void Restart(this Tween t, bool includeDelay = true, float changeDelayTo = -1) { if (t != null && t.active) t.DoRestart(includeDelay, changeDelayTo); }
         public static void Rewind(this Tween t, bool includeDelay = true) { if (t != null && t.active) t.DoRewind(includeDelay); }
         public static int CompletedLoops(this Tween t) => t != null && t.active ? t.completedLoops : 0;
+        public static float Duration(this Tween t, bool includeLoops = true) => t == null || !t.active ? 0 : !includeLoops ? t.duration : t.loops < 0 ? float.PositiveInfinity : t.duration * t.loops;
         public static bool IsComplete(this Tween t) => t != null && t.active && t.IsDone;
     }
 

@@ -87,9 +87,9 @@ namespace DG.Tweening
 
             public override bool keepWaiting
             {
-                // Compares the target with position × (completed loops + 1). For example, position
-                // 0.5 after 2 completed loops gives 1.5.
-                get { return t.active && t.position * (t.CompletedLoops() + 1) < position; }
+                // Compares the target with position + completed loops × one loop's duration. For
+                // example, position 0.5 after 2 completed loops of 1 s gives 2.5.
+                get { return t.active && t.position + t.CompletedLoops() * t.Duration(false) < position; }
             }
 
             public WaitForPosition(Tween tween, float position)
