@@ -17,6 +17,7 @@ public class AnimationPlayableManager : Singleton<AnimationPlayableManager>
     private static readonly float s_ExpireTime = 8f;
     private static readonly float s_CheckExpireTime = 10f;
     private List<string> m_CacheAudioNames;
+    private List<int> m_CacheObjIDs;
 
     /// <summary>
     /// 播放单个动画
@@ -36,6 +37,10 @@ public class AnimationPlayableManager : Singleton<AnimationPlayableManager>
         // drops again only in OnPlayAnimationCompleteReset, so a clip that is playing never
         // expires.
         AnimationClipItem item = AllocateAnimationItem(assetName);
+        if (item == null)
+        {
+            return;
+        }
         int objID = obj.GetInstanceID();
         PlayableGraphItem playableItem;
         // Each GameObject keeps one graph for its whole lifetime. A second call on the same object
@@ -67,6 +72,13 @@ public class AnimationPlayableManager : Singleton<AnimationPlayableManager>
         // Both clips are counted as in use now, but each completion callback gives back only one
         // count per clip.
         AnimationClipItem nextItem = AllocateAnimationItem(nextAssetName);
+        if (curItem == null || nextItem == null)
+        {
+            // Nothing plays, so a clip that did load gives its count back.
+            OnPlayAnimationCompleteReset(curItem?.Clip);
+            OnPlayAnimationCompleteReset(nextItem?.Clip);
+            return;
+        }
         int objID = obj.GetInstanceID();
         PlayableGraphItem playableItem;
         if (!m_PlayableItems.TryGetValue(objID, out playableItem))
@@ -92,6 +104,10 @@ public class AnimationPlayableManager : Singleton<AnimationPlayableManager>
         if (!m_AnimationItems.TryGetValue(assetName, out item))
         {
             item = InternalLoadAnimationAsset(assetName);
+            if (item == null)
+            {
+                return null;
+            }
         }
         item.UseCount += 1;
         item.LastUseTime = Time.realtimeSinceStartup;
@@ -117,6 +133,20 @@ public class AnimationPlayableManager : Singleton<AnimationPlayableManager>
         if (m_CheckExpireTimer >= s_CheckExpireTime)
         {
             m_CheckExpireTimer = 0f;
+            // The graph of a destroyed object is destroyed, giving back its clip, and dropped.
+            m_CacheObjIDs.Clear();
+            foreach (KeyValuePair<int, PlayableGraphItem> pair in m_PlayableItems)
+            {
+                if (pair.Value.Obj == null)
+                {
+                    pair.Value.Destroy();
+                    m_CacheObjIDs.Add(pair.Key);
+                }
+            }
+            foreach (int objID in m_CacheObjIDs)
+            {
+                m_PlayableItems.Remove(objID);
+            }
             if (m_AnimationItems.Count > 0)
             {
                 // Keys are collected first and removed in a second pass, because removing entries
@@ -184,6 +214,7 @@ public class AnimationPlayableManager : Singleton<AnimationPlayableManager>
         m_PlayableItems = new Dictionary<int, PlayableGraphItem>();
         m_CacheAnimationItems = new Queue<AnimationClipItem>();
         m_CacheAudioNames = new List<string>();
+        m_CacheObjIDs = new List<int>();
     }
 
     /// <summary>
@@ -198,6 +229,7 @@ public class AnimationPlayableManager : Singleton<AnimationPlayableManager>
         ScriptPlayable<PlayableGraphItem> playablePlayer = ScriptPlayable<PlayableGraphItem>.Create(playableGraph);
         PlayableGraphItem playableBehavior = playablePlayer.GetBehaviour();
         playableBehavior.Init(playablePlayer, playableGraph, OnPlayAnimationCompleteReset);
+        playableBehavior.Obj = obj;
         //3.Animator
         Animator animator = obj.GetComponent<Animator>();
         if (animator == null)

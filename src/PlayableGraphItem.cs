@@ -18,6 +18,8 @@ public class PlayableGraphItem : PlayableBehaviour
 
     private System.Action<AnimationClip> m_PlayCompleteCallback;
 
+    public GameObject Obj { get; set; }
+
     /// <summary>
     /// One mixer feeds the owner's only input at full weight. Each clip is then added as its own
     /// mixer input.
@@ -64,6 +66,15 @@ public class PlayableGraphItem : PlayableBehaviour
     public void Stop()
     {
         m_Graph.Stop();
+    }
+
+    public void Destroy()
+    {
+        if (m_CurClipIndex != -1)
+        {
+            RecycleAnimation();
+        }
+        m_Graph.Destroy();
     }
 
 
@@ -139,15 +150,24 @@ public class PlayableGraphItem : PlayableBehaviour
 
     /// <summary>
     /// The clip is read before the disconnect, because after it the mixer input is empty. The
-    /// completion callback gets the clip that just finished.
+    /// later inputs move down one slot, as the later clips do in m_Clips. The completion callback
+    /// gets the clip that just finished.
     /// </summary>
     private void RecycleAnimation()
     {
         var clip = (AnimationClipPlayable)m_Mixer.GetInput(m_CurClipIndex);
         m_Graph.Disconnect(m_Mixer, m_CurClipIndex);
+        for (int i = m_CurClipIndex + 1; i < m_Clips.Count; i++)
+        {
+            Playable next = m_Mixer.GetInput(i);
+            m_Graph.Disconnect(m_Mixer, i);
+            m_Graph.Connect(next, 0, m_Mixer, i - 1);
+            m_Mixer.SetInputWeight(i - 1, 0f);
+        }
         m_CurClipIndex = -1;
         m_CurClipRemainTime = 0;
         AnimationClip oldClip = clip.GetAnimationClip();
+        clip.Destroy();
         m_Clips.Remove(oldClip);
         m_PlayCompleteCallback?.Invoke(oldClip);
     }

@@ -249,7 +249,7 @@ public sealed class SoundManager : Singleton<SoundManager>
                 var hashCode = sound.AudioClip.GetInstanceID();
                 foreach (var one in m_AudioItems)
                 {
-                    if (one.Value.Clip.GetInstanceID() == hashCode)
+                    if (one.Value.Clip != null && one.Value.Clip.GetInstanceID() == hashCode)
                     {
                         one.Value.UseCount--;
                         one.Value.LastUseTime = Time.realtimeSinceStartup;
@@ -290,13 +290,15 @@ public sealed class SoundManager : Singleton<SoundManager>
 
     private int InternalAllocateSound()
     {
-        // Any source that is not playing is reused, whatever clip it last held.
+        // Any source that is not playing is reused; one whose finish is not reported yet gives its
+        // clip back first.
         if (m_Sounds.Count > 0)
         {
             foreach (var one in m_Sounds)
             {
                 if (!one.Value.IsPlaying)
                 {
+                    OnPlayAudioCompleteReset(one.Value);
                     return one.Key;
                 }
             }

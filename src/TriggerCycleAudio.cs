@@ -8,6 +8,7 @@ public class TriggerCycleAudio
     public void Setup(int[] afxIds)
     {
         m_AfxIds = afxIds;
+        m_PlayIdx = 0;
     }
 
     /// <summary>
@@ -15,12 +16,11 @@ public class TriggerCycleAudio
     /// </summary>
     public void Play(Vector3 pos)
     {
-        if (m_AfxIds == null)
+        if (m_AfxIds == null || m_AfxIds.Length == 0)
         {
             return;
         }
 
-        // An empty array would fail here, since only null is checked.
         ManagerExtension.PlaySound(SoundManager.instance, m_AfxIds[m_PlayIdx], pos);
 
         m_PlayIdx++;

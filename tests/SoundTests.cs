@@ -55,6 +55,50 @@ public class SoundTests : IDisposable
         Assert.Equal(("Idle", 0), (DrivingClip(animator), start.UseCount));
         GameStart.Run("wait 1.0");
         Assert.Equal("Idle", DrivingClip(animator));
+        // The script, the mixer and the one clip playing: recycled clips leave the graph.
+        Assert.Equal(3, GraphData.s_Playing.Single(g => g.outputs.Any(o => o.target == animator)).nodes.Count);
+    }
+
+    static Animator BootBuilding(out string path)
+    {
+        GameStart.BuildScene();
+        GameStart.Run("wait 0.2");
+        path = BuildingTable.BuildingsByKey(40001).Path;
+        return PlanetMgr.instance.GetTile(7).GetComponentInChildren<Animator>();
+    }
+
+    [Fact]
+    public void AClipThatCannotLoadPlaysNothingAndLeavesTheBuildingOnItsAnimation()
+    {
+        Animator animator = BootBuilding(out string path);
+        AnimationPlayableManager.instance.PlayAnimation(animator.gameObject, path + "/Missing");
+        AnimationPlayableManager.instance.PlayCurAndNext(animator.gameObject, path + "/Start", path + "/Missing", true);
+        var items = (IDictionary)Field(AnimationPlayableManager.instance, "m_AnimationItems");
+        Assert.Equal(("Idle", 0), (DrivingClip(animator), ((AnimationClipItem)items[path + "/Start"]).UseCount));
+    }
+
+    [Fact]
+    public void AClipAddedAfterAnEarlierOneIsRecycledDrivesTheAnimatorFromItsOwnSlot()
+    {
+        Animator animator = BootBuilding(out string path);
+        var graphs = (IDictionary)Field(AnimationPlayableManager.instance, "m_PlayableItems");
+        var item = (PlayableGraphItem)graphs[animator.gameObject.GetInstanceID()];
+        item.AddAnimationClip(Resources.Load<AnimationClip>(path + "/Start"));
+        item.Play(Resources.Load<AnimationClip>(path + "/Make"));
+        Assert.Equal("Make", DrivingClip(animator));
+    }
+
+    [Fact]
+    public void TheGraphOfADestroyedBuildingIsDestroyedAndForgottenAtTheNextSweep()
+    {
+        Animator animator = BootBuilding(out _);
+        int id = animator.gameObject.GetInstanceID();
+        UnityEngine.Object.Destroy(animator.gameObject);
+        GameStart.Run("wait 0");
+        AnimationPlayableManager.instance.Update(10f, 10f);
+        var graphs = (IDictionary)Field(AnimationPlayableManager.instance, "m_PlayableItems");
+        Assert.False(graphs.Contains(id));
+        Assert.DoesNotContain(GraphData.s_Playing, g => g.outputs.Any(o => ReferenceEquals(o.target, animator)));
     }
 
     [Fact]
@@ -113,6 +157,31 @@ public class SoundTests : IDisposable
         Assert.Equal(0, SoundManager.instance.PlaySound(9999));
         Assert.Equal(sources, root.childCount);
         Assert.Equal(("Sound_97", "Sound_61"), (src.clip.name, loop.clip.name));
+    }
+
+    [Fact]
+    public void ASoundThatFinishesIsFreedThoughANameThatFailedToLoadIsCached()
+    {
+        Transform root = Boot();
+        SoundManager.instance.PlaySound("Audio/Missing");
+        AudioSource src = Source(root, SoundManager.instance.PlaySound(97));
+        GameStart.Run("wait 0.9");
+        Assert.Null(src.clip);
+    }
+
+    [Fact]
+    public void TriggerCycleAudioStartsOverOnANewShorterListAndPlaysNothingOnAnEmptyOne()
+    {
+        Transform root = Boot();
+        var cycle = new TriggerCycleAudio();
+        cycle.Setup(new[] { 131, 132, 133, 134 });
+        for (int i = 0; i < 3; i++) cycle.Play(Vector3.zero);
+        cycle.Setup(new[] { 131, 132 });
+        cycle.Play(Vector3.zero);
+        cycle.Setup(new int[0]);
+        cycle.Play(Vector3.zero);
+        Assert.Equal(new[] { "Sound_131", "Sound_131", "Sound_132", "Sound_133" }, root.GetComponentsInChildren<AudioSource>()
+            .Where(s => s.isPlaying && !s.loop).Select(s => s.clip.name).OrderBy(n => n));
     }
 
     [Fact]

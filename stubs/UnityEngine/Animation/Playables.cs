@@ -10,8 +10,9 @@ namespace UnityEngine.Playables
         public PlayableBehaviour behaviour;
         public AnimationClip clip;
         public double time;
+        public readonly GraphData graph;
 
-        public PlayableNode(int inputCount) { SetInputCount(inputCount); }
+        public PlayableNode(GraphData graph, int inputCount) { this.graph = graph; graph.nodes.Add(this); SetInputCount(inputCount); }
 
         public void SetInputCount(int n)
         {
@@ -33,6 +34,7 @@ namespace UnityEngine.Playables
         static GraphData() { EngineLoop.AfterUpdate += Tick; }
 
         public readonly List<PlayableOutputNode> outputs = new List<PlayableOutputNode>();
+        public readonly List<PlayableNode> nodes = new List<PlayableNode>();
         public bool playing;
 
         public void SetPlaying(bool on)
@@ -112,7 +114,7 @@ namespace UnityEngine.Playables
 
         public static ScriptPlayable<T> Create(PlayableGraph graph, int inputCount = 0)
         {
-            return new ScriptPlayable<T>(new PlayableNode(inputCount) { behaviour = new T() });
+            return new ScriptPlayable<T>(new PlayableNode(graph.data, inputCount) { behaviour = new T() });
         }
 
         public T GetBehaviour() { return (T)m_Node.behaviour; }
@@ -131,6 +133,8 @@ namespace UnityEngine.Playables
         public void Play() { data.SetPlaying(true); }
 
         public void Stop() { data.SetPlaying(false); }
+
+        public void Destroy() { data.SetPlaying(false); data.nodes.Clear(); data.outputs.Clear(); }
 
         public bool Connect<U, V>(U source, int sourceOutputPort, V destination, int destinationInputPort)
             where U : struct, IPlayable where V : struct, IPlayable
@@ -167,6 +171,8 @@ namespace UnityEngine.Playables
         public static int GetInputCount<U>(this U playable) where U : struct, IPlayable { return playable.GetHandle().node.inputs.Count; }
 
         public static void SetTime<U>(this U playable, double value) where U : struct, IPlayable { playable.GetHandle().node.time = value; }
+
+        public static void Destroy<U>(this U playable) where U : struct, IPlayable { var node = playable.GetHandle().node; node.graph.nodes.Remove(node); }
     }
 
     public static class PlayableOutputExtensions
@@ -190,7 +196,7 @@ namespace UnityEngine.Animations
 
         public static AnimationClipPlayable Create(PlayableGraph graph, AnimationClip clip)
         {
-            return new AnimationClipPlayable(new PlayableNode(0) { clip = clip });
+            return new AnimationClipPlayable(new PlayableNode(graph.data, 0) { clip = clip });
         }
 
         public AnimationClip GetAnimationClip() { return m_Node.clip; }
@@ -208,7 +214,7 @@ namespace UnityEngine.Animations
 
         public static AnimationMixerPlayable Create(PlayableGraph graph, int inputCount = 0)
         {
-            return new AnimationMixerPlayable(new PlayableNode(inputCount));
+            return new AnimationMixerPlayable(new PlayableNode(graph.data, inputCount));
         }
 
         public PlayableHandle GetHandle() { return new PlayableHandle { node = m_Node }; }
