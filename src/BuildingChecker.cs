@@ -26,12 +26,18 @@ public class BuildingChecker : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        // Events before SetLogic is called are ignored.
-        m_Logic?.OnEnterBuilding(other.gameObject);
+        // Events before SetLogic is called are ignored, and so are those of other colliders.
+        if (other.transform == Singleton<BuildingManager>.instance.player)
+        {
+            m_Logic?.OnEnterBuilding(other.gameObject);
+        }
     }
 
     private void OnTriggerExit(Collider other)
     {
-        m_Logic?.OnExitBuilding(other.gameObject);
+        if (other.transform == Singleton<BuildingManager>.instance.player)
+        {
+            m_Logic?.OnExitBuilding(other.gameObject);
+        }
     }
 }

@@ -124,7 +124,11 @@ public abstract class BuildingLogicBase
     /// </summary>
     public virtual void OnExitBuilding(GameObject obj)
     {
-        BuildingManager.instance.CurBuilding = null;
+        // Leaving this building after entering another one keeps the other as the current one.
+        if (BuildingManager.instance.CurBuilding == this)
+        {
+            BuildingManager.instance.CurBuilding = null;
+        }
     }
 
     /// <summary>
@@ -163,10 +167,16 @@ public abstract class BuildingLogicBase
             Vector3 moneyUp = curLogic.Obj.transform.up.normalized * 1.2f;
 
             // The group is capped so it spans under 5 seconds: with interval 0.5 and 12 objects, 6
-            // * 0.5 < 5... the count becomes floor(5 / 0.5) = 10.
+            // * 0.5 < 5... the count becomes floor(5 / 0.5) = 10; an interval above 5 still sends
+            // one object.
             if (objectCount * showInterval >= 5f)
             {
-                objectCount = Mathf.FloorToInt(5 / showInterval);
+                objectCount = Mathf.Max(Mathf.FloorToInt(5 / showInterval), 1);
+            }
+            // No objects show nothing.
+            if (objectCount <= 0)
+            {
+                return 0;
             }
 
             // num 23 over 10 objects gives 3 objects carrying 3 each and 7 carrying 2, totalling

@@ -60,6 +60,8 @@ public class CoinExchangeBuilding : ExchangeBuilding
             int[] rewardNums = null;
 
             ParseCostParam(ref needIds, ref needNums, ref rewardIds, ref rewardNums);
+            // A parse again, when the building is shown again, starts the list afresh.
+            m_Items.Clear();
             ExChangeItem item = default(ExChangeItem);
             item.needId = needIds[0];
             item.needNum = needNums[0];

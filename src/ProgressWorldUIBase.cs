@@ -90,9 +90,8 @@ public class ProgressWorldUIBase : BuildingWorldUIBase
             if (Mathf.Approximately(m_Pos.x, Input.mousePosition.x) &&
                 Mathf.Approximately(m_Pos.y, Input.mousePosition.y))
             {
-                // This three-argument overload treats layer as the max distance, not as a layer
-                // mask.
-                if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out RaycastHit hit3D, layer))
+                // layer is a layer mask: only colliders on its layers are hit, at any distance.
+                if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out RaycastHit hit3D, float.PositiveInfinity, layer))
                 {
                     if (hit3D.transform.gameObject == checkObj)
                     {

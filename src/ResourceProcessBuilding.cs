@@ -149,10 +149,10 @@ public class ResourceProcessBuilding : ExchangeBuilding
                 if (num > 0)
                 {
                     // Sends no more than is still needed, e.g. need 10 with 4 delivered and 20
-                    // owned sends 6.
+                    // owned sends 6. Unlock sends are not queued for the exchange count.
                     int haveNum = m_NeedNums[i] - Data.param[i];
                     num = num <= haveNum ? num : haveNum;
-                    ShowObjectToTarget(num, m_NeedIds[i], num, 0.1f, UpdateBuilding);
+                    base.ShowObjectToTarget(num, m_NeedIds[i], num, 0.1f, UpdateBuilding);
                 }
             }
         }

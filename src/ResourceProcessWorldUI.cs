@@ -64,10 +64,11 @@ public class ResourceProcessWorldUI : ProgressWorldUIBase
 
     public void SetProgressInfo(float value, int num)
     {
-        // Progress arriving before any start call opens the background first.
+        // Progress arriving before any start call opens the background first; as it comes every
+        // frame, it keeps the opening going rather than restarting it.
         if (!m_ProgressText.gameObject.activeInHierarchy)
         {
-            OnProcessStart(null);
+            m_BgTw.PlayForward();
         }
         m_ProgressText.text = num.ToString();
         m_ProgressSlider.SetSlider(value);

@@ -46,11 +46,12 @@ public class WGUIResCostInfo : WorldUIBase
         }
         else if (itemList.Count > conditions.Count)
         {
-            // Surplus rows are hidden and dropped from the list, though their objects remain under
-            // the layout.
+            // Surplus rows are hidden, dropped from the list and destroyed, so a later longer list
+            // clones new ones instead of piling them up.
             for (int i = itemList.Count - 1; i > conditions.Count - 1; i--)
             {
                 itemList[i].gameObject.SetActive(false);
+                GameObject.Destroy(itemList[i].gameObject);
             }
             itemList.RemoveRange(conditions.Count, itemList.Count - conditions.Count);
         }

@@ -124,8 +124,8 @@ public class WeaponExchangeBuilding : ExchangeBuilding
         
         var hasWeaponLevel = Singleton<PlayerDataManager>.instance.PlayerData.Weapon.GetWeaponLevel(m_RewardId);
         // m_RewardNum is a target level, not an amount. Only the difference is added, so owning
-        // level 2 with a target of 5 adds 3. A higher owned level gives a negative value.
-        var addLevel = m_RewardNum - hasWeaponLevel;
+        // level 2 with a target of 5 adds 3. A higher owned level adds nothing.
+        var addLevel = Mathf.Max(m_RewardNum - hasWeaponLevel, 0);
         Singleton<PlayerDataManager>.instance.PlayerData.Weapon.AddWeaponLevel(m_RewardId, addLevel);
         MsgSend.Broadcast(MsgType.UI_OnWeaponChange);
         UIManager.Instance.ShowRewardTips(Obj.transform, m_RewardId, m_RewardNum);

@@ -302,6 +302,9 @@ public class WeaponUpgradeBuilding : ExchangeBuilding
 			}
 			else
 			{
+				// InitUpgradeInfo set the outside layout; the player inside gets the inside one.
+				m_UIState = 2;
+				m_WorldUI.SetState(m_UIState, m_UpgradeWeaponId + m_WeaponLevel);
 				ShowBuildingInfo();
 				ShowUpgradeNeed();
 			}
@@ -364,6 +367,8 @@ public class WeaponUpgradeBuilding : ExchangeBuilding
 					RefreshWeaponUpgrade();
 
 					Data.state = 1;
+					// The new level reads its own cost row, as a reload would.
+					InitUpgradeInfo();
 					m_UIState = 2;
 					m_WorldUI.SetState(m_UIState, m_UpgradeWeaponId + m_WeaponLevel);
 					ShowBuildingInfo();

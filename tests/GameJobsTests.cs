@@ -96,6 +96,43 @@ public class GameJobsTests : IDisposable
     }
 
     [Fact]
+    public void Job6APriceThatIsNoMultipleOfItsStepIsPaidExactlyAndUnlocksTheTile()
+    {
+        // 51 is paid in steps of 2: the last step takes the 1 still owed.
+        PlanetDataMgr.instance.GetUnlockBoxCostInfo(501)[0] = new UnlockTileCostInfo { resId = 101, resNum = 51 };
+        Res.AddResCount(101, 60);
+        GameStart.Run("drag Canvas_Normal/Joystick 0 -100 0.35");
+        GameStart.Run("wait 4");
+        Assert.Equal((51, 9), (PlanetDataMgr.instance.GetCostNum(501, 101), Res.GetResCount(101)));
+        Assert.True(PlanetMgr.instance.GetTile(5).gameObject.activeSelf);
+    }
+
+    // A body that is not the player, passing through a building or standing in front of its label.
+    internal static GameObject Body(Vector3 position)
+    {
+        var body = new GameObject("Body");
+        body.AddComponent<Rigidbody>().useGravity = false;
+        body.AddComponent<SphereCollider>();
+        body.transform.position = position;
+        return body;
+    }
+
+    [Fact]
+    public void Job7AnotherBodyLeavingTheCoinExchangeLeavesThePanelToThePlayerInside()
+    {
+        Res.AddResCount(101, 10);
+        GameStart.Run("drag Canvas_Normal/Joystick 100 100 0.9");
+        GameStart.Run("wait 0.5");
+        GameObject body = Body(PlanetMgr.instance.GetTile(7).transform.GetChild(0).position);
+        GameStart.Run("wait 0.1");
+        body.transform.position = Vector3.zero;
+        GameStart.Run("wait 0.1");
+        GameStart.Run("tap Canvas_Normal/Exchange(Clone)/Left");
+        GameStart.Run("wait 2");
+        Assert.Equal((5, 0), (PlayerDataManager.instance.GetCondition(1), Res.GetResCount(101)));
+    }
+
+    [Fact]
     public void Job7TheCoinExchangeTradesTheFixedOfferThenEverythingLeftAndSaysWhenMaterialIsShort()
     {
         Res.AddResCount(101, 30);
@@ -157,6 +194,20 @@ public class GameJobsTests : IDisposable
     }
 
     [Fact]
+    public void Job9APlayerWhoseWeaponIsAboveTheRewardLevelKeepsItsLevel()
+    {
+        PlayerDataManager.instance.PlayerData.Weapon.AddWeaponLevel(2001, 2);
+        Res.AddResCount(101, 10);
+        GameStart.Run("drag Canvas_Normal/Joystick 100 -100 0.9");
+        GameStart.Run("wait 4");
+        GameStart.Run("drag Canvas_Normal/Joystick -100 100 0.6");
+        GameStart.Run("drag Canvas_Normal/Joystick 100 -100 0.6");
+        GameStart.Run("wait 2");
+        Assert.Equal(3, PlayerDataManager.instance.PlayerData.Building.GetBuildingItem(9).state);
+        Assert.Equal(2, PlayerDataManager.instance.PlayerData.Weapon.GetWeaponLevel(2001));
+    }
+
+    [Fact]
     public void Job15TheSettingsPanelPausesMutesTheLoopingMusicAndContinues()
     {
         AudioSource loop = UnityEngine.Object.AllLive<AudioSource>().Single(a => a.isPlaying && a.loop && a.clip.name == "Sound_61");
@@ -206,5 +257,28 @@ public class GameJobsTests : IDisposable
         GameStart.Run("wait 5");
         Assert.Equal(1, building.state);
         Assert.Equal(1, PlayerDataManager.instance.PlayerData.Weapon.GetWeaponLevel(2001));
+    }
+
+    static void ClickTheLabel(Vector3 point) => GameStart.Run(FormattableString.Invariant($"click {point.x} {point.y}"));
+
+    [Fact]
+    public void Job10ThePlayerStayingInAfterTheUnlockClicksTheLabelPastABodyInFrontAndTheNextLevelCostsItsOwnRow()
+    {
+        Res.AddResCount(103, 20);
+        GameStart.Run("drag Canvas_Normal/Joystick -100 -100 0.9");
+        BuildingItem building = PlayerDataManager.instance.PlayerData.Building.GetBuildingItem(10);
+        GameStart.Run("wait 4");
+        Transform bg = UnityEngine.Object.AllLive<Transform>().First(t => t.name == "Bg" && t.gameObject.activeInHierarchy && t.parent.name == "State_2");
+        Body(Vector3.Lerp(Camera.main.transform.position, bg.position, 0.5f));
+        Vector3 point = Camera.main.WorldToScreenPoint(bg.position);
+        ClickTheLabel(point);
+        GameStart.Run("wait 2");
+        Assert.Equal((2, 10), (building.state, Res.GetResCount(103)));
+        GameStart.Run("wait 5");
+        Assert.Equal((1, 1), (building.state, PlayerDataManager.instance.PlayerData.Weapon.GetWeaponLevel(2001)));
+        // Level 1 reads the next cost row: 10 of 103.
+        ClickTheLabel(point);
+        GameStart.Run("wait 2");
+        Assert.Equal((2, 0), (building.state, Res.GetResCount(103)));
     }
 }

@@ -31,6 +31,36 @@ public class ProcessingJobsTests : IDisposable
     }
 
     [Fact]
+    public void Job11AnUnlockPaidInTwoVisitsLeavesTheExchangeItsOwnCount()
+    {
+        Res.AddResCount(103, 2);
+        Res.AddResCount(101, 4);
+        GameStart.Run("drag Canvas_Normal/Joystick 92 38 1.5");
+        GameStart.Run("wait 1");
+        GameStart.Run("drag Canvas_Normal/Joystick -92 -38 0.6");
+        Res.AddResCount(103, 3);
+        GameStart.Run("drag Canvas_Normal/Joystick 92 38 0.6");
+        GameStart.Run("wait 4");
+        Assert.Equal(1, PlayerDataManager.instance.PlayerData.Building.GetBuildingItem(11).state);
+        GameStart.Run("tap Canvas_Normal/Exchange(Clone)/Right");
+        GameStart.Run("wait 5");
+        Assert.Equal((0, 2), (Res.GetResCount(101), Res.GetResCount(102)));
+    }
+
+    [Fact]
+    public void Job11AProcessRunningAtQuitShowsItsCountAtTheNextStart()
+    {
+        BuildingItem building = PlayerDataManager.instance.PlayerData.Building.GetBuildingItem(11);
+        building.state = 1;
+        building.paramFloat[0] = 5;
+        GameStart.Run("quit");
+        GameJobsTests.ClearMessages();
+        GameStart.BuildScene();
+        GameStart.Run("wait 1");
+        Assert.NotNull(GameObject.Find("Hexsphere(Clone)/Tile_11/ResourceProcess(Clone)/ResourceProcess(Clone)/Tran/State_1/Progress/Text"));
+    }
+
+    [Fact]
     public void Job21KeyPPlaysStartOnTheResourceBuilding()
     {
         Animator animator = PlanetMgr.instance.GetTile(11).GetComponentInChildren<Animator>();

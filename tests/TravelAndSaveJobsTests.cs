@@ -73,4 +73,19 @@ public class TravelAndSaveJobsTests
         Assert.True(Global.gameManager.MainPLayer.MoveEnable);
         GameStart.Run("quit");
     }
+
+    [Fact]
+    public void Job13AnotherBodyEnteringTheFinishedRocketFliesNobody()
+    {
+        using var save = new TempSaveFolder();
+        StartToHud();
+        Data.resData.AddResCount(101, 25);
+        GameStart.Run("drag Canvas_Normal/Joystick 0 -100 0.35");
+        GameStart.Run("wait 3");
+        Data.Building.GetBuildingItem(5).state = 2;
+        GameJobsTests.Body(PlanetMgr.instance.GetTile(5).transform.GetChild(0).position);
+        GameStart.Run("wait 0.5");
+        Assert.True(Global.gameManager.MainPLayer.MoveEnable);
+        GameStart.Run("quit");
+    }
 }
