@@ -141,14 +141,14 @@ public class GUIWndExchange : MonoBehaviour
         if (exchanges.Count >= 2)
         {
             // The right offer's result is the second entry's need scaled by the ratio and
-            // truncated, e.g. 7 * 2.0 = 14. Its need is shown as result / times, so truncation can
-            // leave a fraction, e.g. 7 * 1.5 = 10.5 -> 10, shown as needing 6.666667.
+            // truncated, e.g. 7 * 2.0 = 14. Its need is shown as result / times rounded down, the
+            // amount the exchange takes, e.g. 7 * 1.5 = 10.5 -> 10, shown as needing 6.
             int result = (int)(exchanges[1].needNum * times);
             // Below topRightMinCount the right offer is hidden rather than shown with a small
             // amount.
             if (result >= topRightMinCount)
             {
-                SetRightItem(first.needId, first.resultId, result / times, result);
+                SetRightItem(first.needId, first.resultId, Mathf.FloorToInt(result / times), result);
             }
             else
             {

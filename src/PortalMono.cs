@@ -58,6 +58,8 @@ public class PortalMono : MonoBehaviour
         else
         {
             m_FlyTweener.Rewind();
+            // The kept-alive tween is killed before a new one replaces it.
+            transform.DOKill();
             m_FlyTweener = transform.DOLocalMoveY(m_FlyHeight, m_FlyDuration, false);
             m_FlyTweener.SetEase(m_FlyCurve);
             m_FlyTweener.Play();

@@ -13,6 +13,11 @@ public class ResCostGUIMono : MonoBehaviour
         
     }
 
+    void Update()
+    {
+        UpdateRotate();
+    }
+
     void UpdateRotate()
     {
         // Points the label along the camera's forward axis so it faces the viewer.

@@ -159,9 +159,9 @@ public class UnlockBoxMono : MonoBehaviour
             var id = unlockTiles[i];
             Singleton<PlanetDataMgr>.instance.Unlock(id);
             var tile = Singleton<PlanetMgr>.instance.GetTile(id);
-            // A missing tile stops the loop, so later ids are neither unlocked nor refreshed.
+            // A missing tile is skipped; later ids are still unlocked and refreshed.
             if (tile == null)
-                return;
+                continue;
 
             // Refresh before DisplayUnlock so the tile's own boxes are in place when it appears.
             tile.Refresh();
