@@ -221,8 +221,8 @@ public class WeaponUpgradeBuilding : ExchangeBuilding
 
 	private void UpdateBuilding(int medicamentId, int num)
 	{
-		// A negative id marks a failed delivery. The amount is charged back and added to the saved
-		// count for that slot.
+		// A negative id is reported as each block launches. The amount is charged then and added to
+		// the saved count for that slot.
 		if (medicamentId < 0)//失败返还
 		{
 			medicamentId = -medicamentId;
@@ -478,7 +478,7 @@ public class WeaponUpgradeBuilding : ExchangeBuilding
 
 	private void OnUpgradeReceive(int medicamentId, int num)
 	{
-		// Failed (negative) deliveries are ignored here and do not count down m_SendCount.
+		// Launch reports (negative ids) are ignored here and do not count down m_SendCount.
 		if (medicamentId > 0)
 		{
 			m_WorldUI.ObjectHitAnim();
