@@ -333,8 +333,9 @@ class BlockObjectItem
     public void Initialize()
     {
         // A loaded copy of the prefab is kept only as a template to clone, and as the fallback
-        // model for items without their own model.
+        // model for items without their own model; like the block root, it is kept across scene loads.
         m_Prefab = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<GameObject>("Build_Res/SceneItems/Cube"));
+        GameEntry.instance.RegisterDontDestroyGameobject(m_Prefab);
         BlockRoot = new GameObject().transform;
         BlockRoot.gameObject.name = "Block Root";
         GameEntry.instance.RegisterDontDestroyGameobject(BlockRoot.gameObject);
@@ -471,7 +472,7 @@ class BlockObjectItem
             return 0;
         }
 
-        BlockDelay delay = new BlockDelay();
+        BlockDelay delay = AllocateBlockDelay();
         delay.Type = 1;
         delay.medicamentId = medicamentId;
         delay.perNum = perNum;
@@ -488,6 +489,7 @@ class BlockObjectItem
         delay.Mesh = renderInfo.Mesh;
         delay.sendCount = 0;
         delay.allCount = objectCount;
+        delay.singleTime = showInterval;
         // Resetting the shared audio counter here restarts the sound cycle for every running
         // batch, not just this one.
         this.audioIndex = 0;
@@ -531,7 +533,7 @@ class BlockObjectItem
         {
             return 0;
         }
-        BlockDelay delay = new BlockDelay();
+        BlockDelay delay = AllocateBlockDelay();
         delay.Type = 2;
         delay.medicamentId = medicamentId;
         delay.perNum = perNum;
@@ -547,6 +549,7 @@ class BlockObjectItem
         delay.Mesh = renderInfo.Mesh;
         delay.sendCount = 0;
         delay.allCount = objectCount;
+        delay.singleTime = showInterval;
         this.audioIndex = 0;
         m_Blocks.Add(delay);
         return objectCount;
@@ -559,7 +562,7 @@ class BlockObjectItem
         if (delay.playAudio)
         {
             //展示药品音效
-            PlayAudio(delay.sendCount);
+            PlayAudio(delay.sendCount - 1);
         }
         BlockObjectItem item = AllocateBlockObject();
         // Before each block is launched, the callback is called with the negated id. On arrival it
@@ -573,7 +576,7 @@ class BlockObjectItem
         if (delay.playAudio)
         {
             //展示药品音效
-            PlayAudio(delay.sendCount);
+            PlayAudio(delay.sendCount - 1);
         }
         BlockObjectItem item = AllocateBlockObject();
         delay.callback(-delay.medicamentId, delay.perNum);

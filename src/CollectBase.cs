@@ -113,8 +113,11 @@ public class CollectBase : ICollected
         }
         else
         {
-            // Below one whole item, the fraction is carried over and the model is not refreshed.
-            s_rest = hurt + s_rest;
+            // Below one whole item, the (clamped) fraction is carried over and the model is only
+            // refreshed when this hit depletes the item.
+            s_rest = value;
+            if (m_injured_hp >= ItemCig.Hp)
+                refreshModel();
         }
     }
 
@@ -224,10 +227,10 @@ public class CollectBase : ICollected
                     }
                 }
             }
-            if (!isFind)
-            {
-                m_BaseTransform.GetChild(m_BaseTransform.childCount - 1).gameObject.SetActive(true);
-            }
+        }
+        if (!isFind)
+        {
+            m_BaseTransform.GetChild(m_BaseTransform.childCount - 1).gameObject.SetActive(true);
         }
 
         // When depleted, the collider is disabled so hits stop, and a regrowth timer starts that

@@ -123,14 +123,14 @@ public class Monster : CollectBase
     private void Move()
     {
         
-         if (IsDie)
-             return;
-
          if(m_RootModel == null)
          {
              MsgSend.UnregisterMsg(MsgType.Update, new Callback(Move));
              return;
          }
+
+         if (IsDie)
+             return;
         if (Player == null || (!m_RootModel.activeInHierarchy))
         {
             return;
@@ -239,7 +239,7 @@ public class Monster : CollectBase
         // The probe runs 0.8 units ahead. It is blocked only when Global.collectedManager reports
         // the hit object as collected, or when the hit is on any layer other than sea or walkable
         // ground.
-        if (Physics.CapsuleCast(p1, p2, m_collider.radius, SelfModel.forward, out RaycastHit hitInfo, 0.8f, Layer_Monster))
+        if (Physics.CapsuleCast(p1, p2, m_collider.radius, SelfModel.forward, out RaycastHit hitInfo, 0.8f, ignoreMove))
         {
             if(hitInfo.collider.gameObject.layer == Layer_sea|| hitInfo.collider.gameObject.layer == Layer_CanWalk)
             {

@@ -339,8 +339,9 @@ public class MoveControll : MonoBehaviour
     private void CanAttack(float rightAngle = 90f, float LeftAngle = 90f, int count = 7)//默认绕前方射线左右扫90度，扫7次
     {
         Vector3 top = transform.position + transform.up;
-        // Angle step between rays: with defaults, 180 / 7 is about 25.7 degrees.
-        float raycount = (rightAngle + LeftAngle) / count;
+        // Angle step between rays: with defaults, 180 / 6 is 30 degrees, so the 7 rays run from
+        // 90 degrees right to 90 degrees left.
+        float raycount = (rightAngle + LeftAngle) / (count - 1);
         Vector3 cur_direction = Quaternion.AngleAxis(rightAngle, transform.up) * transform.forward;
         ICollected cig = null;
         for (int i = 0; i < count; i++)
@@ -540,8 +541,9 @@ public class MoveControll : MonoBehaviour
 
     public bool StartGameFollowSuccess()
     {
-        // Intro counts as done once the camera is within 1 unit of the follow point.
-        return Vector3.Distance(this.m_cameraTs.position, follow.position) < 1;
+        // Intro counts as done once the camera is within 1 unit of the point LateUpdate eases it
+        // to: one unit ahead of the follow point along the hero's facing.
+        return Vector3.Distance(this.m_cameraTs.position, follow.position + transform.forward) < 1;
     }
 
     #region 判断是否在可视范围内

@@ -101,9 +101,9 @@ public class UnlockDisplay
         pos.x = Mathf.Lerp(0, endPosX, t);
         pos.z = Mathf.Lerp(0, endPosZ, t);
         var curveY = displayParams.yCurve.Evaluate(t);
-        // Height is the curve value scaled by t. If yCurve(0.5) is 2, the point sits 1 unit along
-        // local y.
-        pos.y = Mathf.Lerp(0, curveY , t);
+        // Height is the curve value plus the target's height, scaled by t. With the target at y 0,
+        // if yCurve(0.5) is 2, the point sits 1 unit along local y.
+        pos.y = Mathf.Lerp(0, curveY + endPosY, t);
 
         var worldPos = referenceL2W.MultiplyPoint3x4(pos);
         m_AnimTransform.position = worldPos;

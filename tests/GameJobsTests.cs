@@ -65,6 +65,28 @@ public class GameJobsTests : IDisposable
     }
 
     [Fact]
+    public void Job4BlocksLeaveAtTheCallersIntervalAndAHalfCutTreeShowsOnlyItsHalfModel()
+    {
+        var launched = new System.Collections.Generic.List<int>();
+        Action<int, int> onBlock = (id, n) => { if (id < 0) launched.Add(id); };
+        BlockManager.instance.ShowObjectToTarget(3, 101, 1, Player.position, Player.position + Player.up, Player.up, Player, Vector3.zero, 0.2f, onBlock);
+        BlockManager.instance.ShowObjectToRandomPos(3, 101, 1, Player.position, Player.up, Player, Player.up, 0.01f, 0.02f, 0.2f, onBlock);
+        GameStart.Run("wait 0.3");
+        Assert.Equal(2, launched.Count);
+        GameStart.Run("wait 0.5");
+        Assert.Equal(6, launched.Count);
+
+        Transform model = PlanetMgr.instance.GetTile(2).transform.GetChild(0).GetChild(0);
+        ICollected tree = Global.collectedManager.GetCollect(model.gameObject);
+        for (int hit = 1; hit <= 2; hit++)
+        {
+            Global.gameManager.MainPLayer.RandomAttackID = hit;
+            tree.BeingAttacked(Global.gameManager.MainPLayer);
+        }
+        Assert.Equal(new[] { "Half" }, model.Cast<Transform>().Where(c => c.gameObject.activeSelf).Select(c => c.name));
+    }
+
+    [Fact]
     public void Job5TheMonsterChasesThePlayerWhoKillsItForItsDropsAndItRespawns()
     {
         GameObject monster = PlanetMgr.instance.GetTile(4).transform.GetChild(0).gameObject;
@@ -76,6 +98,30 @@ public class GameJobsTests : IDisposable
         Assert.Equal(3, Res.GetResCount(105));
         GameStart.Run("wait 3");
         Assert.True(monster.activeSelf);
+    }
+
+    [Fact]
+    public void Job5AnObstacleInFrontOfTheMonsterStopsItsChase()
+    {
+        GameObject monster = PlanetMgr.instance.GetTile(4).transform.GetChild(0).gameObject;
+        Vector3 spawn = monster.transform.position;
+        // A small obstacle on the monster's way to where the drag below leaves the player.
+        var wall = new GameObject("Wall") { layer = LayerMask.NameToLayer("Obstacle") };
+        wall.transform.position = spawn + (new Vector3(-2.17f, 9.85f, 0f) - spawn).normalized + monster.transform.up * 2.5f;
+        wall.AddComponent<SphereCollider>().radius = 0.3f;
+        GameStart.Run("drag Canvas_Normal/Joystick -100 0 0.55");
+        GameStart.Run("wait 0.5");
+        Assert.Equal(spawn, monster.transform.position);
+    }
+
+    [Fact]
+    public void Job6ACostEffectEndsOnItsTarget()
+    {
+        var target = new Vector3(0f, 3f, 4f);
+        ResEffectMono effect = ResEffectMonoMgr.instance.CreateEffectMono2Cast(105, Vector3.zero, Quaternion.identity, target);
+        GameStart.Run("wait 1");
+        Assert.False(effect.gameObject.activeSelf);
+        Assert.True(Vector3.Distance(target, effect.transform.position) < 0.01f);
     }
 
     [Fact]
@@ -103,12 +149,12 @@ public class GameJobsTests : IDisposable
         GameStart.Run("wait 0.5");
         Assert.Equal("10", GameObject.Find("Canvas_Normal/Exchange(Clone)/Left/Need").GetComponent<UnityEngine.UI.Text>().text);
         GameStart.Run("tap Canvas_Normal/Exchange(Clone)/Left");
-        GameStart.Run("wait 2");
+        GameStart.Run("wait 3");
         Assert.Equal((5, 20), (PlayerDataManager.instance.GetCondition(1), Res.GetResCount(101)));
         // A trade hides the panel until the player walks in again.
         StepOutAndBackIn();
         GameStart.Run("tap Canvas_Normal/Exchange(Clone)/Right");
-        GameStart.Run("wait 2");
+        GameStart.Run("wait 3");
         Assert.Equal((15, 0), (PlayerDataManager.instance.GetCondition(1), Res.GetResCount(101)));
         StepOutAndBackIn();
         GameStart.Run("tap Canvas_Normal/Exchange(Clone)/Left");
@@ -201,7 +247,7 @@ public class GameJobsTests : IDisposable
         Transform bg = UnityEngine.Object.AllLive<Transform>().First(t => t.name == "Bg" && t.gameObject.activeInHierarchy && t.parent.name == "State_2");
         Vector3 point = Camera.main.WorldToScreenPoint(bg.position);
         GameStart.Run(FormattableString.Invariant($"click {point.x} {point.y}"));
-        GameStart.Run("wait 2");
+        GameStart.Run("wait 3");
         Assert.Equal((2, 0), (building.state, Res.GetResCount(103)));
         GameStart.Run("wait 5");
         Assert.Equal(1, building.state);

@@ -60,7 +60,7 @@ public class TravelAndSaveJobsTests
         GameObject rocket = PlanetMgr.instance.GetTile(5).transform.GetChild(0).gameObject;
         Assert.False(rocket.transform.Find("Rocket_02").gameObject.activeSelf);
         GameStart.Run("drag Canvas_Normal/Joystick 0 -100 0.5");
-        GameStart.Run("wait 4");
+        GameStart.Run("wait 5");
         BuildingItem building = Data.Building.GetBuildingItem(5);
         Assert.Equal((2, 2, 7), (building.state, building.param[3], Data.resData.GetResCount(103)));
         Assert.True(rocket.transform.Find("Rocket_02").gameObject.activeSelf);
