@@ -92,14 +92,14 @@ public class PlanetMgr : Singleton<PlanetMgr>
                             if (!RefData.SceneItemTable.ContainsKey(itemId))
                             {
                                 Debug.LogErrorFormat("SceneItemTable不存在id[{0}]的数据", itemId);
-                                return;
+                                continue;
                             }
                             var refItem = RefData.SceneItemTable.SceneItemsByKey(itemId);
                             var raw = Resources.Load<GameObject>(refItem.Asset);
                             if (raw == null)
                             {
                                 Debug.LogErrorFormat("itemId[{0}]的资源路径[{1}]无法找到", itemId, refItem.Asset);
-                                return;
+                                continue;
                             }
                             var go2 = GameObject.Instantiate(raw);
                             // worldPositionStays is false, so pos, qua and scale from the json are

@@ -19,6 +19,25 @@ public class PlanetDataTests
     }
 
     [Fact]
+    public void AnItemMissingFromTheTableIsSkippedAndTheRestOfThePlanetLoads()
+    {
+        using var save = new TempSaveFolder();
+        GameJobsTests.ClearMessages();
+        GameStart.BuildScene();
+        GameStart.Run("wait 2");
+        TextAsset json = Resources.Load<TextAsset>(MapTable.MapsByKey(102).Asset + "/Hexsphere_json");
+        byte[] old = json.m_Bytes;
+        const string item = "{\"itemId\": ID, \"qua\": {\"w\": 1}, \"scale\": 1}";
+        json.m_Bytes = System.Text.Encoding.UTF8.GetBytes(json.text.Replace("\"items\": []", "\"items\": [" + item.Replace("ID", "99999") + ", " + item.Replace("ID", "10001") + "]"));
+        bool loaded = false;
+        try { PlanetMgr.instance.LoadPlanet(102, (planet, born, cam, rot) => loaded = true); }
+        finally { json.m_Bytes = old; }
+        Assert.True(loaded);
+        Assert.Equal(1, PlanetMgr.instance.GetTile(2).transform.childCount);
+        GameStart.Run("quit");
+    }
+
+    [Fact]
     public void InitializeGivesEachTileItsLockStateFromTheJsonAndTheSave()
     {
         using var save = new TempSaveFolder();
