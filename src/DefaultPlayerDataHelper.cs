@@ -17,7 +17,8 @@ public class DefaultPlayerDataHelper : PlayerDataHelperBase
 
     /// <summary>
     /// Returns null only for an empty path. A missing file, a short read or any parse exception
-    /// gives a fresh default PlayerData, which drops the old progress silently.
+    /// gives a fresh default PlayerData; a file that exists but fails to load is first copied to
+    /// path + ".bak", so the next save cannot overwrite the only copy of the old progress.
     /// </summary>
     public override PlayerData Load(string path)
     {
@@ -48,6 +49,10 @@ public class DefaultPlayerDataHelper : PlayerDataHelperBase
         catch (Exception)
         {
             Debug.Log("Load From Original");
+            if (File.Exists(path))
+            {
+                File.Copy(path, path + ".bak", true);
+            }
             return new PlayerData();
         }
     }

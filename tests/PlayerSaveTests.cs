@@ -79,10 +79,14 @@ public class PlayerSaveTests
         save.Load().Base.gold = 120;
         Singleton<PlayerDataManager>.instance.SavePlayerData();
         string file = Path.Combine(Application.persistentDataPath, "PlayerData");
-        File.WriteAllBytes(file, File.ReadAllBytes(file).Take(10).ToArray());
+        byte[] damaged = File.ReadAllBytes(file).Take(10).ToArray();
+        File.WriteAllBytes(file, damaged);
 
         PlayerData loaded = save.Load();
         Assert.Equal(0, loaded.Base.gold);
         Assert.Equal(1, loaded.Setting.IsMusicOn);
+        // The fresh data saved next does not take the damaged file's only copy with it.
+        Singleton<PlayerDataManager>.instance.SavePlayerData();
+        Assert.Equal(damaged, File.ReadAllBytes(file + ".bak"));
     }
 }
