@@ -5,10 +5,10 @@ using UnityEngine.Events;
 internal static class ObjectPoolInstance<T> where T: new() {
 	
 	/// <summary>
-	/// One shared pool per T. It is built from the action fields as they are when this initializer
-	/// runs.
+	/// One shared pool per T. Its actions call whatever the action fields hold at each Get and
+	/// Release, so actions set later with SetAction take effect.
 	/// </summary>
-	static ObjectPool<T> m_ObjectPool = new ObjectPool<T>(m_GetAction,m_ReleaseAction);
+	static ObjectPool<T> m_ObjectPool = new ObjectPool<T>(_t => m_GetAction?.Invoke(_t), _t => m_ReleaseAction?.Invoke(_t));
 
 	private static UnityAction<T> m_GetAction;
 

@@ -22,6 +22,17 @@ public class FrameworkPiecesTests
     }
 
     [Fact]
+    public void TheSharedInstancePoolRunsTheActionsSetOnIt()
+    {
+        var log = new System.Collections.Generic.List<string>();
+        System.Type pool = typeof(StepCounter).Assembly.GetType("ObjectPoolInstance`1").MakeGenericType(typeof(StepCounter));
+        pool.GetMethod("SetAction").Invoke(null, new object[] { (UnityEngine.Events.UnityAction<StepCounter>)(c => log.Add("get")), (UnityEngine.Events.UnityAction<StepCounter>)(c => log.Add("release")) });
+        object counter = pool.GetMethod("Get").Invoke(null, null);
+        pool.GetMethod("Release").Invoke(null, new[] { counter });
+        Assert.Equal(new[] { "get", "release" }, log);
+    }
+
+    [Fact]
     public void TheCostRowCachePopsRecyclesAndPushesBackAllItsItems()
     {
         GameStart.BuildScene();
