@@ -16,14 +16,19 @@ public class ALUGUIVersionJudgeDisableMono : MonoBehaviour
 
     void Start()
     {
-		// A value of 0 skips this check. The object is disabled when the required client version
-		// is above the running one.
+		// A value of 0 skips a check. The object is disabled when a required client, server or
+		// hotfix version is above the running one.
 		if (needMinVersionNum != 0 && needMinVersionNum > _AALMonoMain.instance.curVersionNum)
 		{
 			ALUGUICommon.setGameObjDisable(gameObject);
 		}
 		
 		if (needMinServerVersionNum != 0 && needMinServerVersionNum > _AALMonoMain.instance.curServerVersionNum)
+		{
+			ALUGUICommon.setGameObjDisable(gameObject);
+		}
+
+		if (needMinHotfixVersionNum != 0 && needMinHotfixVersionNum > _AALMonoMain.instance.curHotfixVersionNum)
 		{
 			ALUGUICommon.setGameObjDisable(gameObject);
 		}
@@ -39,6 +44,11 @@ public class ALUGUIVersionJudgeDisableMono : MonoBehaviour
 		}
 		
 		if (needMinServerVersionNum != 0 && needMinServerVersionNum > _AALMonoMain.instance.curServerVersionNum)
+		{
+			ALUGUICommon.setGameObjDisable(gameObject);
+		}
+
+		if (needMinHotfixVersionNum != 0 && needMinHotfixVersionNum > _AALMonoMain.instance.curHotfixVersionNum)
 		{
 			ALUGUICommon.setGameObjDisable(gameObject);
 		}

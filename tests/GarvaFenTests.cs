@@ -17,6 +17,7 @@ namespace GarvaFenTesting
     {
         public override int curVersionNum => 5;
         public override int curServerVersionNum => 3;
+        public override int curHotfixVersionNum => 2;
     }
 
     public class TestMonitor : _IALProcessMonitor
@@ -333,9 +334,12 @@ namespace GarvaFenTesting
             newer.needMinVersionNum = 6;
             var older = new GameObject("Older").AddComponent<ALUGUIVersionJudgeDisableMono>();
             older.needMinServerVersionNum = 3;
+            var newerHotfix = new GameObject("NewerHotfix").AddComponent<ALUGUIVersionJudgeDisableMono>();
+            newerHotfix.needMinHotfixVersionNum = 3;
             Frames(1);
             Assert.False(newer.gameObject.activeSelf);
             Assert.True(older.gameObject.activeSelf);
+            Assert.False(newerHotfix.gameObject.activeSelf);
 
             var exchange = new GameObject(GUIMonoExchange.objName);
             exchange.AddComponent<GUIMonoExchange>();

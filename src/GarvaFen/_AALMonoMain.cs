@@ -13,6 +13,7 @@ namespace GarvaFen
 
         public abstract int curVersionNum { get; }
         public abstract int curServerVersionNum { get; }
+        public abstract int curHotfixVersionNum { get; }
 
         protected void Awake( )
         {
