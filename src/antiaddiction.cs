@@ -64,6 +64,12 @@ public class antiaddiction : MonoBehaviour
             return;
         }
         await Task.Delay(1000);
+        // SMRZ is set by the consent tick alone too; only a passed verification (SMRZ_Pass)
+        // leaves both panels closed.
+        if (PlayerPrefs.HasKey("SMRZ_Pass"))
+        {
+            return;
+        }
         if (PlayerPrefs.HasKey("SMRZ"))
         {
             Down.gameObject.SetActive(false);
@@ -164,6 +170,7 @@ public class antiaddiction : MonoBehaviour
                 if (retunInfo.code == 1 || retunInfo.code == 2006)
                 {
                     PlayerPrefs.SetInt("SMRZ", 9);
+                    PlayerPrefs.SetInt("SMRZ_Pass", 1);
                     SetBackCodeText("身份验证成功");
                     CloseTop();
                     SuccessCallBack?.Invoke();
