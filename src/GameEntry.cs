@@ -40,7 +40,7 @@ public class GameEntry : MonoBehaviour
 
         GameObject obj;
         // On a second planet load the existing player is reused instead of spawning a new one, and
-        // the sharks are created only once.
+        // the sharks and the looping background sound are created only once.
         if (Global.gameManager.MainPLayer == null)
         {
             var player = Resources.Load<GameObject>("Build_Res/Actors/player");
@@ -51,6 +51,13 @@ public class GameEntry : MonoBehaviour
             Global.gameManager.MainPLayer.mc = mc;
             mc.InitData(this.joystick);
             Global.gameManager.InitShark();
+
+            var param = SoundManager.instance.AllocateParams();
+            param.Loop = true;
+            param.Volume = 0.2f;
+            param.MaxDistance = 1000.0f;
+            // Looping background sound, audible up to 1000 units away.
+            SoundManager.instance.PlaySound(61, param);
         }
         else
         {
@@ -60,13 +67,6 @@ public class GameEntry : MonoBehaviour
         Global.gameManager.MainPLayer.MoveEnable = true;
 
         BuildingManager.instance.player = obj.transform;
-
-        var param = SoundManager.instance.AllocateParams();
-        param.Loop = true;
-        param.Volume = 0.2f;
-        param.MaxDistance = 1000.0f;
-        // Looping background sound, audible up to 1000 units away.
-        SoundManager.instance.PlaySound(61, param);
     }
 
     // Update is called once per frame

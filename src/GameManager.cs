@@ -48,7 +48,8 @@ public class GameManager
 	public async Task SharkStartTrace()
 	{
 		m_SharkIsTrace = true;
-		for (int i = 0; i < sharks.Length; i++)
+		// SharkEndTrace during a wait stops the sharks not yet started.
+		for (int i = 0; i < sharks.Length && m_SharkIsTrace; i++)
 		{
 			sharks[i].StartTrace();
 			// Each shark starts 100 ms after the one before it.

@@ -277,7 +277,7 @@ public class Player
             // Not awaited: respawn runs in the background while this method returns.
             Resurgence();
             DieCount++;
-            Dictionary<string, object> ereportParams = new Dictionary<string, object>() { { "level_id", Singleton<PlayerDataManager>.instance.PlayerData.planetMap.curPlanet }, { "rounds", DieCount }, { "sources", "shark" } };
+            Dictionary<string, object> ereportParams = new Dictionary<string, object>() { { "level_id", Singleton<PlayerDataManager>.instance.PlayerData.planetMap.curPlanet }, { "rounds", DieCount }, { "sources", "monster" } };
             EReportManager.EReport("level_dead", ereportParams);
             return;
         }

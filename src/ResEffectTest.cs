@@ -20,7 +20,7 @@ public class ResEffectTest : MonoBehaviour
 
             // Press Space to cast resId from root to target.
             var mono = ResEffectMonoMgr.instance.CreateEffectMono2Cast(resId, root.position, root.rotation, target.position);
-            mono.PlayCast(target.position);
+            mono?.PlayCast(target.position);
         }
     }
 }
