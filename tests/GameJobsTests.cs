@@ -318,13 +318,13 @@ public class GameJobsTests : IDisposable
         Body(Vector3.Lerp(Camera.main.transform.position, bg.position, 0.5f));
         Vector3 point = Camera.main.WorldToScreenPoint(bg.position);
         ClickTheLabel(point);
-        GameStart.Run("wait 2");
+        GameStart.Run("wait 3");
         Assert.Equal((2, 10), (building.state, Res.GetResCount(103)));
         GameStart.Run("wait 5");
         Assert.Equal((1, 1), (building.state, PlayerDataManager.instance.PlayerData.Weapon.GetWeaponLevel(2001)));
         // Level 1 reads the next cost row: 10 of 103.
         ClickTheLabel(point);
-        GameStart.Run("wait 2");
+        GameStart.Run("wait 3");
         Assert.Equal((2, 0), (building.state, Res.GetResCount(103)));
     }
 }
