@@ -284,6 +284,8 @@ public class GameJobsTests : IDisposable
         Assert.False(Global.gameManager.SharkIsTrace);
     }
 
+    static void ClickTheLabel(Vector3 point) => GameStart.Run(FormattableString.Invariant($"click {point.x} {point.y}"));
+
     [Fact]
     public void Job10TheWeaponUpgradeUnlocksByDepositThenAClickOnItsLabelPaysAndMakesTheNextLevel()
     {
@@ -297,15 +299,13 @@ public class GameJobsTests : IDisposable
         GameStart.Run("wait 1");
         Transform bg = UnityEngine.Object.AllLive<Transform>().First(t => t.name == "Bg" && t.gameObject.activeInHierarchy && t.parent.name == "State_2");
         Vector3 point = Camera.main.WorldToScreenPoint(bg.position);
-        GameStart.Run(FormattableString.Invariant($"click {point.x} {point.y}"));
+        ClickTheLabel(point);
         GameStart.Run("wait 3");
         Assert.Equal((2, 0), (building.state, Res.GetResCount(103)));
         GameStart.Run("wait 5");
         Assert.Equal(1, building.state);
         Assert.Equal(1, PlayerDataManager.instance.PlayerData.Weapon.GetWeaponLevel(2001));
     }
-
-    static void ClickTheLabel(Vector3 point) => GameStart.Run(FormattableString.Invariant($"click {point.x} {point.y}"));
 
     [Fact]
     public void Job10ThePlayerStayingInAfterTheUnlockClicksTheLabelPastABodyInFrontAndTheNextLevelCostsItsOwnRow()
