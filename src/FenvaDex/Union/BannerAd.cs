@@ -133,11 +133,11 @@ namespace FenvaDex.Union {
             _mediationBannerAd = null;
         }
         private void PrintD(string msg) {
-            Log.D("LG_Mediation_Ad : " + msg);
+            Log.D(AdFunctionScript.LG_MediationAdTAG + msg);
         }
 
         private void PrintE(string msg) {
-            Log.E("LG_Mediation_Ad : " + msg);
+            Log.E(AdFunctionScript.LG_MediationAdTAG + msg);
         }
     }
 }

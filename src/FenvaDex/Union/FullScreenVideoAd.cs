@@ -162,11 +162,11 @@ namespace FenvaDex.Union {
         }
 
         private void PrintD(string msg) {
-            Log.D("LG_Mediation_Ad : -FullScreenVideoAd-" + msg);
+            Log.D(AdFunctionScript.LG_MediationAdTAG + TAG + msg);
         }
 
         private void PrintE(string msg) {
-            Log.E("LG_Mediation_Ad : -FullScreenVideoAd-" + msg);
+            Log.E(AdFunctionScript.LG_MediationAdTAG + TAG + msg);
         }
     }
 }

@@ -174,11 +174,11 @@ namespace FenvaDex.Union {
         }
         
         private void PrintD(string msg) {
-            Log.D("LG_Mediation_Ad : -RewardVideoAd-" + msg);
+            Log.D(AdFunctionScript.LG_MediationAdTAG + TAG + msg);
         }
 
         private void PrintE(string msg) {
-            Log.E("LG_Mediation_Ad : -RewardVideoAd-" + msg);
+            Log.E(AdFunctionScript.LG_MediationAdTAG + TAG + msg);
         }
     }
 }

@@ -159,11 +159,11 @@ namespace FenvaDex.Union {
         }
         
         private void PrintD(string msg) {
-            Log.D("LG_Mediation_Ad : " + msg);
+            Log.D(AdFunctionScript.LG_MediationAdTAG + msg);
         }
 
         private void PrintE(string msg) {
-            Log.E("LG_Mediation_Ad : " + msg);
+            Log.E(AdFunctionScript.LG_MediationAdTAG + msg);
         }
     }
 }
