@@ -36,11 +36,11 @@ namespace FenvaDex.Union {
                         return;
                     }
 
-                    int width = 0;
-                    // Passed as the y position, so the banner's top edge sits one banner height
-                    // below the top of the safe area. The width argument of 0 is used as x.
-                    int height = (int)(Screen.safeArea.yMax - Screen.width * 50 / 320.0f);
-                    _mediationBannerAd.ShowBannerAd(width, height);
+                    int x = 0;
+                    // The banner's top edge sits one banner height below the top of the safe
+                    // area.
+                    int y = (int)(Screen.safeArea.yMax - Screen.width * 50 / 320.0f);
+                    _mediationBannerAd.ShowBannerAd(x, y);
                     break;
                 }
             }
