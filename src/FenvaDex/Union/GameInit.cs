@@ -31,8 +31,7 @@ namespace FenvaDex.Union {
                 Log.D(print);
                 Debug.Log(print);
             });
-            LGAppLogService instance = Singeton<LGAppLogService>.Instance;
-            instance.Android_registerAbConfigGetListener(delegate(bool changed, string abConfig)
+            Singeton<LGAppLogService>.Instance.Android_registerAbConfigGetListener(delegate(bool changed, string abConfig)
             {
                 Log.D("abConfig --- " + abConfig);
                 Log.D($"AndroidAbTestFinishCallBack--- changed : {changed} \n abConfig : {abConfig}");
