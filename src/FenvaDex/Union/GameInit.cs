@@ -27,9 +27,9 @@ namespace FenvaDex.Union {
             });
             NewOpenSDKCore.DevKitBaseService.Android_RegisterDeepLinkInnerCallBack(delegate(string message)
             {
-                var print = "收到H5消息" + message;
-                Log.D(print);
-                Debug.Log(print);
+                var printLog = "收到H5消息" + message;
+                Log.D(printLog);
+                Debug.Log(printLog);
             });
             Singeton<LGAppLogService>.Instance.Android_registerAbConfigGetListener(delegate(bool changed, string abConfig)
             {
@@ -67,9 +67,9 @@ namespace FenvaDex.Union {
                 }
             }, delegate(int errorCode, string errorMessage)
             {
-                string print = $"Init Fail errCode = {errorCode}, errMessage = {errorMessage}";
-                Log.D(print);
-                Debug.Log(print);
+                string printLog = $"Init Fail errCode = {errorCode}, errMessage = {errorMessage}";
+                Log.D(printLog);
+                Debug.Log(printLog);
             });
         }
     }
