@@ -23,7 +23,7 @@ namespace FenvaDex.Union {
             // offset at the epoch.
             DateTime dtStart = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
             // Converts seconds to 100 ns ticks (1 s = 10,000,000 ticks).
-            long lTime = timeStamp * 10000000;
+            long lTime = timeStamp * TimeSpan.TicksPerSecond;
             TimeSpan toNow = new TimeSpan(lTime);
             return dtStart.Add(toNow);
         }
