@@ -6,7 +6,7 @@ namespace FenvaDex.Union {
         public static LanguageType GetLanguageType() {
             // Returns the raw stored int cast to the enum. 1 is returned when nothing is stored,
             // and it is not checked against the defined values.
-            return (LanguageType) PlayerPrefs.GetInt(StringKeyDefine.KEY_LANGUAGE, 1);
+            return (LanguageType) PlayerPrefs.GetInt(StringKeyDefine.KEY_LANGUAGE, (int) LanguageType.Chinese);
         }
 
         public static void SetLanguageType(LanguageType languageType) {
