@@ -264,12 +264,9 @@ namespace RefData
             _m_instace = new RoleTable();
             CLRefDataModule.AddRefData(_m_instace);
         }
-        /// <summary>
-        /// The file name differs in spelling from the other tables' field but plays the same role.
-        /// </summary>
         private static void LoadData()
         {
-            var data = CLRefDataModule.GetFlatBuffersData(modelDataFile);
+            var data = CLRefDataModule.GetFlatBuffersData(dataFile);
             if (data != null)
             {
                 _m_RefData = RoleRefData.GetRootAsRoleRefData(new ByteBuffer(data));
@@ -296,7 +293,7 @@ namespace RefData
 
         private static RoleRefData _m_RefData;
         private static Role _m_FakeData;
-        private static readonly string modelDataFile = "Role.bytes";
+        private static readonly string dataFile = "Role.bytes";
         private static bool isLoaded = false;
         private static Dictionary<int, Role> _DataDic = new Dictionary<int, Role>();
         private static RoleTable _m_instace;
