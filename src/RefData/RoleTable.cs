@@ -49,7 +49,7 @@ namespace RefData
             EnumraceType raceType = EnumraceType.None,
             StringOffset assetOffset = default(StringOffset),
             int health = 0,
-            int HpRecover = 0,
+            int hpRecover = 0,
             int attack = 0,
             int armor = 0,
             int moveSpeed = 0,
@@ -66,7 +66,7 @@ namespace RefData
             Role.AddMoveSpeed(builder, moveSpeed);
             Role.AddArmor(builder, armor);
             Role.AddAttack(builder, attack);
-            Role.AddHpRecover(builder, HpRecover);
+            Role.AddHpRecover(builder, hpRecover);
             Role.AddHealth(builder, health);
             Role.AddAsset(builder, assetOffset);
             Role.AddRoleId(builder, roleId);
@@ -83,7 +83,7 @@ namespace RefData
         public static void AddRaceType(FlatBufferBuilder builder, EnumraceType raceType) { builder.AddSbyte(1, (sbyte)raceType, 0); }
         public static void AddAsset(FlatBufferBuilder builder, StringOffset assetOffset) { builder.AddOffset(2, assetOffset.Value, 0); }
         public static void AddHealth(FlatBufferBuilder builder, int health) { builder.AddInt(3, health, 0); }
-        public static void AddHpRecover(FlatBufferBuilder builder, int HpRecover) { builder.AddInt(4, HpRecover, 0); }
+        public static void AddHpRecover(FlatBufferBuilder builder, int hpRecover) { builder.AddInt(4, hpRecover, 0); }
         public static void AddAttack(FlatBufferBuilder builder, int attack) { builder.AddInt(5, attack, 0); }
         public static void AddArmor(FlatBufferBuilder builder, int armor) { builder.AddInt(6, armor, 0); }
         public static void AddMoveSpeed(FlatBufferBuilder builder, int moveSpeed) { builder.AddInt(7, moveSpeed, 0); }
