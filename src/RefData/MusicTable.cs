@@ -158,15 +158,15 @@ namespace RefData
                 int count = MusicTable.Count;
                 for (int i = 0; i < count; i++)
                 {
-                    Music v = MusicTable.Musics(i);
+                    Music music = MusicTable.Musics(i);
                     // First occurrence of an id wins; later duplicates are only logged, not
                     // treated as errors.
-                    if (_DataDic.ContainsKey(v.ID))
+                    if (_DataDic.ContainsKey(music.ID))
                     {
-                        UnityEngine.Debug.LogFormat("{0} Key重复!", v.ID);
+                        UnityEngine.Debug.LogFormat("{0} Key重复!", music.ID);
                         continue;
                     }
-                    _DataDic.Add(v.ID, v);
+                    _DataDic.Add(music.ID, music);
                 }
                 isLoaded = true;
             }

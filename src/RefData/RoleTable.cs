@@ -273,15 +273,15 @@ namespace RefData
                 int count = RoleTable.Count;
                 for (int i = 0; i < count; i++)
                 {
-                    Role v = RoleTable.Roles(i);
+                    Role role = RoleTable.Roles(i);
                     // Duplicate RoleIds keep the earliest row; the rest are logged at info level
                     // and skipped.
-                    if (_DataDic.ContainsKey(v.RoleId))
+                    if (_DataDic.ContainsKey(role.RoleId))
                     {
-                        UnityEngine.Debug.LogFormat("{0} Key重复!", v.RoleId);
+                        UnityEngine.Debug.LogFormat("{0} Key重复!", role.RoleId);
                         continue;
                     }
-                    _DataDic.Add(v.RoleId, v);
+                    _DataDic.Add(role.RoleId, role);
                 }
                 // Set only when data arrived, so IsLoaded stays false if the module returned
                 // nothing.

@@ -212,15 +212,15 @@ namespace RefData
                 int count = SFXTable.Count;
                 for (int i = 0; i < count; i++)
                 {
-                    SFX v = SFXTable.SFXs(i);
+                    SFX sfx = SFXTable.SFXs(i);
                     // The first SfxId seen is kept and later duplicates are dropped after a log
                     // line.
-                    if (_DataDic.ContainsKey(v.SfxId))
+                    if (_DataDic.ContainsKey(sfx.SfxId))
                     {
-                        UnityEngine.Debug.LogFormat("{0} Key重复!", v.SfxId);
+                        UnityEngine.Debug.LogFormat("{0} Key重复!", sfx.SfxId);
                         continue;
                     }
-                    _DataDic.Add(v.SfxId, v);
+                    _DataDic.Add(sfx.SfxId, sfx);
                 }
                 isLoaded = true;
             }
