@@ -74,7 +74,7 @@ namespace RefData
             if (_m_FakeData.ByteBuffer != null || Count == 0)
                 return _m_FakeData;
             _m_FakeData = _m_RefData.Buildings(0).Value;
-            return _m_RefData.Buildings(0).Value;
+            return _m_FakeData;
         }
         
         /// <summary>
