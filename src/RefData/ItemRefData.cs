@@ -71,7 +71,7 @@ public class ItemTable : IRefData
         // either way.
         if (_m_RefData.ByteBuffer == null)
         {
-            return false;;
+            return false;
         }
 
         return _DataDic.ContainsKey(_key);
