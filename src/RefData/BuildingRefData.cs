@@ -28,7 +28,7 @@ namespace RefData
 		/// <summary>
 		/// Binary search by Id, so it only finds keys if the vector was written sorted by that key.
 		/// </summary>
-		public Building? BuildingsByKey(int key) { int o = __p.__offset(4); return o != 0 ? (Building?)Building.__lookup_by_key(__p.__vector(o), key, __p.bb) : null; }
+		public Building? BuildingsByKey(int key) { int o = __p.__offset(4); return o != 0 ? Building.__lookup_by_key(__p.__vector(o), key, __p.bb) : null; }
 
 		public static Offset<BuildingRefData> CreateBuildingRefData(FlatBufferBuilder builder,
 			VectorOffset BuildingsOffset = default(VectorOffset))
