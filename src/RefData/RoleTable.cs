@@ -49,7 +49,7 @@ namespace RefData
             EnumraceType raceType = EnumraceType.None,
             StringOffset assetOffset = default(StringOffset),
             int health = 0,
-            int HpRecover = 0,
+            int hpRecover = 0,
             int attack = 0,
             int armor = 0,
             int moveSpeed = 0,
@@ -66,7 +66,7 @@ namespace RefData
             Role.AddMoveSpeed(builder, moveSpeed);
             Role.AddArmor(builder, armor);
             Role.AddAttack(builder, attack);
-            Role.AddHpRecover(builder, HpRecover);
+            Role.AddHpRecover(builder, hpRecover);
             Role.AddHealth(builder, health);
             Role.AddAsset(builder, assetOffset);
             Role.AddRoleId(builder, roleId);
@@ -83,7 +83,7 @@ namespace RefData
         public static void AddRaceType(FlatBufferBuilder builder, EnumraceType raceType) { builder.AddSbyte(1, (sbyte)raceType, 0); }
         public static void AddAsset(FlatBufferBuilder builder, StringOffset assetOffset) { builder.AddOffset(2, assetOffset.Value, 0); }
         public static void AddHealth(FlatBufferBuilder builder, int health) { builder.AddInt(3, health, 0); }
-        public static void AddHpRecover(FlatBufferBuilder builder, int HpRecover) { builder.AddInt(4, HpRecover, 0); }
+        public static void AddHpRecover(FlatBufferBuilder builder, int hpRecover) { builder.AddInt(4, hpRecover, 0); }
         public static void AddAttack(FlatBufferBuilder builder, int attack) { builder.AddInt(5, attack, 0); }
         public static void AddArmor(FlatBufferBuilder builder, int armor) { builder.AddInt(6, armor, 0); }
         public static void AddMoveSpeed(FlatBufferBuilder builder, int moveSpeed) { builder.AddInt(7, moveSpeed, 0); }
@@ -264,27 +264,24 @@ namespace RefData
             _m_instace = new RoleTable();
             CLRefDataModule.AddRefData(_m_instace);
         }
-        /// <summary>
-        /// The file name differs in spelling from the other tables' field but plays the same role.
-        /// </summary>
         private static void LoadData()
         {
-            var data = CLRefDataModule.GetFlatBuffersData(modelDataFile);
+            var data = CLRefDataModule.GetFlatBuffersData(dataFile);
             if (data != null)
             {
                 _m_RefData = RoleRefData.GetRootAsRoleRefData(new ByteBuffer(data));
                 int count = RoleTable.Count;
                 for (int i = 0; i < count; i++)
                 {
-                    Role v = RoleTable.Roles(i);
+                    Role role = RoleTable.Roles(i);
                     // Duplicate RoleIds keep the earliest row; the rest are logged at info level
                     // and skipped.
-                    if (_DataDic.ContainsKey(v.RoleId))
+                    if (_DataDic.ContainsKey(role.RoleId))
                     {
-                        UnityEngine.Debug.LogFormat("{0} Key重复!", v.RoleId);
+                        UnityEngine.Debug.LogFormat("{0} Key重复!", role.RoleId);
                         continue;
                     }
-                    _DataDic.Add(v.RoleId, v);
+                    _DataDic.Add(role.RoleId, role);
                 }
                 // Set only when data arrived, so IsLoaded stays false if the module returned
                 // nothing.
@@ -296,7 +293,7 @@ namespace RefData
 
         private static RoleRefData _m_RefData;
         private static Role _m_FakeData;
-        private static readonly string modelDataFile = "Role.bytes";
+        private static readonly string dataFile = "Role.bytes";
         private static bool isLoaded = false;
         private static Dictionary<int, Role> _DataDic = new Dictionary<int, Role>();
         private static RoleTable _m_instace;
