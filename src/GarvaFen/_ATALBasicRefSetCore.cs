@@ -64,14 +64,14 @@ namespace GarvaFen
             }
 
             // A missing object or one of another type under _objName counts as a failure.
-            _TALSOBasicRefSet<T>   tmpOBJ = _assetObj.load(_objName) as _TALSOBasicRefSet<T>;
-            if (null == tmpOBJ)
+            _TALSOBasicRefSet<T>   refSet = _assetObj.load(_objName) as _TALSOBasicRefSet<T>;
+            if (null == refSet)
             {
                 _dealFailCallback();
                 return;
             }
 
-            initData(tmpOBJ);
+            initData(refSet);
             _dealSuccessCallback();
         }
 

@@ -12,8 +12,8 @@ namespace GarvaFen
         /// </summary>
         public T  searchRef(long _id) {
             for (int i = 0; i < refList.Count; i++) {
-                T tmpOBJ = refList[i];
-                if( tmpOBJ._refId == _id ) {
+                T refObj = refList[i];
+                if( refObj._refId == _id ) {
                     return refList[i];
                 }
             }
