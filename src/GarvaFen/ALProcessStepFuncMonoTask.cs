@@ -45,11 +45,11 @@ namespace GarvaFen {
 			
 			// The monitor's expected time for this tag is capped at 100000 ms and widens the slow
 			// threshold.
-			long nExceptTime = 0;
+			long nExpectTime = 0;
 			if (_m_mTimeoutMonitor != null) {
-                nExceptTime = _m_mTimeoutMonitor.monitorTimeMS(_m_sProcessTag);
-				if (nExceptTime > 100000) {
-                    nExceptTime = 100000;
+                nExpectTime = _m_mTimeoutMonitor.monitorTimeMS(_m_sProcessTag);
+				if (nExpectTime > 100000) {
+                    nExpectTime = 100000;
                 }
 			}
 
@@ -61,7 +61,7 @@ namespace GarvaFen {
                 }
 				// Reports slow only past expected plus 500 ms. Expected 300 and elapsed 900 leave
 				// 600, which is reported.
-				if (ALCommon.getNowTimeMill() - _m_lProcessStartTimeMS - nExceptTime > 500 
+				if (ALCommon.getNowTimeMill() - _m_lProcessStartTimeMS - nExpectTime > 500 
 					&& _m_mTimeoutMonitor != null) {
                     _m_mTimeoutMonitor.onTimeout(ALCommon.getNowTimeMill() - _m_lProcessStartTimeMS, _m_sProcessTag, _m_iProcessTaskIdx.ToString());
                     _m_mTimeoutMonitor.onTimeoutDone(ALCommon.getNowTimeMill() - _m_lProcessStartTimeMS, _m_sProcessTag, _m_iProcessTaskIdx.ToString());
