@@ -102,15 +102,15 @@ namespace GarvaFen
 		/// </summary>
 		public static void addScaleTimeDelayMonoTask(System.Action _action, System.Action _doneDelegate, System.Action _failDelegate = null, bool _isFailDoDone = false, float _delayTime = 0f)
 		{
-			ALMonoTaskMgr.instance.addScaleTimeDelayMonoTask(_createTask(_action, _doneDelegate, _failDelegate, _isFailDoDone) as _IALBaseMonoTask, _delayTime);
+			ALMonoTaskMgr.instance.addScaleTimeDelayMonoTask(_createTask(_action, _doneDelegate, _failDelegate, _isFailDoDone), _delayTime);
 		}
 		public static void addScaleTimeDelayLaterMonoTask(System.Action _action, System.Action _doneDelegate, System.Action _failDelegate = null, bool _isFailDoDone = false, float _delayTime = 0f)
 		{
-			ALMonoTaskMgr.instance.addScaleTimeDelayLaterMonoTask(_createTask(_action, _doneDelegate, _failDelegate, _isFailDoDone) as _IALBaseMonoTask, _delayTime);
+			ALMonoTaskMgr.instance.addScaleTimeDelayLaterMonoTask(_createTask(_action, _doneDelegate, _failDelegate, _isFailDoDone), _delayTime);
 		}
 		public static void addScaleTimeDelayFixedMonoTask(System.Action _action, System.Action _doneDelegate, System.Action _failDelegate = null, bool _isFailDoDone = false, float _delayTime = 0f)
 		{
-			ALMonoTaskMgr.instance.addScaleTimeDelayFixedMonoTask(_createTask(_action, _doneDelegate, _failDelegate, _isFailDoDone) as _IALBaseMonoTask, _delayTime);
+			ALMonoTaskMgr.instance.addScaleTimeDelayFixedMonoTask(_createTask(_action, _doneDelegate, _failDelegate, _isFailDoDone), _delayTime);
 		}
 
 		public static void addNextFrameTask(System.Action _action, System.Action _doneDelegate, System.Action _failDelegate = null, bool _isFailDoDone = false)
