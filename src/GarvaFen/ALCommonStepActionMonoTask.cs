@@ -57,8 +57,7 @@ namespace GarvaFen
 		/// </summary>
 		protected internal static ALCommonStepActionMonoTask _createTask(System.Action _action, System.Action _doneDelegate, System.Action _failDelegate = null, bool _isFailDoDone = false)
 		{
-			var cacheController = ALCommonStepActionTaskCache.instance;
-			var task = cacheController.popItem();
+			var task = ALCommonStepActionTaskCache.instance.popItem();
 			task._setAction(_action, _doneDelegate, _failDelegate, _isFailDoDone);
 
 			return task;
@@ -191,8 +190,7 @@ namespace GarvaFen
 
 			// Pushed back only after the fields are cleared, so an instance popped again never
 			// sees the previous task's callbacks.
-			var cacheController = ALCommonStepActionTaskCache.instance;
-			cacheController.pushBackCacheItem(this);
+			ALCommonStepActionTaskCache.instance.pushBackCacheItem(this);
 		}
 
 		protected void _reset()
