@@ -41,7 +41,7 @@ public sealed class PlayerDataManager : Singleton<PlayerDataManager>
         {
             // Only Gold is handled. Any other currency type is a silent no-op, and gold can go
             // negative when needCheck is false.
-            CurrencyType curtype = (CurrencyType)((byte)type);
+            CurrencyType curtype = (CurrencyType)type;
             switch (curtype)
             {
                 case CurrencyType.Gold:
@@ -65,18 +65,18 @@ public sealed class PlayerDataManager : Singleton<PlayerDataManager>
     {
         if (type < 100)
         {
-            CurrencyType curtype = (CurrencyType)((byte)type);
+            CurrencyType curtype = (CurrencyType)type;
             switch (curtype)
             {
                 case CurrencyType.Gold:
-                    return (int)this.PlayerData.Base.gold >= param;
+                    return this.PlayerData.Base.gold >= param;
                 default:
                     return false;
             }
         }
         else
         {
-            return (int)this.PlayerData.resData.GetResCount(type) >= param;
+            return this.PlayerData.resData.GetResCount(type) >= param;
         }
     }
 
@@ -84,18 +84,18 @@ public sealed class PlayerDataManager : Singleton<PlayerDataManager>
     {
         if (type < 100)
         {
-            CurrencyType curtype = (CurrencyType)((byte)type);
+            CurrencyType curtype = (CurrencyType)type;
             switch (curtype)
             {
                 case CurrencyType.Gold:
-                    return (int)this.PlayerData.Base.gold;
+                    return this.PlayerData.Base.gold;
                 default:
                     return 0;
             }
         }
         else
         {
-            return (int)this.PlayerData.resData.GetResCount(type);
+            return this.PlayerData.resData.GetResCount(type);
         }
     }
     /// <summary>
