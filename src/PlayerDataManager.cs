@@ -145,7 +145,7 @@ public sealed class PlayerDataManager : Singleton<PlayerDataManager>
         if (m_CustomPlayerDataHelper == null)
         {
             Debug.LogError("PlayerDataHelper is empty");
-            return null; ;
+            return null;
         }
         return m_CustomPlayerDataHelper.Load(m_PlayerDataPath);
     }

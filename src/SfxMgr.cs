@@ -24,7 +24,7 @@ public class SfxMgr :Singleton<SfxMgr>
         {
             if (m_PoolRoot == null)
             {
-                m_PoolRoot = new GameObject("SfxPoolRoot").transform; ;
+                m_PoolRoot = new GameObject("SfxPoolRoot").transform;
             }
             return m_PoolRoot;
         }
