@@ -610,17 +610,17 @@ public struct PlaySoundParams
     public void Reset()
     {
         Pos = Vector3.zero;
-        Time = 0;
+        Time = Constant.Value.Audio_DefaultTime;
         Mute = false;
         Loop = false;
-        Volume = 1;
-        FadeInSeconds = 0;
-        FadeOutSeconds = 0;
-        Pitch = 1;
-        PanStereo = 0;
-        SpatialBlend = 1;
+        Volume = Constant.Value.Audio_DefaultVolume;
+        FadeInSeconds = Constant.Value.Audio_DefaultFadeInSeconds;
+        FadeOutSeconds = Constant.Value.Audio_DefaultFadeOutSeconds;
+        Pitch = Constant.Value.Audio_DefaultPitch;
+        PanStereo = Constant.Value.Audio_DefaultPanStereo;
+        SpatialBlend = Constant.Value.Audio_DefaultSpatialBlend;
         // SpatialBlend 1 makes the sound fully 3D with a max distance of 7 units.
-        MaxDistance = 7f;
-        DopplerLevel = 1;
+        MaxDistance = Constant.Value.Audio_DefaultMaxDistance;
+        DopplerLevel = Constant.Value.Audio_DefaultDopplerLevel;
     }
 }
