@@ -246,10 +246,10 @@ public sealed class SoundManager : Singleton<SoundManager>
             {
                 // Matches the finished clip to its cache entry by instance id so only that entry's
                 // UseCount drops.
-                var hashCode = sound.AudioClip.GetInstanceID();
+                var clipInstanceId = sound.AudioClip.GetInstanceID();
                 foreach (var one in m_AudioItems)
                 {
-                    if (one.Value.Clip != null && one.Value.Clip.GetInstanceID() == hashCode)
+                    if (one.Value.Clip != null && one.Value.Clip.GetInstanceID() == clipInstanceId)
                     {
                         one.Value.UseCount--;
                         one.Value.LastUseTime = Time.realtimeSinceStartup;
