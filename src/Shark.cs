@@ -19,9 +19,9 @@ public class Shark
 
     private Animator ani;
 
-    private int Playerlayer;
+    private int ignorePlayer;
 
-    private int ignoreSea;
+    private int seaLayer;
 
     private float MaxDis = 7;
 
@@ -39,10 +39,10 @@ public class Shark
         m_id = id;
         player = Global.gameManager.MainPLayer.OwnerModel.transform;
         spherepos = Global.gameManager.spherePos;
-        ignoreSea = LayerMask.NameToLayer("Sea");
+        seaLayer = LayerMask.NameToLayer("Sea");
         // Mask of every layer except Player, so the downward ray passes through the hero and hits
         // the surface below.
-        Playerlayer = ~(1 << LayerMask.NameToLayer("Player"));
+        ignorePlayer = ~(1 << LayerMask.NameToLayer("Player"));
         cam = GameObject.Find("MainCameraParent").transform;
 
         ani = ownerModel.transform.GetChild(0).GetComponent<Animator>();
@@ -85,7 +85,7 @@ public class Shark
         // and +0.5 along player.right and don't stack.
         Vector3 virtualCenterNearPlayer = player.position + sphere_to_player.normalized * 2f + (m_id - 1) * player.right * 0.5f;
 
-        Vector3 _virtual_to_center = virtualPos - virtualCenterNearPlayer;
+        Vector3 center_to_virtual = virtualPos - virtualCenterNearPlayer;
         float current2FinalDis = Vector3.Distance(virtualCenterNearPlayer, virtualPos);
         // The closing rate grows with trace time: at 1.5 s the gap shrinks by half of itself per
         // second, at 3 s by all of it.
@@ -99,18 +99,18 @@ public class Shark
         }
         // Also orbits at AngleSpeed (60 degrees per second) around the hero while closing in.
         Quaternion rotateAngle = Quaternion.AngleAxis(AngleSpeed * Time.deltaTime, sphere_to_player);
-        virtualPos = virtualCenterNearPlayer + rotateAngle * _virtual_to_center.normalized * next2FinalDis;
+        virtualPos = virtualCenterNearPlayer + rotateAngle * center_to_virtual.normalized * next2FinalDis;
     }
 
     private void SetSharkPos()
     {
         // Projects the orbit point onto the surface; with no hit within 10 units the shark keeps
         // its last pose and visibility.
-        if (Physics.Raycast(new Ray(virtualPos, -player.up), out var hitInfo, 10f, Playerlayer))
+        if (Physics.Raycast(new Ray(virtualPos, -player.up), out var hitInfo, 10f, ignorePlayer))
         {
             Vector3 virtual_to_center = spherepos - hitInfo.point;
             // Sharks only show over sea; over land they hide but keep circling.
-            if (hitInfo.collider.gameObject.layer != ignoreSea)
+            if (hitInfo.collider.gameObject.layer != seaLayer)
             {
                 ownerModel.SetActive(false);
             }
