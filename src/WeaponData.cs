@@ -125,9 +125,9 @@ public class WeaponData
     /// </summary>
     public void ParseData(byte[] dataRowBytes, ref int startIndex)
     {
-        int j = PlayerDataReaderExtension.ReadInt32Normal(dataRowBytes, ref startIndex);
-        m_WeaponIds = new Dictionary<int, int>(j);
-        for (int i = 0; i < j; i++)
+        int count = PlayerDataReaderExtension.ReadInt32Normal(dataRowBytes, ref startIndex);
+        m_WeaponIds = new Dictionary<int, int>(count);
+        for (int i = 0; i < count; i++)
         {
             int weaponId = PlayerDataReaderExtension.ReadInt32Normal(dataRowBytes, ref startIndex);
             int weaponLevel = PlayerDataReaderExtension.ReadInt32Normal(dataRowBytes, ref startIndex);
