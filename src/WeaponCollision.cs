@@ -10,15 +10,15 @@ public class WeaponCollision : MonoBehaviour {
     /// itself; objects with no parent are never looked up.
     /// </summary>
     void OnTriggerEnter(Collider other) {
-        ICollected monster = null;
+        ICollected collected = null;
         if (other.transform.parent != null) {
-            monster = Global.collectedManager.GetCollect(other.transform.parent.gameObject);
-            if (monster == null) {
-                monster = Global.collectedManager.GetCollect(other.gameObject);
+            collected = Global.collectedManager.GetCollect(other.transform.parent.gameObject);
+            if (collected == null) {
+                collected = Global.collectedManager.GetCollect(other.gameObject);
             }
         }
-        if (monster != null) {
-            monster.BeingAttacked(Global.gameManager.MainPLayer);
+        if (collected != null) {
+            collected.BeingAttacked(Global.gameManager.MainPLayer);
         }
     }
 }
