@@ -398,9 +398,9 @@ public class ResourceProcessBuilding : ExchangeBuilding
             {
                 // Converts the whole stock, truncating the result, then sends back only the cost
                 // that result needs, e.g. 7 stock at 0.5 gives 3 results and sends 6.
-                int needNum = (int)(m_CurExchangeItem.needNum * m_ExchangePercent);
-                m_CurExchangeItem.resultNum = needNum;
-                ShowObjectToTarget(10, m_Items[0].needId,Mathf.FloorToInt( needNum/m_ExchangePercent), 0.05f, OnExchangeComplete);
+                int resultNum = (int)(m_CurExchangeItem.needNum * m_ExchangePercent);
+                m_CurExchangeItem.resultNum = resultNum;
+                ShowObjectToTarget(10, m_Items[0].needId,Mathf.FloorToInt( resultNum/m_ExchangePercent), 0.05f, OnExchangeComplete);
                 Utility.Report.ShopBuy("资源加工兑换建筑", m_CurExchangeItem.resultId, m_CurExchangeItem.needId, m_CurExchangeItem.needNum);
             }
             else
