@@ -150,8 +150,8 @@ public class ResourceProcessBuilding : ExchangeBuilding
                 {
                     // Sends no more than is still needed, e.g. need 10 with 4 delivered and 20
                     // owned sends 6. Unlock sends are not queued for the exchange count.
-                    int haveNum = m_NeedNums[i] - Data.param[i];
-                    num = num <= haveNum ? num : haveNum;
+                    int remainNum = m_NeedNums[i] - Data.param[i];
+                    num = num <= remainNum ? num : remainNum;
                     base.ShowObjectToTarget(num, m_NeedIds[i], num, 0.1f, UpdateBuilding);
                 }
             }

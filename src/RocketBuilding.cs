@@ -157,8 +157,8 @@ public class NormalRocketBuilding : RocketBuilding
                 int num = Singleton<PlayerDataManager>.instance.GetCondition(m_NeedIds[i]);
                 if (num > 0)
                 {
-                    int haveNum = m_NeedNums[i] - Data.param[i];
-                    num = num <= haveNum ? num : haveNum;
+                    int remainNum = m_NeedNums[i] - Data.param[i];
+                    num = num <= remainNum ? num : remainNum;
                     ShowObjectToTarget(num, m_NeedIds[i], num, 0.1f, UpdateBuilding);
                 }
             }
