@@ -188,8 +188,8 @@ public class NormalRocketBuilding : RocketBuilding
                 return;
             }
 
-            int[] vs = new int[0];
-            ParseCostParam(ref m_NeedIds, ref m_NeedNums, ref vs, ref vs, 0);
+            int[] unusedRewards = new int[0];
+            ParseCostParam(ref m_NeedIds, ref m_NeedNums, ref unusedRewards, ref unusedRewards, 0);
             // Only the current stage's single material is asked for, taken from the cost list by
             // the stage index.
             m_NeedIds = new int[] { m_NeedIds[Data.param[3]] };
