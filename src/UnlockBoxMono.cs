@@ -78,8 +78,8 @@ public class UnlockBoxMono : MonoBehaviour
                 var curNum     = Singleton<PlanetDataMgr>.instance.GetCostNum(gameInstanceId, costInfo.resId);
                 // The last chunk is cut to what is still owed, so the paid sum reaches resNum.
                 correctNum = Mathf.Min(correctNum, costInfo.resNum - curNum);
-                var sfu        = curNum == costInfo.resNum;
-                if (!sfu)
+                var isPaid     = curNum == costInfo.resNum;
+                if (!isPaid)
                 {
                     if (!resData.TryCostRes(costInfo.resId, correctNum))
                     {
@@ -90,7 +90,7 @@ public class UnlockBoxMono : MonoBehaviour
                     }
 
                     curNum = Singleton<PlanetDataMgr>.instance.AddCostNum(gameInstanceId, costInfo.resId, correctNum);
-                    sfu    = curNum == costInfo.resNum;
+                    isPaid = curNum == costInfo.resNum;
                     
                     RefreshCostInfo(costInfo.resId, curNum, costInfo.resNum);
                     MsgSend.Broadcast<int, bool>(MsgType.UI_OnMedicamentChange, costInfo.resId, true);
@@ -98,7 +98,7 @@ public class UnlockBoxMono : MonoBehaviour
                     m_CycleAudio.Play(this.transform.position);
                 }
 
-                unlock &= sfu;
+                unlock &= isPaid;
             }
 
             if (unlock)
@@ -145,8 +145,8 @@ public class UnlockBoxMono : MonoBehaviour
         for (int i = 0; i < unlockTileCostInfos.Count; i++)
         {
             var costInfo = unlockTileCostInfos[i];
-            var sfu      = Singleton<PlanetDataMgr>.instance.GetCostNum(gameInstanceId, costInfo.resId) == costInfo.resNum;
-            res &= sfu;
+            var isPaid   = Singleton<PlanetDataMgr>.instance.GetCostNum(gameInstanceId, costInfo.resId) == costInfo.resNum;
+            res &= isPaid;
         }
 
         return res;
