@@ -59,17 +59,17 @@ public class WeaponExchangeBuilding : ExchangeBuilding
             return;
         }
 
-        GameObject Item = Resources.Load<GameObject>("Build_Res/UI/3DUI/Building/WeaponExchange");
-        if (Item == null)
+        GameObject obj = Resources.Load<GameObject>("Build_Res/UI/3DUI/Building/WeaponExchange");
+        if (obj == null)
         {
             Debug.LogError("Instant world 3dUI is null");
             return;
         }
-        Item = GameObject.Instantiate(Item);
-        m_WorldUI = Item.GetComponent<WeaponExchangeWorldUI>();
-        Item.transform.SetParent(Obj.transform);
-        Item.transform.Find("Tran").localScale = Vector3.one * 0.25f;
-        Item.transform.position = Obj.transform.Find("UIPosition").position;
+        obj = GameObject.Instantiate(obj);
+        m_WorldUI = obj.GetComponent<WeaponExchangeWorldUI>();
+        obj.transform.SetParent(Obj.transform);
+        obj.transform.Find("Tran").localScale = Vector3.one * 0.25f;
+        obj.transform.position = Obj.transform.Find("UIPosition").position;
         m_WorldUI.Show();
     }
 
