@@ -86,9 +86,9 @@ public class PlayableGraphItem : PlayableBehaviour
     {
         m_Clips.Add(clip);
         int index = m_Clips.Count;
-        var clipPayable = AnimationClipPlayable.Create(m_Graph, clip);
+        var clipPlayable = AnimationClipPlayable.Create(m_Graph, clip);
         m_Mixer.SetInputCount(index);
-        m_Graph.Connect(clipPayable, 0, m_Mixer, index - 1);
+        m_Graph.Connect(clipPlayable, 0, m_Mixer, index - 1);
     }
 
     /// <summary>
