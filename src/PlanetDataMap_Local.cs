@@ -34,8 +34,8 @@ public class PlanetDataMap_Local {
         int unlockPlanetsCount = dataRowBytes.ReadInt32Normal(ref startIndex);
         unlockPlanets = new List<int>(unlockPlanetsCount);
         for (int i = 0; i < unlockPlanetsCount; i++) {
-            int tempInt = dataRowBytes.ReadInt32Normal(ref startIndex);
-            unlockPlanets.Add(tempInt);
+            int planetId = dataRowBytes.ReadInt32Normal(ref startIndex);
+            unlockPlanets.Add(planetId);
         }
 
         curPlanet = dataRowBytes.ReadInt32Normal(ref startIndex);

@@ -78,8 +78,8 @@ public class PlanetData_Local {
         int unlockTilesCount = dataRowBytes.ReadInt32Normal(ref startIndex);
         unlockTiles = new List<int>(unlockTilesCount);
         for (int i = 0; i < unlockTilesCount; i++) {
-            int tempInt = dataRowBytes.ReadInt32Normal(ref startIndex);
-            unlockTiles.Add(tempInt);
+            int tileId = dataRowBytes.ReadInt32Normal(ref startIndex);
+            unlockTiles.Add(tileId);
         }
         int unlockTileCostInfoMapCount = dataRowBytes.ReadInt32Normal(ref startIndex);
         unlockTileCostInfoMap = new Dictionary<int, UnlockTileResCostMap>(unlockTileCostInfoMapCount);
