@@ -101,13 +101,13 @@ public class PlanetMgr : Singleton<PlanetMgr>
                                 Debug.LogErrorFormat("itemId[{0}]的资源路径[{1}]无法找到", itemId, refItem.Asset);
                                 continue;
                             }
-                            var go2 = GameObject.Instantiate(raw);
+                            var itemGo = GameObject.Instantiate(raw);
                             // worldPositionStays is false, so pos, qua and scale from the json are
                             // local to the tile.
-                            go2.transform.SetParent(parent, false);
-                            go2.transform.localPosition = item.pos;
-                            go2.transform.localRotation = item.qua;
-                            go2.transform.localScale = Vector3.one * item.scale;
+                            itemGo.transform.SetParent(parent, false);
+                            itemGo.transform.localPosition = item.pos;
+                            itemGo.transform.localRotation = item.qua;
+                            itemGo.transform.localScale = Vector3.one * item.scale;
                             // Plants and ore register under the instance id of the item's first
                             // child. Monsters register under the root's instance id.
                             var collectedId = 0;
@@ -116,28 +116,28 @@ public class PlanetMgr : Singleton<PlanetMgr>
                                 case RefData.EnumplantType.None:
                                     break;
                                 case RefData.EnumplantType.tree:
-                                    ICollected p = new Plant(refItem, go2.transform.GetChild(0).gameObject);
-                                    collectedId = go2.transform.GetChild(0).gameObject.GetInstanceID();
-                                    Global.collectedManager.AddICollect(collectedId, p);
+                                    ICollected plant = new Plant(refItem, itemGo.transform.GetChild(0).gameObject);
+                                    collectedId = itemGo.transform.GetChild(0).gameObject.GetInstanceID();
+                                    Global.collectedManager.AddICollect(collectedId, plant);
                                     break;
                                 case RefData.EnumplantType.ore:
-                                    ICollected p1 = new OreHeap(refItem, go2.transform.GetChild(0).gameObject);
-                                    collectedId = go2.transform.GetChild(0).gameObject.GetInstanceID();
-                                    Global.collectedManager.AddICollect(collectedId, p1);
+                                    ICollected ore = new OreHeap(refItem, itemGo.transform.GetChild(0).gameObject);
+                                    collectedId = itemGo.transform.GetChild(0).gameObject.GetInstanceID();
+                                    Global.collectedManager.AddICollect(collectedId, ore);
                                     break;
                                 case RefData.EnumplantType.monster:
-                                    var p2 = new Monster(refItem , go2);
-                                    collectedId = go2.GetInstanceID();
-                                    Global.collectedManager.AddICollect(collectedId, p2);
+                                    var monster = new Monster(refItem , itemGo);
+                                    collectedId = itemGo.GetInstanceID();
+                                    Global.collectedManager.AddICollect(collectedId, monster);
                                     break;
                                 case RefData.EnumplantType.building:
-                                    Singleton<BuildingManager>.instance.ShowBuilding(tileId, itemId, go2);
+                                    Singleton<BuildingManager>.instance.ShowBuilding(tileId, itemId, itemGo);
                                     break;
                                 case RefData.EnumplantType.rocket:
-                                    var portalMono = go2.GetComponent<PortalMono>();
+                                    var portalMono = itemGo.GetComponent<PortalMono>();
                                     if(!portalMono)
                                     {
-                                        portalMono = go2.AddComponent<PortalMono>();
+                                        portalMono = itemGo.AddComponent<PortalMono>();
                                     }
                                     // The portal entry is taken by the item's position j in the
                                     // tile's item list. Without a matching entry, nextPlanetId is
@@ -146,7 +146,7 @@ public class PlanetMgr : Singleton<PlanetMgr>
                                     {
                                         portalMono.nextPlanetId = tileData.portals[j].nextPlantId;
                                     }
-                                    Singleton<BuildingManager>.instance.ShowBuilding(tileId, itemId, go2);
+                                    Singleton<BuildingManager>.instance.ShowBuilding(tileId, itemId, itemGo);
                                     break;
                                 default:
                                     break;
