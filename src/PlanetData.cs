@@ -69,17 +69,17 @@ public class PlanetData
                 //添加默认数据
                 planetDataMap.planetMap.Add(jsonPlanetData.id, new PlanetData_Local());
             }
-            var playerData = planetDataMap.planetMap[jsonPlanetData.id];
+            var savedPlanet = planetDataMap.planetMap[jsonPlanetData.id];
 
-            for (int i = 0; i < playerData.unlockTiles.Count; i++)
+            for (int i = 0; i < savedPlanet.unlockTiles.Count; i++)
             {
-                var unlock = playerData.unlockTiles[i];
+                var unlock = savedPlanet.unlockTiles[i];
                 if (!m_UnlockTileMap.Contains(unlock))
                 {
                     m_UnlockTileMap.Add(unlock);
                 }
             }
-            foreach (var kvpTile in playerData.unlockTileCostInfoMap)
+            foreach (var kvpTile in savedPlanet.unlockTileCostInfoMap)
             {
                 // This is a copy of the saved counts. Writes go to both the copy and the save, as
                 // done in SetCostNum and AddCostNum.
