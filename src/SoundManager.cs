@@ -310,7 +310,7 @@ public sealed class SoundManager : Singleton<SoundManager>
     private int InternalLoadSound()
     {
         GameObject go = new GameObject();
-        var audioSource = go.AddComponent<AudioSource>();
+        go.AddComponent<AudioSource>();
         DefaultSound sound = go.AddComponent<DefaultSound>();
         sound.SetCompleteResetCallBack(OnPlayAudioCompleteReset);
 
