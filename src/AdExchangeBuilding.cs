@@ -91,8 +91,7 @@ public class AdExchangeBuilding : ExchangeBuilding
         }
         if (index == 2)
         {
-            ExChangeItem item = default(ExChangeItem);
-            item = m_Items[0];
+            ExChangeItem item = m_Items[0];
             if (item.needId == 2)
             {
                 // m_SendCount is the number of flying objects actually spawned. The reward is

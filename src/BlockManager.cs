@@ -590,8 +590,7 @@ class BlockObjectItem
         }
         else
         {
-            BlockDelay o = new BlockDelay();
-            return o;
+            return new BlockDelay();
         }
 
     }
