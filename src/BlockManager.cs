@@ -112,7 +112,7 @@ class BlockObjectItem
         /// Picks a random heading about the world Y axis, then lands the end point between
         /// minDistance and maxDistance ahead of the start.
         /// </summary>
-        public void MoveRandomPos(Material material, Mesh mesh, int medicamentId, int num, Vector3 startPos, Vector3 up, Transform doMoveTarget, Vector3 doMoveTargetOffset, float maxDistance, float minDistance, float xRangeMin, float xRangeMax, Action<int, int> callback)
+        public void MoveRandomPos(Material material, Mesh mesh, int medicamentId, int num, Vector3 startPos, Vector3 up, Transform doMoveTarget, Vector3 doMoveTargetOffset, float minDistance, float maxDistance, float xRangeMin, float xRangeMax, Action<int, int> callback)
         {
 
             // Rotation is reset first so that forward on the next line depends only on the random
@@ -121,7 +121,7 @@ class BlockObjectItem
             //1.方向 重力方向垂直,绕该方向0到360，设置流程
             m_Tran.localEulerAngles = new Vector3(0, UnityEngine.Random.Range(0, 360), 0);
             //2.随机距离
-            Vector3 endPos = startPos + m_Tran.forward * UnityEngine.Random.Range(minDistance, maxDistance);
+            Vector3 endPos = startPos + m_Tran.forward * UnityEngine.Random.Range(maxDistance, minDistance);
             
             Move(material, mesh, medicamentId, num, startPos, endPos, up, doMoveTarget, doMoveTargetOffset, xRangeMin, xRangeMax, callback);
         }
