@@ -163,8 +163,8 @@ public abstract class BuildingLogicBase
             Transform sourceSpawn = BuildingManager.instance.player;
             Vector3 sourceSpawnUp = BuildingManager.instance.player.up.normalized;
         
-            Vector3 money = curLogic.Obj.transform.position;
-            Vector3 moneyUp = curLogic.Obj.transform.up.normalized * 1.2f;
+            Vector3 buildingPos = curLogic.Obj.transform.position;
+            Vector3 buildingUp = curLogic.Obj.transform.up.normalized * 1.2f;
 
             // The group is capped so it spans under 5 seconds: with interval 0.5 and 12 objects, 6
             // * 0.5 < 5... the count becomes floor(5 / 0.5) = 10; an interval above 5 still sends
@@ -181,17 +181,17 @@ public abstract class BuildingLogicBase
 
             // num 23 over 10 objects gives 3 objects carrying 3 each and 7 carrying 2, totalling
             // 23.
-            int yu = num % objectCount;
-            int com = num / objectCount;
+            int remainder = num % objectCount;
+            int perObject = num / objectCount;
 
-            if (yu == 0)
+            if (remainder == 0)
             {
-                return BlockManager.instance.ShowObjectToTarget(objectCount, medicamentId, com, sourceSpawn, sourceSpawnUp, money, moneyUp, curLogic.Obj.transform, Vector3.zero, showInterval, callback);
+                return BlockManager.instance.ShowObjectToTarget(objectCount, medicamentId, perObject, sourceSpawn, sourceSpawnUp, buildingPos, buildingUp, curLogic.Obj.transform, Vector3.zero, showInterval, callback);
             }
             else
             {
-                return BlockManager.instance.ShowObjectToTarget(yu, medicamentId, com + 1, sourceSpawn, sourceSpawnUp, money, moneyUp, curLogic.Obj.transform, Vector3.zero, showInterval, callback)
-                + BlockManager.instance.ShowObjectToTarget(objectCount - yu, medicamentId, com, sourceSpawn, sourceSpawnUp, money, moneyUp, curLogic.Obj.transform, Vector3.zero, showInterval, callback);
+                return BlockManager.instance.ShowObjectToTarget(remainder, medicamentId, perObject + 1, sourceSpawn, sourceSpawnUp, buildingPos, buildingUp, curLogic.Obj.transform, Vector3.zero, showInterval, callback)
+                + BlockManager.instance.ShowObjectToTarget(objectCount - remainder, medicamentId, perObject, sourceSpawn, sourceSpawnUp, buildingPos, buildingUp, curLogic.Obj.transform, Vector3.zero, showInterval, callback);
 
             }
         }
@@ -244,19 +244,19 @@ public abstract class BuildingLogicBase
     /// <param name="isLoop">是否循环</param>
     public virtual void PlayAnimation(string curName, string nextName = "", bool isLoop = false)
     {
-        RefData.Building code = RefData.BuildingTable.BuildingsByKey(Data.id);
-        if (string.IsNullOrEmpty(code.Path))
+        RefData.Building buildingTab = RefData.BuildingTable.BuildingsByKey(Data.id);
+        if (string.IsNullOrEmpty(buildingTab.Path))
         {
             return;
         }
         // Animation paths sit under the building's table path and are normalised before lookup.
-        string animationName = Utility.Path.GetRegularPath(System.IO.Path.Combine(code.Path, curName));
+        string animationName = Utility.Path.GetRegularPath(System.IO.Path.Combine(buildingTab.Path, curName));
         if (string.IsNullOrEmpty(nextName))
         {
             AnimationPlayableManager.instance.PlayAnimation(Obj, animationName, isLoop);
             return;
         }
-        string nextAnimationName = Utility.Path.GetRegularPath(System.IO.Path.Combine(code.Path, nextName));
+        string nextAnimationName = Utility.Path.GetRegularPath(System.IO.Path.Combine(buildingTab.Path, nextName));
         AnimationPlayableManager.instance.PlayCurAndNext(Obj, animationName, nextAnimationName, isLoop);
     }
 
