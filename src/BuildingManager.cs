@@ -134,17 +134,17 @@ public class BuildingManager : Singleton<BuildingManager>
                     return new CoinExchangeBuilding();
                 }
                 
-                if (childType == ((int)ExchangeBuildingType.Material))
+                if (childType == (int)ExchangeBuildingType.Material)
                 {
                     return new MaterialExchangeBuilding();
                 }
                 
-                if (childType == ((int)ExchangeBuildingType.Weapon))
+                if (childType == (int)ExchangeBuildingType.Weapon)
                 {
                     return new WeaponExchangeBuilding();
                 }
 
-                if (childType == ((int)ExchangeBuildingType.Ad))
+                if (childType == (int)ExchangeBuildingType.Ad)
                 {
                     return new AdExchangeBuilding();
                 }
