@@ -16,13 +16,13 @@ public class CollectBase : ICollected
     /// Carries the fractional part of damage between hits. For example, hits of 0.6 and 0.6 yield
     /// one item on the second hit and leave 0.2.
     /// </summary>
-    private float s_rest = 0; //收割浮点数残留
+    private float m_rest = 0; //收割浮点数残留
     protected float m_injured_hp; //受伤值
     protected GameObject m_RootModel;//根据CollectType生成    
     protected Transform m_BaseTransform;
     protected GameObject DrawingModel;//生成植物Model用于下面的内容。  
     protected RefData.SceneItem m_ItemCig;
-    protected Collider ks;
+    protected Collider m_RootCollider;
     public RefData.SceneItem ItemCig { get => m_ItemCig; set { } }
     public GameObject RootModel { get => m_RootModel; set { } }
 
@@ -38,7 +38,7 @@ public class CollectBase : ICollected
         beattackSoundId = ItemCig.HittedAudiosLength;
         m_RootModel = baseModel;
         m_BaseTransform = m_RootModel.transform;
-        ks = m_RootModel.GetComponent<Collider>();
+        m_RootCollider = m_RootModel.GetComponent<Collider>();
         m_ani = m_RootModel.GetComponent<Animator>();
        
         InitData();
@@ -50,7 +50,7 @@ public class CollectBase : ICollected
     {
         m_level = 1;
         m_injured_hp = 0;
-        s_rest = 0;
+        m_rest = 0;
     }
 
     /// <summary>
@@ -73,28 +73,28 @@ public class CollectBase : ICollected
         Singleton<SfxMgr>.instance.CreateSfx(ItemCig.Sfxid, effectpos, RootModel.transform.rotation);
         Global.Vibrator(HapticTypes.MediumImpact);
        
-        RefData.Equipment EqulpType = Global.gameManager.MainPLayer.WeaponDamage(RefData.EnumtoolClass.aex);
+        RefData.Equipment equipment = Global.gameManager.MainPLayer.WeaponDamage(RefData.EnumtoolClass.aex);
         // Required tool level comes from the config ToolLevel minus 2000 for the axe. Ore is
         // checked against the hoe and uses an offset of 3000 instead.
         int toolLevel = m_ItemCig.ToolLevel - 2000;
 
         if (ItemCig.PlantType == RefData.EnumplantType.ore)
         {
-            EqulpType = Global.gameManager.MainPLayer.WeaponDamage(RefData.EnumtoolClass.hoe);
+            equipment = Global.gameManager.MainPLayer.WeaponDamage(RefData.EnumtoolClass.hoe);
             toolLevel = m_ItemCig.ToolLevel - 3000;
         }
 
-        if (EqulpType.ToolLevel < toolLevel)
+        if (equipment.ToolLevel < toolLevel)
         {
-            UIManager.Instance.ShowRewardTips(RootModel.transform, EqulpType.Id, 0, "等级不足");
+            UIManager.Instance.ShowRewardTips(RootModel.transform, equipment.Id, 0, "等级不足");
             return;
         }
 
         // If Def is higher than Attack, the damage is negative and injured HP goes down.
-        float hurt = EqulpType.Attack - ItemCig.Def;
+        float hurt = equipment.Attack - ItemCig.Def;
         m_injured_hp += hurt;        
         //计算受伤值
-        float value = hurt + s_rest;
+        float value = hurt + m_rest;
         if (m_injured_hp > ItemCig.Hp)
         {
             // Clamps the yield so that total items never exceed Hp. For example, with Hp 10,
@@ -105,7 +105,7 @@ public class CollectBase : ICollected
         if (value >= 1)
         {
             int Count = (int)Math.Floor(value);
-            s_rest = value - Count;
+            m_rest = value - Count;
             refreshModel();
             PlaySound();
             Singleton<BlockManager>.instance.ShowObjectToRandomPos(Count, m_ItemCig.ItemID, 1, RootModel.transform.position + RootModel.transform.up.normalized * 0.5f, RootModel.transform.up.normalized * 0.8f, player.OwnerModel.transform, player.OwnerModel.transform.up.normalized, 0.01f, 0.02f, 0.02f, OnObjectToRandomComplete);
@@ -115,7 +115,7 @@ public class CollectBase : ICollected
         {
             // Below one whole item, the (clamped) fraction is carried over and the model is only
             // refreshed when this hit depletes the item.
-            s_rest = value;
+            m_rest = value;
             if (m_injured_hp >= ItemCig.Hp)
                 refreshModel();
         }
@@ -201,14 +201,14 @@ public class CollectBase : ICollected
             return;
          }
 
-           float index = m_injured_hp / ItemCig.Hp;
+           float damageRatio = m_injured_hp / ItemCig.Hp;
 
         bool isFind = false;
         for (int i = 0; i < m_BaseTransform.childCount; i++)
         {
             // Child i is hidden once the damage ratio reaches (i+1)/(n-1). For example, with 3
             // children and half damage, child 0 is hidden and child 1 is shown.
-            if ((i + 1) / (float)(m_BaseTransform.childCount - 1) <= index)
+            if ((i + 1) / (float)(m_BaseTransform.childCount - 1) <= damageRatio)
             {
                 m_BaseTransform.GetChild(i).gameObject.SetActive(false);
             }
@@ -259,13 +259,13 @@ public class CollectBase : ICollected
             await System.Threading.Tasks.Task.Delay(time);
         }
 
-        CapsuleCollider _ks = ks as CapsuleCollider;
+        CapsuleCollider capsule = m_RootCollider as CapsuleCollider;
 
-        if (_ks != null)
+        if (capsule != null)
         {
             // Postpones regrowth by 1 second, repeating, while the player stands inside the
             // capsule radius, so the collider never re-enables around the player.
-            if(Vector3.Distance(RootModel.transform.position, Global.gameManager.MainPLayer.OwnerModel.transform.position)< _ks.radius)
+            if(Vector3.Distance(RootModel.transform.position, Global.gameManager.MainPLayer.OwnerModel.transform.position)< capsule.radius)
             {
                 DelayInit(1000);
                 return;
@@ -286,9 +286,9 @@ public class CollectBase : ICollected
     #region 杂项方法
     protected void SetColliderEnable(bool enable)
     {
-        if (ks != null)
+        if (m_RootCollider != null)
         {
-            ks.enabled = enable;
+            m_RootCollider.enabled = enable;
         }
     }
     #endregion
