@@ -77,11 +77,11 @@ public class DefaultPlayerDataHelper : PlayerDataHelperBase
                 data.DataToBytes(bw);
                 // The bytes are taken while the writer is still open. The writer may buffer, so
                 // this relies on it having flushed to the MemoryStream.
-                byte[] data2 = ms.ToArray();
-                Encryption.GetSelfXorBytes(data2, m_EncryptBytes);
+                byte[] bytes = ms.ToArray();
+                Encryption.GetSelfXorBytes(bytes, m_EncryptBytes);
                 // This overwrites the file directly. A failure part way through can leave a
                 // truncated save, and Load would then fall back to a new PlayerData.
-                File.WriteAllBytes(path, data2);
+                File.WriteAllBytes(path, bytes);
             }
         }
     }
