@@ -1,6 +1,5 @@
 using UnityEngine;
 using RefData;
-using System;
 
 public class GameEntry : MonoBehaviour
 {
@@ -24,7 +23,7 @@ public class GameEntry : MonoBehaviour
         WorldUIManager.instance.Initialize();
         WGUIResCostInfoMgr.instance.Initialize();
         // Player spawning is deferred to the planet load callback.
-        PlanetMgr.instance.LoadPlanet((Action<GameObject, Vector3, Vector3, Quaternion>)StartLoadPlayer);
+        PlanetMgr.instance.LoadPlanet(StartLoadPlayer);
         
         SoundManager.instance.MuteMusic(PlayerDataManager.instance.PlayerData.Setting.IsMusicOn == 0);
         SoundManager.instance.MuteSound(PlayerDataManager.instance.PlayerData.Setting.IsSoundOn == 0);
