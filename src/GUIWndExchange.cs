@@ -260,7 +260,7 @@ public class GUIWndExchange : MonoBehaviour
             {
                 Debug.Log("观看失败");
                 if (Singleton<BuildingManager>.instance.CurBuilding.Type == BuildingType.Exchange
-                && Singleton<BuildingManager>.instance.CurBuilding.ChildType == 4)
+                && Singleton<BuildingManager>.instance.CurBuilding.ChildType == (int)ExchangeBuildingType.Ad)
                 {
                     MsgSend.Broadcast(MsgType.UI_OnExchange, 1);
                 }
