@@ -39,7 +39,7 @@ public class AdExchangeBuilding : ExchangeBuilding
         m_Items = new List<ExChangeItem>();
         RefData.Building building = RefData.BuildingTable.BuildingsByKey(Data.id);
         ExChangeItem exChangeItem = default(ExChangeItem);
-        exChangeItem.needId = 2;
+        exChangeItem.needId = (int)CurrencyType.Ad;
         exChangeItem.needNum = 1;
         exChangeItem.resultId = building.AdCost(0).Value.ItemId;
         exChangeItem.resultNum = building.AdCost(0).Value.ItemNum;
@@ -92,7 +92,7 @@ public class AdExchangeBuilding : ExchangeBuilding
         if (index == 2)
         {
             ExChangeItem item = m_Items[0];
-            if (item.needId == 2)
+            if (item.needId == (int)CurrencyType.Ad)
             {
                 // m_SendCount is the number of flying objects actually spawned. The reward is
                 // granted once, when the last of them lands.

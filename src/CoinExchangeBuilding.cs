@@ -77,7 +77,7 @@ public class CoinExchangeBuilding : ExchangeBuilding
 
             ParseAdAddParam(ref rewardIds, ref rewardNums);
             var adItem = default(ExChangeItem);
-            adItem.needId = 2;  //广告
+            adItem.needId = (int)CurrencyType.Ad;  //广告
             adItem.needNum = 1;
             adItem.resultId = rewardIds[0];
             adItem.resultNum = rewardNums[0];
@@ -138,7 +138,7 @@ public class CoinExchangeBuilding : ExchangeBuilding
         {
             m_CurExchangeItem = m_Items[index];
             //判断是否是广告兑换
-            if (m_CurExchangeItem.needId == 2)
+            if (m_CurExchangeItem.needId == (int)CurrencyType.Ad)
             {
                 // The ad bonus is granted at once, with no flight animation and no counter.
                 Utility.Report.ResourceChange(m_CurExchangeItem.resultId, m_CurExchangeItem.resultNum, "金币兑换建筑观看广告获取金币");
@@ -198,7 +198,7 @@ public class CoinExchangeBuilding : ExchangeBuilding
         if (medicamentId < 0)
         {
             // Ad exchanges spend nothing, so deduction callbacks are ignored for them.
-            if(m_CurExchangeItem.needId == 2)
+            if(m_CurExchangeItem.needId == (int)CurrencyType.Ad)
             {
                 return;
             }

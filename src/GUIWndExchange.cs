@@ -120,7 +120,7 @@ public class GUIWndExchange : MonoBehaviour
         {
             item_left.gameObject.SetActive(false);
             item_right.gameObject.SetActive(false);
-            if (exchanges[0].needId == 2)
+            if (exchanges[0].needId == (int)CurrencyType.Ad)
             {
                 showEmptyDesc = true;
             }
@@ -159,7 +159,7 @@ public class GUIWndExchange : MonoBehaviour
                 ExChangeItem last = exchanges[2];
                 // The third entry appears only when its need id is 2. Otherwise the bottom item
                 // keeps whatever text and icon it had before.
-                if (last.needId == 2)
+                if (last.needId == (int)CurrencyType.Ad)
                 {
                     SetBottom(last.resultId, last.resultNum, true);
                 }
