@@ -30,7 +30,7 @@ public class AdExchangeBuilding : ExchangeBuilding
             Obj.gameObject.SetActive(false);
             return;
         }
-        if (Data.state != 1)
+        if (Data.state != BuildingState.Unlocked)
         {
             return;
         }
@@ -49,7 +49,7 @@ public class AdExchangeBuilding : ExchangeBuilding
     public override void OnEnterBuilding(GameObject obj)
     {
         base.OnEnterBuilding(obj);
-        if (Data.state == 1)
+        if (Data.state == BuildingState.Unlocked)
         {
             UIManager.Instance.ShowExchangeUI(m_Items, 10, 1);
         }

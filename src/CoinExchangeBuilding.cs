@@ -41,7 +41,7 @@ public class CoinExchangeBuilding : ExchangeBuilding
 
     public override void Parse()
     {
-        if (Data.state != 1)
+        if (Data.state != BuildingState.Unlocked)
         {
             return;
         }

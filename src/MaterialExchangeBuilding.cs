@@ -43,7 +43,7 @@ public class MaterialExchangeBuilding : ExchangeBuilding
 
     public override void Parse()
     {
-        if (Data.state == 1 || Data.state == 2)
+        if (Data.state == BuildingState.Unlocked || Data.state == 2)
         {
             int[] rewardIds = new int[0];
             int[] rewardNums = new int[0];
@@ -64,7 +64,7 @@ public class MaterialExchangeBuilding : ExchangeBuilding
                 m_Target.localEulerAngles = Vector3.zero;
             }
 
-            if (Data.state == 1)
+            if (Data.state == BuildingState.Unlocked)
             {
                 m_WorldUI.SetIcons(m_NeedIds);
             }
@@ -78,7 +78,7 @@ public class MaterialExchangeBuilding : ExchangeBuilding
     public override void InitWorldUI()
     {
         base.InitWorldUI();
-        if (Data.state != 1)
+        if (Data.state != BuildingState.Unlocked)
         {
             return;
         }
@@ -131,7 +131,7 @@ public class MaterialExchangeBuilding : ExchangeBuilding
     /// </summary>
     private void ShowObjectToBuilding()
     {
-        if (Data.state == 1)
+        if (Data.state == BuildingState.Unlocked)
         {
             for (int i = 0; i < m_NeedIds.Length; i++)
             {
@@ -186,7 +186,7 @@ public class MaterialExchangeBuilding : ExchangeBuilding
 
     private void ShowBuildingInfo()
     {
-        if (Data.state == 1)
+        if (Data.state == BuildingState.Unlocked)
         {
             m_WorldUI.SetUnlockInfo(m_UINums, m_NeedNums);
         }
