@@ -51,10 +51,10 @@ public class MaterialExchangeBuilding : ExchangeBuilding
             m_RewardId = rewardIds[0];
             m_RewardNum = rewardNums[0];
 
-            RefData.Item temp = RefData.ItemTable.ItemsByKey(m_RewardId);
+            RefData.Item rewardItem = RefData.ItemTable.ItemsByKey(m_RewardId);
             // The reward's model sits in the chest. It is hidden when the reward flies to the
             // player.
-            GameObject newObj = Resources.Load<GameObject>(temp.Mode);
+            GameObject newObj = Resources.Load<GameObject>(rewardItem.Mode);
             if (newObj != null)
             {
                 m_Target = GameObject.Instantiate(newObj).transform;
