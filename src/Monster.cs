@@ -137,8 +137,8 @@ public class Monster : CollectBase
         }
       
 
-        float distace = Vector3.Distance(Player.position, SelfModel.position);
-        if ((distace < monsterTable.AtkRange) && !Global.gameManager.MainPLayer.Die)
+        float distance = Vector3.Distance(Player.position, SelfModel.position);
+        if ((distance < monsterTable.AtkRange) && !Global.gameManager.MainPLayer.Die)
         {
           
             m_Ischase = true;
@@ -175,13 +175,13 @@ public class Monster : CollectBase
 
             // Rotates the outward normal by 90 degrees about normal×target, giving a heading
             // tangent to the sphere toward the target.
-            Vector3 direction2 = Vector3.Cross(direction, target);
+            Vector3 axis = Vector3.Cross(direction, target);
           
-            Vector3 direction3 = Quaternion.AngleAxis(90, direction2) * direction;
+            Vector3 heading = Quaternion.AngleAxis(90, axis) * direction;
        
-            Vector3 newTarge = SelfModel.position + direction3 * distace;
+            Vector3 lookTarget = SelfModel.position + heading * distance;
             //目标向量指向的方向（角色自身坐标系）  
-            SelfModel.LookAt(newTarge, direction);
+            SelfModel.LookAt(lookTarget, direction);
 
             Vector3 NextPos = SelfModel.position + SelfModel.forward * Time.deltaTime * speed;
 
@@ -261,8 +261,8 @@ public class Monster : CollectBase
         Vector3 point = NextPos + (NextPos - Global.gameManager.spherePos).normalized * 1.6f;
 
 
-        Vector3 Upvect = Global.gameManager.spherePos - NextPos;
-        Ray ray = new Ray(point, Upvect);
+        Vector3 inward = Global.gameManager.spherePos - NextPos;
+        Ray ray = new Ray(point, inward);
 
 
         if (Physics.Raycast(ray, out RaycastHit info, 700, ignoreMove))
