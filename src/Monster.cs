@@ -243,7 +243,7 @@ public class Monster : CollectBase
         {
             if(hitInfo.collider.gameObject.layer == Layer_sea|| hitInfo.collider.gameObject.layer == Layer_CanWalk)
             {
-                return Global.collectedManager.IsCollected(hitInfo.collider.gameObject) ? false : true;              
+                return !Global.collectedManager.IsCollected(hitInfo.collider.gameObject);              
             }
             return false;
         }
@@ -450,7 +450,6 @@ public class Monster : CollectBase
     {
         await System.Threading.Tasks.Task.Delay(monsterTable.AtkSpeed* 1000);             
         IsAttacking = false;
-        return;
     }
     #region 复写方法
 
