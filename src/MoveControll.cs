@@ -37,9 +37,9 @@ public class MoveControll : MonoBehaviour
 
     private int otherMask;
 
-    private int ignoreSea;
+    private int seaLayer;
 
-    private int ignoreMonster;
+    private int monsterLayer;
 
     [SerializeField]
     private GameObject run_eff;
@@ -62,7 +62,7 @@ public class MoveControll : MonoBehaviour
 
     private bool m_IsSwimming;
 
-    private int CanWalk;
+    private int canWalkLayer;
 
     private int CurrentTile;
 
@@ -96,9 +96,9 @@ public class MoveControll : MonoBehaviour
         // Ground rays skip Building, Player and ColliderTrigger, so the hero's own collider is
         // never hit.
         ignoreMove = ~(1 << LayerMask.NameToLayer("Building") | 1 << LayerMask.NameToLayer("Player")|1<<LayerMask.NameToLayer("ColliderTrigger"));
-        ignoreSea = LayerMask.NameToLayer("Sea");
-        ignoreMonster = LayerMask.NameToLayer("Monster");
-        CanWalk = LayerMask.NameToLayer("CanWalkArea");
+        seaLayer = LayerMask.NameToLayer("Sea");
+        monsterLayer = LayerMask.NameToLayer("Monster");
+        canWalkLayer = LayerMask.NameToLayer("CanWalkArea");
     }
 
     private void Init()
@@ -235,9 +235,9 @@ public class MoveControll : MonoBehaviour
         if (Physics.Raycast(new Ray(rayTop, downDir), out RaycastHit hitInfo, 700f, ignoreMove))
         {
             // Only the layer of the hit surface decides swimming.
-            m_IsSwimming = hitInfo.collider.gameObject.layer == ignoreSea ? true : false;
+            m_IsSwimming = hitInfo.collider.gameObject.layer == seaLayer ? true : false;
 
-            if (hitInfo.collider.gameObject.layer == CanWalk || m_IsSwimming)
+            if (hitInfo.collider.gameObject.layer == canWalkLayer || m_IsSwimming)
             {
                 float player_nex_dis = Vector3.Distance(transform.position, hitInfo.point);
                 float _lerpNum = Time.deltaTime * speed;
@@ -248,9 +248,9 @@ public class MoveControll : MonoBehaviour
                     // surface.
                     if (lerp < 0.1f)
                         lerp = 0.1f;
-                    var newDis = Vector3.Lerp(transform.position, hitInfo.point, lerp);
-                    SetNextCamPos(newDis);
-                    transform.position = newDis;
+                    var newPos = Vector3.Lerp(transform.position, hitInfo.point, lerp);
+                    SetNextCamPos(newPos);
+                    transform.position = newPos;
                 }
                 else
                 {
@@ -268,23 +268,23 @@ public class MoveControll : MonoBehaviour
             if (hitInfo.collider.gameObject.GetInstanceID() != CurrentTile && Global.gameManager.MainPLayer.StartChangFollowLerp)
             {
                 CurrentTile = hitInfo.collider.gameObject.GetInstanceID();
-                PlanetTile _tile = hitInfo.collider.gameObject.GetComponent<PlanetTile>();
-                if (_tile != null)
+                PlanetTile tile = hitInfo.collider.gameObject.GetComponent<PlanetTile>();
+                if (tile != null)
                 {
-                    int childCount = _tile.groupId;
+                    int groupId = tile.groupId;
                     // groupId picks a camera follow point among m_cam's children; ids past the
                     // last child keep the current one.
-                    if (childCount < m_cam.childCount)
+                    if (groupId < m_cam.childCount)
                     {
-                        follow = m_cam.GetChild(childCount);
-                        if (LastGroupid != _tile.groupId)
+                        follow = m_cam.GetChild(groupId);
+                        if (LastGroupid != tile.groupId)
                         {
                             // Slower follow for 1.5 s after entering a new group, so the camera
                             // swings smoothly.
                             followLerp = 2.5f;
                             ChangefollowLerp();
                         }
-                        LastGroupid = _tile.groupId;
+                        LastGroupid = tile.groupId;
                     }
                    
                 }
@@ -299,12 +299,12 @@ public class MoveControll : MonoBehaviour
     //设置下一步摄像机位置
     private void SetNextCamPos(Vector3 PlayerNextPos)
     {
-        Vector3 encue_next = PlayerNextPos - Global.gameManager.spherePos;
-        Vector3 encue_cur_pos = transform.position - Global.gameManager.spherePos;
+        Vector3 next_from_sphere = PlayerNextPos - Global.gameManager.spherePos;
+        Vector3 cur_from_sphere = transform.position - Global.gameManager.spherePos;
         // Rotates the camera by the same angle about the centre that the hero moves, keeping their
         // arc gap.
-        Vector3 axis = Vector3.Cross(encue_cur_pos, encue_next);
-        float angle = Vector3.SignedAngle(encue_cur_pos, encue_next, axis);
+        Vector3 axis = Vector3.Cross(cur_from_sphere, next_from_sphere);
+        float angle = Vector3.SignedAngle(cur_from_sphere, next_from_sphere, axis);
         Vector3 cam_sphere_dis = m_cam.position - Global.gameManager.spherePos;
         Vector3 cam_next_dir = Quaternion.AngleAxis(angle, axis) * cam_sphere_dis;
         float Player_sphere_dis = Vector3.Distance(PlayerNextPos, Global.gameManager.spherePos);
@@ -341,41 +341,41 @@ public class MoveControll : MonoBehaviour
         Vector3 top = transform.position + transform.up;
         // Angle step between rays: with defaults, 180 / 6 is 30 degrees, so the 7 rays run from
         // 90 degrees right to 90 degrees left.
-        float raycount = (rightAngle + LeftAngle) / (count - 1);
+        float angleStep = (rightAngle + LeftAngle) / (count - 1);
         Vector3 cur_direction = Quaternion.AngleAxis(rightAngle, transform.up) * transform.forward;
-        ICollected cig = null;
+        ICollected target = null;
         for (int i = 0; i < count; i++)
         {
             if (Physics.Raycast(new Ray(top, cur_direction), out var hitInfo, 1.2f, ignoreFight))
             {
-                if (cig == null)
+                if (target == null)
                 {
                     // Keeps the first ray's target, starting from the right side.
-                    cig = Global.collectedManager.GetCollect(hitInfo.collider.gameObject);
+                    target = Global.collectedManager.GetCollect(hitInfo.collider.gameObject);
                 }
 
             }
-            cur_direction = Quaternion.AngleAxis(-raycount, transform.up) * cur_direction;
+            cur_direction = Quaternion.AngleAxis(-angleStep, transform.up) * cur_direction;
         }
-        if (cig != null)
+        if (target != null)
         {
-            Attack(cig);
+            Attack(target);
         }
     }
 
-    private void Attack(ICollected IsCollected)
+    private void Attack(ICollected collected)
     {
         // One swing at a time; cleared after AtkSpeed seconds from EndAttack.
         if (m_Isslashing)
         {
             return;
         }
-        if (IsCollected == null)
+        if (collected == null)
         {
             return;
         }
         
-        var itemConfig = IsCollected.ItemCig;
+        var itemConfig = collected.ItemCig;
         switch (itemConfig.PlantType)
         {
             case RefData.EnumplantType.tree:
@@ -491,9 +491,9 @@ public class MoveControll : MonoBehaviour
             // 设置下一步相机位置
             m_cam.position = m_NextCamPos;
 
-            Vector3 encue_cur_pos = transform.position - Global.gameManager.spherePos;
-            Vector3 encue_next = m_cam.position - Global.gameManager.spherePos;
-            Vector3 axis = Vector3.Cross(encue_cur_pos, encue_next);
+            Vector3 cur_from_sphere = transform.position - Global.gameManager.spherePos;
+            Vector3 next_from_sphere = m_cam.position - Global.gameManager.spherePos;
+            Vector3 axis = Vector3.Cross(cur_from_sphere, next_from_sphere);
             // Right is set first so LookAt's up vector has a stable reference.
             m_cam.right = -axis;
             Vector3 dir = Vector3.Cross(axis, transform.position - m_cam.position);
@@ -521,12 +521,12 @@ public class MoveControll : MonoBehaviour
             Vector3 nextPos = m_NextCamPos;
             m_cameraTs.position = nextPos;
 
-            Vector3 encue_next = nextPos - Global.gameManager.spherePos;
-            Vector3 encue_cur_pos = transform.position - Global.gameManager.spherePos;
-            Vector3 axis = Vector3.Cross(encue_cur_pos, encue_next);
+            Vector3 next_from_sphere = nextPos - Global.gameManager.spherePos;
+            Vector3 cur_from_sphere = transform.position - Global.gameManager.spherePos;
+            Vector3 axis = Vector3.Cross(cur_from_sphere, next_from_sphere);
             m_cameraTs.right = -axis;
             int angle = 30;
-            Vector3 cam_sphere_dis = encue_next;
+            Vector3 cam_sphere_dis = next_from_sphere;
             Vector3 cam_next_dir = Quaternion.AngleAxis(angle, axis) * cam_sphere_dis;
             // Scaling the sum by 2 places the camera far off for the opening shot; camStartFollow
             // then eases it in at followLerp 1.5.
