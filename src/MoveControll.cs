@@ -235,7 +235,7 @@ public class MoveControll : MonoBehaviour
         if (Physics.Raycast(new Ray(rayTop, downDir), out RaycastHit hitInfo, 700f, ignoreMove))
         {
             // Only the layer of the hit surface decides swimming.
-            m_IsSwimming = hitInfo.collider.gameObject.layer == seaLayer ? true : false;
+            m_IsSwimming = hitInfo.collider.gameObject.layer == seaLayer;
 
             if (hitInfo.collider.gameObject.layer == canWalkLayer || m_IsSwimming)
             {
