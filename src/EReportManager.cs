@@ -12,7 +12,7 @@ public class EReportManager
 
     public static void EReport(string eventName, Dictionary<string, object> property)
     {
-        string str = JsonMapper.ToJson(property);
-        AppLogService.OnEventV3(eventName, str);
+        string json = JsonMapper.ToJson(property);
+        AppLogService.OnEventV3(eventName, json);
     }
 }

@@ -23,13 +23,13 @@ public class Global
 		adManager = new ADManager();
 	}
 
-	public static void Vibrator(MoreMountains.NiceVibrations.HapticTypes HapticTypes)
+	public static void Vibrator(MoreMountains.NiceVibrations.HapticTypes hapticType)
 	{
 		if (PlayerDataManager.instance.PlayerData.Setting.IsShakeOn == 0)
 			return;
 
 #if UNITY_ANDROID || UNITY_IPHONE ||UNITY_IOS
-		MoreMountains.NiceVibrations.MMVibrationManager.Haptic(HapticTypes);
+		MoreMountains.NiceVibrations.MMVibrationManager.Haptic(hapticType);
 #endif
 	}
 
