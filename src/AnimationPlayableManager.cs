@@ -16,7 +16,7 @@ public class AnimationPlayableManager : Singleton<AnimationPlayableManager>
     private float m_CheckExpireTimer = 0f;
     private static readonly float s_ExpireTime = 8f;
     private static readonly float s_CheckExpireTime = 10f;
-    private List<string> m_CacheAudioNames;
+    private List<string> m_CacheAssetNames;
     private List<int> m_CacheObjIDs;
 
     /// <summary>
@@ -120,12 +120,12 @@ public class AnimationPlayableManager : Singleton<AnimationPlayableManager>
     /// </summary>
     public void Update(float elapsedTime, float realElapsedTime)
     {
-        CheckAudioItemExpire(elapsedTime, realElapsedTime);
+        CheckAnimationItemExpire(elapsedTime, realElapsedTime);
     }
 
 
     #region Recycle
-    private void CheckAudioItemExpire(float elapsedTime, float realElapsedTime)
+    private void CheckAnimationItemExpire(float elapsedTime, float realElapsedTime)
     {
         // The scan runs at most once every 10 seconds of elapsed time. Combined with the 8 second
         // expiry, an idle clip is released between 8 and about 18 seconds after its last use.
@@ -151,19 +151,19 @@ public class AnimationPlayableManager : Singleton<AnimationPlayableManager>
             {
                 // Keys are collected first and removed in a second pass, because removing entries
                 // from a Dictionary while enumerating it throws.
-                m_CacheAudioNames.Clear();
+                m_CacheAssetNames.Clear();
                 float curTime = Time.realtimeSinceStartup;
                 foreach (KeyValuePair<string, AnimationClipItem> pair in m_AnimationItems)
                 {
                     if (pair.Value.UseCount == 0 && (curTime - pair.Value.LastUseTime) > s_ExpireTime)
                     {
-                        m_CacheAudioNames.Add(pair.Key);
+                        m_CacheAssetNames.Add(pair.Key);
                         continue;
                     }
                 }
-                if (m_CacheAudioNames.Count > 0)
+                if (m_CacheAssetNames.Count > 0)
                 {
-                    foreach (string assetName in m_CacheAudioNames)
+                    foreach (string assetName in m_CacheAssetNames)
                     {
                         AnimationClipItem item = m_AnimationItems[assetName];
                         item.Reset();
@@ -172,7 +172,7 @@ public class AnimationPlayableManager : Singleton<AnimationPlayableManager>
                         m_CacheAnimationItems.Enqueue(item);
                         m_AnimationItems.Remove(assetName);
                     }
-                    m_CacheAudioNames.Clear();
+                    m_CacheAssetNames.Clear();
                 }
             }
         }
@@ -213,7 +213,7 @@ public class AnimationPlayableManager : Singleton<AnimationPlayableManager>
         m_AnimationItems = new Dictionary<string, AnimationClipItem>();
         m_PlayableItems = new Dictionary<int, PlayableGraphItem>();
         m_CacheAnimationItems = new Queue<AnimationClipItem>();
-        m_CacheAudioNames = new List<string>();
+        m_CacheAssetNames = new List<string>();
         m_CacheObjIDs = new List<int>();
     }
 
