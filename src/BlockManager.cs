@@ -36,7 +36,7 @@ class BlockObjectItem
 
         private float m_ForcePower = 0.6f;
 
-        private int m_MaxForceepeat = 2;
+        private int m_MaxForceRepeat = 2;
 
         private int m_CurForceRepeat;
 
@@ -210,12 +210,12 @@ class BlockObjectItem
         }
 
         /// <summary>
-        /// Adds a sideways arc impulse on at most m_MaxForceepeat + 1 physics steps (3 with the
+        /// Adds a sideways arc impulse on at most m_MaxForceRepeat + 1 physics steps (3 with the
         /// default), then a steady pull against up on every step while the block is active.
         /// </summary>
         public void FixedUpdate(float fixedTime)
         {
-            if (m_State != 0 && m_CurForceRepeat <= m_MaxForceepeat)
+            if (m_State != 0 && m_CurForceRepeat <= m_MaxForceRepeat)
             {
                 Vector3 forcePos = Vector3.Lerp(m_LeftTopPos, m_RightTopPos, UnityEngine.Random.Range(0f, 1f));
                 m_Rigid.AddForceAtPosition((forcePos - m_ForceTran.position) * m_ForcePower, m_ForceTran.position, ForceMode.Impulse);
