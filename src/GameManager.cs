@@ -31,10 +31,10 @@ public class GameManager
 		m_SharkIsTrace = false;
 		// Three sharks are created hidden and kept across scene loads.
 		sharks = new Shark[3];
-		var temp = ResourcesMgr.Load<GameObject>("Build_Res/Actors/Shark", "");
+		var sharkPrefab = ResourcesMgr.Load<GameObject>("Build_Res/Actors/Shark", "");
 		for (int i = 0; i < 3; i++)
 		{
-			var model = GameObject.Instantiate(temp);
+			var model = GameObject.Instantiate(sharkPrefab);
 			var shark = new Shark(model, i);
 			UnityEngine.Object.DontDestroyOnLoad(model);
 			sharks[i] = shark;
