@@ -158,7 +158,6 @@ public class AnimationPlayableManager : Singleton<AnimationPlayableManager>
                     if (pair.Value.UseCount == 0 && (curTime - pair.Value.LastUseTime) > s_ExpireTime)
                     {
                         m_CacheAssetNames.Add(pair.Key);
-                        continue;
                     }
                 }
                 if (m_CacheAssetNames.Count > 0)
@@ -248,7 +247,7 @@ public class AnimationPlayableManager : Singleton<AnimationPlayableManager>
     /// </summary>
     private void OnPlayAnimationCompleteReset(AnimationClip clip)
     {
-        if (clip != null && clip != null)
+        if (clip != null)
         {
             int clipID = clip.GetInstanceID();
             foreach (KeyValuePair<string, AnimationClipItem> pair in m_AnimationItems)
