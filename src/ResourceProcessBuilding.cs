@@ -82,11 +82,11 @@ public class ResourceProcessBuilding : ExchangeBuilding
 
     public override void Parse()
     {
-        if (Data.state == 0)
+        if (Data.state == BuildingState.Locked)
         {
             InitUnlockInfo();
         }
-        else if (Data.state == 1)
+        else if (Data.state == BuildingState.Unlocked)
         {
             InitProcessInfo();
         }
@@ -99,11 +99,11 @@ public class ResourceProcessBuilding : ExchangeBuilding
         base.OnEnterBuilding(obj);
         if (obj.transform == Singleton<BuildingManager>.instance.player)
         {
-            if (Data.state == 0)
+            if (Data.state == BuildingState.Locked)
             {
                 ShowObjectToBuilding();
             }
-            else if (Data.state == 1)
+            else if (Data.state == BuildingState.Unlocked)
             {
                 RefreshChangeItems(false);
                 // The second argument is one more than the first item's result count, as the other
@@ -116,11 +116,11 @@ public class ResourceProcessBuilding : ExchangeBuilding
     public override void OnExitBuilding(GameObject obj)
     {
         base.OnExitBuilding(obj);
-        if (Data.state == 0)
+        if (Data.state == BuildingState.Locked)
         {
             Singleton<BlockManager>.instance.StopObjectToTarget();
         }
-        else if (Data.state == 1)
+        else if (Data.state == BuildingState.Unlocked)
         {
             UIManager.Instance.HideExchangeUI();
         }
@@ -235,7 +235,7 @@ public class ResourceProcessBuilding : ExchangeBuilding
         {
             m_WorldUI.Show();
             SetChildState(true);
-            Data.state = 1;
+            Data.state = BuildingState.Unlocked;
             m_WorldUI.SetState(Data.state);
             InitProcessInfo();
             RefreshChangeItems(false);

@@ -176,7 +176,7 @@ public class NormalRocketBuilding : RocketBuilding
 
     private void InitUnlockInfo()
     {
-        if(Data.state == 0)
+        if(Data.state == BuildingState.Locked)
         {
             ParseUnlockParam(ref m_NeedIds, ref m_NeedNums);
         }
@@ -269,13 +269,13 @@ public class NormalRocketBuilding : RocketBuilding
             Data.param[2] = 0;
             SetUINums(0,3);
             ChangeCollider();
-            if(Data.state == 0)
+            if(Data.state == BuildingState.Locked)
             {
-                Data.state = 1;
+                Data.state = BuildingState.Unlocked;
                 Data.param[3] = 0;
                 m_WorldUI.SetState(Data.state);
             }
-            else if(Data.state == 1)
+            else if(Data.state == BuildingState.Unlocked)
             {
                 ManagerExtension.PlaySoundOnlyOne(Singleton<SoundManager>.instance, 93, Obj.transform.position);
                 Data.param[3]++;

@@ -29,7 +29,7 @@ public class WeaponExchangeBuilding : ExchangeBuilding
         ParseCostParam(ref m_NeedIds, ref m_NeedNums, ref rewardIds, ref rewardNums);
         m_RewardId = rewardIds[0];
         m_RewardNum = rewardNums[0];
-        if (Data.state == 1)
+        if (Data.state == BuildingState.Unlocked)
         {
             m_WorldUI.SetIcons(m_NeedIds);
         }
@@ -76,7 +76,7 @@ public class WeaponExchangeBuilding : ExchangeBuilding
     public override void OnEnterBuilding(GameObject obj)
     {
         base.OnEnterBuilding(obj);
-        if (obj.transform == Singleton<BuildingManager>.instance.player && Data.state == 1)
+        if (obj.transform == Singleton<BuildingManager>.instance.player && Data.state == BuildingState.Unlocked)
         {
             ShowObjectToBuilding();
         }
@@ -101,7 +101,7 @@ public class WeaponExchangeBuilding : ExchangeBuilding
 
     private void ShowObjectToBuilding()
     {
-        if (Data.state == 1)
+        if (Data.state == BuildingState.Unlocked)
         {
             for (int i = 0; i < m_NeedIds.Length; i++)
             {
@@ -135,7 +135,7 @@ public class WeaponExchangeBuilding : ExchangeBuilding
 
     private void ShowBuildingInfo()
     {
-        if (Data.state == 1)
+        if (Data.state == BuildingState.Unlocked)
         {
             // Progress is read directly from saved Data.param, so partial deposits show after a
             // reload.

@@ -90,11 +90,11 @@ public class WeaponUpgradeBuilding : ExchangeBuilding
 
 	public override void Parse()
 	{
-		if (Data.state == 0)
+		if (Data.state == BuildingState.Locked)
 		{
 			InitUnlockInfo();
 		}
-		else if (Data.state == 1 || Data.state == 2)
+		else if (Data.state == BuildingState.Unlocked || Data.state == 2)
 		{
 			InitUpgradeInfo();
 		}
@@ -107,11 +107,11 @@ public class WeaponUpgradeBuilding : ExchangeBuilding
 		if (obj.transform != BuildingManager.instance.player)
 			return;
 
-		if (Data.state == 0)
+		if (Data.state == BuildingState.Locked)
 		{
 			ShowObjectToBuilding();
 		}
-		else if (Data.state == 1)
+		else if (Data.state == BuildingState.Unlocked)
 		{
 			// The state is set before Hide so that OnEnterAction, which runs after the hide
 			// animation, shows the inside layout.
@@ -131,11 +131,11 @@ public class WeaponUpgradeBuilding : ExchangeBuilding
 	public override void OnExitBuilding(GameObject obj)
 	{
 		base.OnExitBuilding(obj);
-		if (Data.state == 0)
+		if (Data.state == BuildingState.Locked)
 		{
 			BlockManager.instance.StopObjectToTarget();
 		}
-		else if (Data.state == 1)
+		else if (Data.state == BuildingState.Unlocked)
 		{
 			UIManager.Instance.HideExchangeUI();
 		}
@@ -161,7 +161,7 @@ public class WeaponUpgradeBuilding : ExchangeBuilding
 		ShowBuildingInfo();
 		m_WorldUI.SetState(m_UIState, m_UpgradeWeaponId + m_WeaponLevel);
 
-		SetBuildingState(Data.state != 0);
+		SetBuildingState(Data.state != BuildingState.Locked);
 
 		// Handlers are registered in OnShow and removed in OnHide, so a hidden building takes no
 		// exchange or material messages.
@@ -200,11 +200,11 @@ public class WeaponUpgradeBuilding : ExchangeBuilding
 
 	private void ShowBuildingInfo()
 	{		
-		if (Data.state == 0)
+		if (Data.state == BuildingState.Locked)
 		{
 			m_WorldUI.SetUnlockInfo(m_UINums, m_NeedNums);
 		}
-		else if (Data.state == 1)
+		else if (Data.state == BuildingState.Unlocked)
 		{
 			m_WorldUI.SetNeedInfo(m_NeedNums);
 		}
@@ -287,7 +287,7 @@ public class WeaponUpgradeBuilding : ExchangeBuilding
 			SoundManager.instance.PlaySound(130, Obj.transform.position);
 			// The state is switched inside the hide callback so the new upgrade layout appears
 			// only after the unlock animation.
-			Data.state = 1;
+			Data.state = BuildingState.Unlocked;
 			SetBuildingState(true);
 			m_UIState = 2;
 			InitUpgradeInfo();
@@ -366,7 +366,7 @@ public class WeaponUpgradeBuilding : ExchangeBuilding
 					UIManager.Instance.ShowRewardTips(Obj.transform, m_UpgradeWeaponId + m_WeaponLevel, m_UpgradeWeaponNum);
 					RefreshWeaponUpgrade();
 
-					Data.state = 1;
+					Data.state = BuildingState.Unlocked;
 					// The new level reads its own cost row, as a reload would.
 					InitUpgradeInfo();
 					m_UIState = 2;
