@@ -347,7 +347,7 @@ public class ResourceProcessBuilding : ExchangeBuilding
             ExChangeItem item2 = new ExChangeItem();
             // Id 2 marks the ad-watch entry; ProcessItem checks for this id to grant the bonus
             // instead of taking materials.
-            item2.needId = 2;
+            item2.needId = (int)CurrencyType.Ad;
             item2.needNum = 1;
             item2.resultId = resultIds[0];
             item2.resultNum = resultNums[0];
@@ -384,7 +384,7 @@ public class ResourceProcessBuilding : ExchangeBuilding
         if (m_Items != null && m_Items.Count > index)
         {
             m_CurExchangeItem = m_Items[index];
-            if (m_CurExchangeItem.needId == 2)
+            if (m_CurExchangeItem.needId == (int)CurrencyType.Ad)
             {
                 int medict = m_Items[2].resultId;
 
@@ -467,7 +467,7 @@ public class ResourceProcessBuilding : ExchangeBuilding
             m_SendCount--;
             if (m_SendCount == 0)
             {
-                if (m_CurExchangeItem.needId != 2)
+                if (m_CurExchangeItem.needId != (int)CurrencyType.Ad)
                 {
                     RefreshChangeItems(false);
                     if (Singleton<BuildingManager>.instance.CurBuilding == this)

@@ -404,7 +404,7 @@ public class WeaponUpgradeBuilding : ExchangeBuilding
 					{
 						m_CurExchangeItem = new ExChangeItem()
 						{
-							needId = 2,
+							needId = (int)CurrencyType.Ad,
 							needNum = 1,
 							resultId = m_UpgradeAddIds[j],
 							resultNum = m_UpgradeAddNums[j]
