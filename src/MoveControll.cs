@@ -277,14 +277,14 @@ public class MoveControll : MonoBehaviour
                     if (groupId < m_cam.childCount)
                     {
                         follow = m_cam.GetChild(groupId);
-                        if (LastGroupid != tile.groupId)
+                        if (LastGroupid != groupId)
                         {
                             // Slower follow for 1.5 s after entering a new group, so the camera
                             // swings smoothly.
                             followLerp = 2.5f;
                             ChangefollowLerp();
                         }
-                        LastGroupid = tile.groupId;
+                        LastGroupid = groupId;
                     }
                    
                 }
